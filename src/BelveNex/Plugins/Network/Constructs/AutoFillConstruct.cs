@@ -1,0 +1,43 @@
+using System;
+using BelveNex.Plugins.Network.Http;
+using System.Windows.Forms;
+using System.Security.Cryptography.X509Certificates;
+using Facebook;
+using BelveNex.Plugins.Network.HttpServer;
+using Newtonsoft.Json;
+using System.Xml.XPath;
+using System.Web.UI.MobileControls;
+using BelveNex.Plugins.Network.SFTP;
+using BelveNex.Plugins.Network.AS2;
+using SecureBlackbox;
+
+namespace BelveNex.Plugins.Network.Constructs
+{
+    /// <summary>
+    /// Form values read by AutoFill. All three start as empty strings, so none of them is null.
+    /// </summary>
+    public class AutoFillConstruct
+    {
+        #region Properties
+
+        public String Method { get; set; }
+        public string Action { get; set; }
+        public string QueryString { get; set; }
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Empty defaults are what callers get back when reading or parsing fails.
+        /// </summary>
+        public AutoFillConstruct()
+        {
+            Method = string.Empty;
+            Action = string.Empty;
+            QueryString = string.Empty;
+        }
+
+        #endregion
+    }
+}

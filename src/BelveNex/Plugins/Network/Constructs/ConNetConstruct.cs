@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+using NDde.Client;
+using BelveNex.Plugins.Network.Actions;
+
+namespace BelveNex.Plugins.Network.Constructs
+{
+    /// <summary>
+    /// A plain holder for dial-up connection options. The redial values are kept as strings, so any
+    /// parsing happens where they are used.
+    /// </summary>
+    public class ConNetConstruct
+    {
+        private CTNConnTypes connType;
+        public CTNConnTypes ConnType
+        {
+            get { return connType; }
+            set { connType = value; }
+        }
+
+        private bool brs;
+        public bool bRedialSet
+        {
+            get { return brs; }
+            set { brs = value; }
+        }
+
+        private TimeUnit wt;
+        public TimeUnit WaitType
+        {
+            get { return wt; }
+            set { wt = value; }
+        }
+
+        private string rf;
+        public string RedialFreq
+        {
+            get { return rf; }
+            set { rf = value; }
+        }
+
+        private string num;
+        public string Number
+        {
+            get { return num; }
+            set { num = value; }
+        }
+
+        private string un;
+        public string UserName
+        {
+            get { return un; }
+            set { un = value; }
+        }
+
+        private string pwd;
+        public string Password
+        {
+            get { return pwd; }
+            set { pwd = value; }
+        }
+
+        private string rt;
+        public string RedialTime
+        {
+            get { return rt; }
+            set { rt = value; }
+        }
+
+        private string entry;
+        public string Entry
+        {
+            get { return entry; }
+            set { entry = value; }
+        }
+
+        private DisconnectType discType;
+        public DisconnectType DiscType
+        {
+            get { return discType; }
+            set { discType = value; }
+        }
+
+        /// <summary>
+        /// A list of raw handles. This class only holds them and does not release them.
+        /// </summary>
+        private List<System.IntPtr> connList;
+        public List<System.IntPtr> hrasconn
+        {
+            get { return connList; }
+            set { connList = value; }
+        }
+
+        private ObservableCollection<string> entries;
+        public ObservableCollection<string> EntryList
+        {
+            get { return entries; }
+            set { entries = value; }
+        }
+
+        /// <summary>
+        /// Both lists start out empty rather than null, so callers can add to them at once.
+        /// Assigning null through the setters undoes this.
+        /// </summary>
+        public ConNetConstruct()
+        {
+            hrasconn = new List<System.IntPtr>();
+
+            EntryList = new ObservableCollection<string>();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using BelveNex.Utilities;
+using SecureBlackbox;
+
+namespace BelveNex.Plugins.Network.Data
+{
+    /// <summary>
+    /// A header entry. It adds nothing to the name and value it inherits.
+    /// </summary>
+    [SerializableClass]
+    public class Header : NameValueData
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+using BelveNex.Utilities;
+using SecureBlackbox;
+
+namespace BelveNex.Plugins.Network.Data
+{
+    /// <summary>
+    /// Base for name/value entries such as headers, fields and cookies.
+    /// </summary>
+    [SerializableClass]
+    public class NameValueData
+    {
+        #region Properties
+
+        [SerializableProperty]
+        public string Name { get; set; }
+
+        [SerializableProperty]
+        public string Value { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using BelveNex.Plugins.Network.Binders.Http;
+using BelveNex.Resources.Plugins.Network;
+using SBASCommon;
+using SBUtils;
+using SBX509;
+using System.Net.Sockets;
+using BelveNex.Plugins.Network.Actions;
+
+namespace BelveNex.Plugins.Network
+{
+    public class Utilities
+    {
+        public static void GetHttpClientString(HttpControlBinder binder, StringBuilder builder)
+        {
+            if (binder.Authentication != AuthenticationType.None)
+            {
+                builder.AppendFormat(R.ActivitySDHttp_Auth,
+                                        binder.Authentication,
+                                        binder.Username);
+            }
+            if (!String.IsNullOrEmpty(binder.Certificate))
+                builder.AppendFormat(R.ActivitySDHttp_Certificate, binder.Certificate);
+            if (binder.IgnoreInvalidCertificate)
+                builder.Append(R.ActivitySDHttp_IgnoreCert);
+            if (binder.Version != HttpVersion.HTTP11)
+            {
+                builder.AppendFormat(R.ActivitySDHttp_Version, binder.Version);
+            }
+            if (!String.IsNullOrEmpty(binder.ContentType))
+                builder.AppendFormat(R.ActivitySDHttp_ContentType, binder.ContentType);
+            if (!String.IsNullOrEmpty(binder.UserAgent))
+                builder.AppendFormat(R.ActivitySDHttp_UserAgent, binder.UserAgent);
+            if (!String.IsNullOrEmpty(binder.Timeout))
+            {
+                builder.AppendFormat(R.ActivitySDHttp_Timeout, binder.Timeout, binder.Measure);
+            }
+            builder.AppendFormat(R.ActivitySDHttp_CookieFilter, binder.Cookie);
+            if (binder.Cookie != CookieFilter.Block)
+            {
+                builder.AppendFormat(R.ActivitySDHttp_CookieFile, binder.CookieFile);
+                if (binder.OverwriteCookieFile)
+                    builder.Append(R.ActivitySDHttp_OverwriteCookie);
+            }
+            if ((binder.ProxyType != ProxyType.Browser) && (binder.ProxyType != ProxyType.None))
+            {
+                builder.AppendFormat(R.ActivitySDHttp_Proxy, binder.ProxyServer, binder.ProxyType, binder.RProxyPort);
+                if (!String.IsNullOrWhiteSpace(binder.ProxyUsername))
+                {
+                    builder.AppendFormat(R.ActivitySDHttp_ProxyUser, binder.ProxyUsername);
+                }
+            }
+        }
+
+        public static IEnumerable<String> GetHeaderEncodings()
+        {
+            foreach (string s in Enum.GetNames(typeof(TSBASHeaderTransferEncoding)))
+            {
+                yield return s.Replace("hte", String.Empty);
+            }
+        }
+
+        public static IEnumerable<String> GetDataEncodings()
+        {
+            foreach (string s in Enum.GetNames(typeof(TSBASDataTransferEncoding)))
+            {
+                yield return s.Replace("dte", String.Empty);
+            }
+        }
+
+        public static IEnumerable<String> GetDigestAlgorithms()
+        {
+            foreach (string s in Enum.GetNames(typeof(TSBASSignatureDigestAlgorithm)))
+            {
+                yield return s.Replace("sda", String.Empty);
+            }
+        }
+
+        public static IEnumerable<String> GetEncryptionEncodings()
+        {
+            foreach (string s in Enum.GetNames(typeof(TSBASEncryptionTransferEncoding)))
+            {
+                yield return s.Replace("dte", String.Empty);
+            }
+        }
+        public static IEnumerable<String> GetSignEncodings()
+        {
+            foreach (string s in Enum.GetNames(typeof(TSBASSignatureTransferEncoding)))
+            {
+                yield return s.Replace("dte", String.Empty);
+            }
+        }
+
+        public static void CheckPort(int port)
+        {
+            using (TcpClient tcpClient = new TcpClient())
+            {
+                var result = tcpClient.BeginConnect("www.portcheck.example", port, null, null);
+
+                var waitHandle = result.AsyncWaitHandle;
+
+                try
+                {
+                    if (!result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(1), false))
+                    {
+                        tcpClient.Close();
+                    }
+
+                    tcpClient.EndConnect(result);
+                }
+                catch (SocketException s)
+                {
+                    if (s.ErrorCode == 10013)
+                        throw new ActivityException(SendIMError.PortMustAllowed, R.ErrorPortMustAllowed_f, port);
+                }
+                catch { } // refused
+                finally
+                {
+                    waitHandle.Close();
+                }
+            }
+        }
+
+        public static void CheckServicePort(IMServiceType serviceType)
+        {
+            if (serviceType == IMServiceType.GoogleTalk)
+            {
+                CheckPort(5222);
+                CheckPort(5223);
+            }
+            else if (serviceType == IMServiceType.AIM)
+            {
+                CheckPort(5190);
+            }
+            else if (serviceType == IMServiceType.ICQ)
+            {
+                CheckPort(5190);
+            }
+            else if (serviceType == IMServiceType.YahooMessenger)
+            {
+                CheckPort(5050);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Synoren.IM.ICQ
+{
+	public enum ICQStatus
+	{
+		icqOffline = 0,
+		icqOnline = 1,
+		icqAway = 2,
+		icqBusy = 3,
+	}
+}

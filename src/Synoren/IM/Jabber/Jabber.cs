@@ -1,0 +1,34 @@
+using System.Net.Sockets;
+using SecureBlackbox.OpenSSL;
+using SecureBlackbox.X509;
+using SecureBlackbox.Base;
+using jabber.protocol.stream;
+using jabber.protocol;
+using Sbx.SAS.Sasl.Crypto;
+using System.Security.Cryptography;
+using System.Web;
+using Sbx.SAS.Sasl.Utils;
+using System.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml.Serialization;
+using Synoren.IM.Jabber;
+
+namespace Synoren.IM.Jabber
+{
+	public enum JabberAuthMethod
+	{
+		jamPlain = 0,
+		jamMD5 = 1,
+		jamNTLM = 2,
+		jamXGoogleToken = 3,
+	}
+
+	public enum JabberStatus
+	{
+		jsOffline = 0,
+		jsAway = 1,
+		jsOnline = 2,
+		jsCustom = 3,
+		jsInvisible = 4,
+	}
+}

@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+using SecureBlackbox.Base;
+using SBWebBrowser;
+
+namespace Synoren.IM.Skype
+{
+}

@@ -1,0 +1,8 @@
+namespace Synoren.IM.Yahoo
+{
+	public enum YMFileSessionMethod
+	{
+		fstSend=0,
+		fstReceive=1,
+	}
+}

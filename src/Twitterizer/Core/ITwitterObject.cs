@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Twitterizer.Core
+{
+    public interface ITwitterObject
+    {
+        Dictionary<string, string> Annotations { get; set; }
+    }
+}

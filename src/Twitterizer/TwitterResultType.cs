@@ -1,0 +1,12 @@
+namespace Twitterizer
+{
+    /// <summary>
+    /// Result type options
+    /// </summary>
+    public enum TwitterResultType
+    {
+        Mixed,
+        Recent,
+        Popular
+    }
+}

@@ -1,0 +1,7 @@
+namespace jabber.protocol
+{
+	public interface IPacketTypes
+	{
+		QnameType[] Types { get; }
+	}
+}

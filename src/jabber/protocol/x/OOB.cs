@@ -1,0 +1,8 @@
+using jabber;
+using jabber.protocol;
+using jabber.protocol.iq;
+using jabber.connection;
+
+namespace jabber.protocol.x
+{
+}
