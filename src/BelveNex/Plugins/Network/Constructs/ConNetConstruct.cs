@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-using NDde.Client;
 using BelveNex.Plugins.Network.Actions;
 
 namespace BelveNex.Plugins.Network.Constructs

@@ -1,4 +1,3 @@
-using NDde.Client;
 
 namespace BelveNex.Plugins.Network.Constructs
 {

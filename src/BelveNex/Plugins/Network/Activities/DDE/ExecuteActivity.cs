@@ -4,7 +4,6 @@ namespace BelveNex.Plugins.Network.Activities.DDE
     using System.Text;
     using BelveNex.Plugins.Network.Actions;
     using BelveNex.Plugins.Network.Binders.DDE;
-    using BelveNex.Plugins.Network.Binders.SendIM;
     using PluginResources = BelveNex.Resources.Plugins.Network;
 
     [Activity(Id = "execute", BelongsTo = typeof(DDEAction), BinderType = typeof(ExecuteBinder))]

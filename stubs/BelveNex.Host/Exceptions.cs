@@ -1,0 +1,57 @@
+// Stand-in for the BelveNex host SDK: the errors a step declares and raises.
+using System;
+
+namespace BelveNex.Plugins
+{
+    public class BelveNexException : Exception
+    {
+        public BelveNexException(string message) : base(message)
+        {
+        }
+    }
+
+    /// <summary>An error of an activity, with its numbered code.</summary>
+    public class ActivityException : BelveNexException
+    {
+        public ActivityException(IConvertible code, string message) : base(message)
+        {
+            Code = code;
+        }
+
+        public ActivityException(IConvertible code, string format, params object[] args)
+            : this(code, string.Format(format, args))
+        {
+        }
+
+        public IConvertible Code { get; private set; }
+    }
+
+    public class MissingRequiredParameterException : BelveNexException
+    {
+        public MissingRequiredParameterException() : base("A required parameter is missing.")
+        {
+        }
+
+        public MissingRequiredParameterException(string parameter)
+            : base(string.Format("The required parameter {0} is missing.", parameter))
+        {
+        }
+    }
+}
+
+namespace BelveNex.Common
+{
+    public class EncryptionException : Exception
+    {
+        public EncryptionException(Exception inner) : base("The value could not be encrypted.", inner)
+        {
+        }
+    }
+
+    public class DecryptionException : Exception
+    {
+        public DecryptionException(Exception inner) : base("The value could not be decrypted.", inner)
+        {
+        }
+    }
+}
