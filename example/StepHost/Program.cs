@@ -66,13 +66,18 @@ namespace StepHost
                 actionType = Attr<ActivityAttribute>(legacy).BelongsTo;
             }
 
-            var step = new Step { Action = (ActionInfo)Create(actionType), Tag = Attr<ActionAttribute>(actionType).Tag };
+            ActionInfo action = (ActionInfo)Create(actionType);
             Version v = savedBy ?? Current;
-            string upgraded = step.Action.UpgradeAML(line, v.Major, v.Minor, Math.Max(v.Build, 0));
+            string upgraded = action.UpgradeAML(line, v.Major, v.Minor, Math.Max(v.Build, 0));
             if (!string.IsNullOrEmpty(upgraded))
                 p = AmlParam.Parse(upgraded);
+            return Load(action, FindActivity(action, actionType, p), p);
+        }
 
-            Type activityType = FindActivity(step, actionType, p);
+        /// <summary>Creates the activity and its binder for an action and loads the step into them.</summary>
+        public static Step Load(ActionInfo action, Type activityType, AmlParam p)
+        {
+            var step = new Step { Action = action, Tag = Attr<ActionAttribute>(Attr<ActivityAttribute>(activityType).BelongsTo).Tag };
             step.Id = Attr<ActivityAttribute>(activityType).Id;
             step.Activity = (ActivityInfo)Create(activityType);
             step.Binder = (GenericBinder)Create(Attr<ActivityAttribute>(activityType).BinderType);
@@ -81,29 +86,30 @@ namespace StepHost
             return step;
         }
 
-        private static Type FindActivity(Step step, Type actionType, AmlParam p)
+        private static Type FindActivity(ActionInfo action, Type actionType, AmlParam p)
         {
-            List<Type> activities = step.Action.ActivityOrder
+            string tag = Attr<ActionAttribute>(actionType).Tag;
+            List<Type> activities = action.ActivityOrder
                 .Concat(PluginTypes.Where(t => Attr<ActivityAttribute>(t) != null && Attr<ActivityAttribute>(t).BelongsTo == actionType))
                 .Distinct().ToList();
-            if (Same(p.Tag, step.Tag) && p.Has("ACTIVITY"))
+            if (Same(p.Tag, tag) && p.Has("ACTIVITY"))
             {
                 Type found = activities.FirstOrDefault(t => Same(Attr<ActivityAttribute>(t).Id, p.GetString("ACTIVITY")));
                 if (found == null)
-                    throw new InvalidOperationException(string.Format("The action \"{0}\" has no activity \"{1}\".", step.Tag, p.GetString("ACTIVITY")));
+                    throw new InvalidOperationException(string.Format("The action \"{0}\" has no activity \"{1}\".", tag, p.GetString("ACTIVITY")));
                 return found;
             }
 
             // An old line: its tag and the value of the selector attribute name the activity.
             List<Type> legacy = activities.Where(t => Attr<LegacyActivityAttribute>(t) != null
-                && Same(Attr<LegacyActivityAttribute>(t).ActionTag ?? step.Tag, p.Tag)).ToList();
+                && Same(Attr<LegacyActivityAttribute>(t).ActionTag ?? tag, p.Tag)).ToList();
             Type selected = legacy.FirstOrDefault(t => Attr<LegacyActivityAttribute>(t).Selector != null
                 && Same(p.GetString(Attr<LegacyActivityAttribute>(t).Selector), Attr<ActivityAttribute>(t).Id));
             selected = selected ?? legacy.FirstOrDefault();
-            if (selected == null && Same(p.Tag, step.Tag))
+            if (selected == null && Same(p.Tag, tag))
                 selected = Attr<ActionAttribute>(actionType).DefaultActivity;
             if (selected == null)
-                throw new InvalidOperationException(string.Format("No activity of \"{0}\" takes the line {1}.", step.Tag, p));
+                throw new InvalidOperationException(string.Format("No activity of \"{0}\" takes the line {1}.", tag, p));
             return selected;
         }
 

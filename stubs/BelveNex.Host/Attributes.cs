@@ -40,6 +40,15 @@ namespace BelveNex.Plugins
         public string KeywordsResource { get; set; }
         public string CategoryResource { get; set; }
         public int HelpId { get; set; }
+        public bool CreatesSession { get; set; }
+        public ActivityTrait Traits { get; set; }
+    }
+
+    [Flags]
+    public enum ActivityTrait
+    {
+        None = 0,
+        CreatesSession = 1,
     }
 
     /// <summary>
@@ -60,5 +69,18 @@ namespace BelveNex.Plugins
         public Type ResourceClass { get; set; }
         public string Parameter { get; set; }
         public string LabelResource { get; set; }
+    }
+
+    public static class EnumLabels
+    {
+        /// <summary>The label of an enum member: its LabelResource text, else its member name.</summary>
+        public static string GetLabel(this Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var markup = field == null ? null : (EnumMarkupAttribute)Attribute.GetCustomAttribute(field, typeof(EnumMarkupAttribute));
+            if (markup == null || markup.LabelResource == null)
+                return value.ToString();
+            return ResourceLookup.GetString(markup.ResourceClass, markup.LabelResource);
+        }
     }
 }

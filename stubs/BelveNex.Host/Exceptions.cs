@@ -37,6 +37,34 @@ namespace BelveNex.Plugins
         {
         }
     }
+
+    public class ActionNotSupportedException : BelveNexException
+    {
+        public ActionNotSupportedException() : base("The action is not supported.")
+        {
+        }
+    }
+
+    public class VariableNotFoundException : BelveNexException
+    {
+        public VariableNotFoundException() : base("A variable was not found.")
+        {
+        }
+    }
+
+    public class VariableUpdateException : BelveNexException
+    {
+        public VariableUpdateException() : base("A variable could not be updated.")
+        {
+        }
+    }
+
+    public class DatasetPopulationException : BelveNexException
+    {
+        public DatasetPopulationException() : base("A dataset could not be populated.")
+        {
+        }
+    }
 }
 
 namespace BelveNex.Common
