@@ -1,5 +1,7 @@
 // Stand-in for the BelveNex host: the context a step is loaded, saved and run in. Secrets
-// are encrypted with AES under a key made from the action's CryptPassphrase.
+// are encrypted with AES under a key made from the action's CryptPassphrase and stored as
+// "{AES}" and Base64. A value without that mark was typed as it stands and is read so; an
+// empty value stays empty.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -11,6 +13,8 @@ namespace BelveNex.Core
 {
     public class HostContext : IRuntimeContext
     {
+        private const string Mark = "{AES}";
+
         private static readonly byte[] Salt = Encoding.UTF8.GetBytes("BelveNex.Host");
 
         public HostContext(ActionInfo action, ActivityInfo activity)
@@ -47,12 +51,14 @@ namespace BelveNex.Core
 
         public string Encrypt(string value)
         {
+            if (string.IsNullOrEmpty(value))
+                return value;
             try
             {
                 using (SymmetricAlgorithm aes = CreateCipher())
                 {
                     byte[] plain = Encoding.UTF8.GetBytes(value);
-                    return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
+                    return Mark + Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
                 }
             }
             catch (Exception e)
@@ -63,11 +69,13 @@ namespace BelveNex.Core
 
         public string Decrypt(string value)
         {
+            if (value == null || !value.StartsWith(Mark, StringComparison.Ordinal))
+                return value;
             try
             {
                 using (SymmetricAlgorithm aes = CreateCipher())
                 {
-                    byte[] cipher = Convert.FromBase64String(value);
+                    byte[] cipher = Convert.FromBase64String(value.Substring(Mark.Length));
                     return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(cipher, 0, cipher.Length));
                 }
             }

@@ -72,7 +72,7 @@ namespace Network.Tests
         [Fact]
         public void UnreadablePasswordLoadsEmpty()
         {
-            var binder = (ConnectBinder)Host.Open("<AMNETWORK ACTIVITY=\"connect_phone_book\" CONNECTION=\"manual\" PASSWORD=\"plain\" />").Binder;
+            var binder = (ConnectBinder)Host.Open("<AMNETWORK ACTIVITY=\"connect_phone_book\" CONNECTION=\"manual\" PASSWORD=\"{AES}plain\" />").Binder;
             Assert.Equal("", binder.Password);
         }
 
