@@ -2,7 +2,6 @@ using System.Net.Sockets;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
-using SecureBlackbox.Base;
 
 namespace Synoren.IM.AIM
 {

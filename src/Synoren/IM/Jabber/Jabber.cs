@@ -1,13 +1,7 @@
 using System.Net.Sockets;
-using SecureBlackbox.OpenSSL;
-using SecureBlackbox.X509;
-using SecureBlackbox.Base;
-using jabber.protocol.stream;
 using jabber.protocol;
-using Sbx.SAS.Sasl.Crypto;
 using System.Security.Cryptography;
 using System.Web;
-using Sbx.SAS.Sasl.Utils;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Collections;
 using System.Globalization;
 using System.Web;
-using Synoren.PowerCode;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,6 +1,3 @@
-using System.Windows.Forms;
-using SecureBlackbox.Base;
-using SBWebBrowser;
 
 namespace Synoren.IM.Skype
 {

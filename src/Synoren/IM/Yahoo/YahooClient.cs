@@ -56,7 +56,7 @@ namespace Synoren.IM.Yahoo
     #endregion
 
     #region YAHOO_VAR
-    public int Status = IMStatus.YAHOO_STATUS_AVAILABLE;   //the status of self
+    public int Status = YahooStatus.YAHOO_STATUS_AVAILABLE;   //the status of self
     private Hashtable fileSessions = new Hashtable();   //file session hashtable
     private int sessionId = 0;             //session id
     #endregion
@@ -259,8 +259,8 @@ namespace Synoren.IM.Yahoo
       if (this.BuddyList.ContainsKey(buddy))
       {
         YahooBuddy yb = (YahooBuddy)this.BuddyList[buddy];
-        if ((yb.Status != IMStatus.YAHOO_STATUS_OFFLINE)
-          && (yb.Status != IMStatus.YAHOO_STATUS_INVISIBLE)) sendMessageInline(buddy, message);
+        if ((yb.Status != YahooStatus.YAHOO_STATUS_OFFLINE)
+          && (yb.Status != YahooStatus.YAHOO_STATUS_INVISIBLE)) sendMessageInline(buddy, message);
       }
     }
 
@@ -270,10 +270,10 @@ namespace Synoren.IM.Yahoo
       YahooPacket yp = new YahooPacket();
       yp.SessionId = this.sessionId;
       YahooPacketPayloadItem ypi = null;
-      if (status == IMStatus.YAHOO_STATUS_INVISIBLE)
+      if (status == YahooStatus.YAHOO_STATUS_INVISIBLE)
       {
         yp.Service = 197;
-        yp.Status = IMStatus.YAHOO_STATUS_AVAILABLE;
+        yp.Status = YahooStatus.YAHOO_STATUS_AVAILABLE;
         ypi = new YahooPacketPayloadItem();
         ypi.Key = "13";
         ypi.Value = System.Text.Encoding.Default.GetBytes("2");
@@ -283,7 +283,7 @@ namespace Synoren.IM.Yahoo
       else
       {
         yp.Service = 198;
-        yp.Status = IMStatus.YAHOO_STATUS_AVAILABLE;
+        yp.Status = YahooStatus.YAHOO_STATUS_AVAILABLE;
         ypi = new YahooPacketPayloadItem();
         ypi.Key = "10";
         ypi.Value = System.Text.Encoding.Default.GetBytes(Convert.ToString(status));
@@ -296,7 +296,7 @@ namespace Synoren.IM.Yahoo
         ypi.Key = "97";
         ypi.Value = System.Text.Encoding.UTF8.GetBytes("1");
         yp.Payload.Add(ypi);
-        if (status == IMStatus.YAHOO_STATUS_CUSTOM)
+        if (status == YahooStatus.YAHOO_STATUS_CUSTOM)
         {
           ypi = new YahooPacketPayloadItem();
           ypi.Key = "47";
@@ -331,7 +331,7 @@ namespace Synoren.IM.Yahoo
         yb = (YahooBuddy)this.BuddyList[buddy];
         yp.Status = yb.Status;//send it when buddy is online
       }
-      else yp.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+      else yp.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
       YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
       ypi.Key = "1";
       ypi.Value = System.Text.Encoding.Default.GetBytes(this.Account);
@@ -370,7 +370,7 @@ namespace Synoren.IM.Yahoo
       {
         YMFileSession fs = new YMFileSession();
         YahooBuddy yb = (YahooBuddy)this.BuddyList[buddy];
-        if (yb.Status != IMStatus.YAHOO_STATUS_OFFLINE)
+        if (yb.Status != YahooStatus.YAHOO_STATUS_OFFLINE)
         {
           fs.SessionId = yahoo_xfer_new_xfer_id();
           fs.Filename = filename;
@@ -391,7 +391,7 @@ namespace Synoren.IM.Yahoo
           {
             yp.Status = yb.Status;//send it when buddy is online
           }
-          else yp.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+          else yp.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
           YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
           ypi.Key = "1";
           ypi.Value = System.Text.Encoding.UTF8.GetBytes(this.Account);
@@ -636,7 +636,7 @@ namespace Synoren.IM.Yahoo
               YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
               typ.Status = yb.Status;//send it when buddy is online
             }
-            else typ.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+            else typ.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
             YahooPacketPayloadItem typi = new YahooPacketPayloadItem();
             typi.Key = "1";
             typi.Value = System.Text.Encoding.UTF8.GetBytes(this.Account);
@@ -703,7 +703,7 @@ namespace Synoren.IM.Yahoo
                 YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
                 typ.Status = yb.Status;//send it when buddy is online
               }
-              else typ.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+              else typ.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
               YahooPacketPayloadItem tix = new YahooPacketPayloadItem();
               tix.Key = "1";
               tix.Value = System.Text.Encoding.UTF8.GetBytes(this.Account);
@@ -731,7 +731,7 @@ namespace Synoren.IM.Yahoo
                 YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
                 typ.Status = yb.Status;//send it when buddy is online
               }
-              else typ.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+              else typ.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
               YahooPacketPayloadItem tix = new YahooPacketPayloadItem();
               tix.Key = "1";
               tix.Value = System.Text.Encoding.UTF8.GetBytes(this.Account);
@@ -837,7 +837,7 @@ namespace Synoren.IM.Yahoo
           YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
           typi.Status = yb.Status;//send it when buddy is online
         }
-        else typi.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+        else typi.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
 
         YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
         ypi.Key = "1";
@@ -1354,7 +1354,7 @@ namespace Synoren.IM.Yahoo
                 this.GroupList.Clear();
                 this.BuddyList.Clear();
                 this.Logined = false;
-                this.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+                this.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
                 this.FireOnStatusChanged(this, new EventArgs());
                 this.FireOnLogout(this, new EventArgs());
               }
@@ -1364,7 +1364,7 @@ namespace Synoren.IM.Yahoo
               if (this.BuddyList.ContainsKey(System.Text.Encoding.Default.GetString(ypi.Value, 0, ypi.Value.Length)))
               {
                 YahooBuddy yb = (YahooBuddy)this.BuddyList[System.Text.Encoding.Default.GetString(ypi.Value, 0, ypi.Value.Length)];
-                yb.Status = IMStatus.YAHOO_STATUS_OFFLINE;
+                yb.Status = YahooStatus.YAHOO_STATUS_OFFLINE;
                 this.FireOnBuddyStatusChanged(this, yb.Account);
               }
             }
@@ -1392,7 +1392,7 @@ namespace Synoren.IM.Yahoo
                   int buddyStatus;
                   if (!int.TryParse(System.Text.Encoding.Default.GetString(ypi2.Value, 0, ypi2.Value.Length), out buddyStatus)) break;
                   yb.Status = buddyStatus;
-                  if (yb.Status == IMStatus.YAHOO_STATUS_CUSTOM)
+                  if (yb.Status == YahooStatus.YAHOO_STATUS_CUSTOM)
                   {
                     for (int k = j; k < yp.Payload.Count; k++)
                     {

@@ -13,9 +13,8 @@ namespace BelveNex.Plugins.Network.Actions
     {
         public override string CryptPassphrase
         {
-            // Shares the passphrase with the binder, so the action and its binder encrypt values
-            // the same way.
-            get { return SendIMBinder.IMPassPhrase; }
+            // The IM passphrase of Parameters; the binder encrypts through the context, which uses it.
+            get { return Parameters.IMPassPhrase; }
         }
 
         public override void DeclareExceptions(IList<BelveNexException> exceptions)

@@ -23,8 +23,10 @@ namespace BelveNex.Resources.Plugins.Network
 
         public static string ActionDescriptionDDE1 { get { return ResourceManager.GetString("ActionDescriptionDDE1", Culture); } }
         public static string ActionDescriptionNetwork1 { get { return ResourceManager.GetString("ActionDescriptionNetwork1", Culture); } }
+        public static string ActionDescriptionSendIM1 { get { return ResourceManager.GetString("ActionDescriptionSendIM1", Culture); } }
         public static string ActionTitleDDE { get { return ResourceManager.GetString("ActionTitleDDE", Culture); } }
         public static string ActionTitleNetwork { get { return ResourceManager.GetString("ActionTitleNetwork", Culture); } }
+        public static string ActionTitleSendIM { get { return ResourceManager.GetString("ActionTitleSendIM", Culture); } }
         public static string ActivityLabelDDEExecute { get { return ResourceManager.GetString("ActivityLabelDDEExecute", Culture); } }
         public static string ActivityLabelDDEPoke { get { return ResourceManager.GetString("ActivityLabelDDEPoke", Culture); } }
         public static string ActivityLabelDDERequest { get { return ResourceManager.GetString("ActivityLabelDDERequest", Culture); } }
@@ -33,6 +35,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityLabelNetworkDisconnectNetworkDrive { get { return ResourceManager.GetString("ActivityLabelNetworkDisconnectNetworkDrive", Culture); } }
         public static string ActivityLabelNetworkMapNetworkDrive { get { return ResourceManager.GetString("ActivityLabelNetworkMapNetworkDrive", Culture); } }
         public static string ActivityLabelNetworkPing { get { return ResourceManager.GetString("ActivityLabelNetworkPing", Culture); } }
+        public static string ActivityLabelPingSend { get { return ResourceManager.GetString("ActivityLabelPingSend", Culture); } }
         public static string ActivitySDDDEExecute { get { return ResourceManager.GetString("ActivitySDDDEExecute", Culture); } }
         public static string ActivitySDDDEPoke { get { return ResourceManager.GetString("ActivitySDDDEPoke", Culture); } }
         public static string ActivitySDDDERequest { get { return ResourceManager.GetString("ActivitySDDDERequest", Culture); } }
@@ -44,6 +47,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivitySDNetworkDisconnect { get { return ResourceManager.GetString("ActivitySDNetworkDisconnect", Culture); } }
         public static string ActivitySDNetworkPing { get { return ResourceManager.GetString("ActivitySDNetworkPing", Culture); } }
         public static string ActivitySDNetworkPingTimeOut { get { return ResourceManager.GetString("ActivitySDNetworkPingTimeOut", Culture); } }
+        public static string ActivitySDSendIMSend { get { return ResourceManager.GetString("ActivitySDSendIMSend", Culture); } }
         public static string ActivityTitleDDEExecute { get { return ResourceManager.GetString("ActivityTitleDDEExecute", Culture); } }
         public static string ActivityTitleDDEPoke { get { return ResourceManager.GetString("ActivityTitleDDEPoke", Culture); } }
         public static string ActivityTitleDDERequest { get { return ResourceManager.GetString("ActivityTitleDDERequest", Culture); } }
@@ -52,6 +56,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityTitleNetworkDisconnectNetworkDrive { get { return ResourceManager.GetString("ActivityTitleNetworkDisconnectNetworkDrive", Culture); } }
         public static string ActivityTitleNetworkMapNetworkDrive { get { return ResourceManager.GetString("ActivityTitleNetworkMapNetworkDrive", Culture); } }
         public static string ActivityTitleNetworkPing { get { return ResourceManager.GetString("ActivityTitleNetworkPing", Culture); } }
+        public static string ActivityTitlePingSend { get { return ResourceManager.GetString("ActivityTitlePingSend", Culture); } }
         public static string EnumLabelAIM { get { return ResourceManager.GetString("EnumLabelAIM", Culture); } }
         public static string EnumLabelGoogleTalk { get { return ResourceManager.GetString("EnumLabelGoogleTalk", Culture); } }
         public static string EnumLabelICQ { get { return ResourceManager.GetString("EnumLabelICQ", Culture); } }
@@ -109,6 +114,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorPhonebookNotLoaded { get { return ResourceManager.GetString("ErrorPhonebookNotLoaded", Culture); } }
         public static string ErrorPhonebookNotOpen { get { return ResourceManager.GetString("ErrorPhonebookNotOpen", Culture); } }
         public static string ErrorPokeData { get { return ResourceManager.GetString("ErrorPokeData", Culture); } }
+        public static string ErrorPortMustAllowed { get { return ResourceManager.GetString("ErrorPortMustAllowed", Culture); } }
         public static string ErrorQueryFail { get { return ResourceManager.GetString("ErrorQueryFail", Culture); } }
         public static string ErrorRASNotInitialized { get { return ResourceManager.GetString("ErrorRASNotInitialized", Culture); } }
         public static string ErrorRegisterAccountFail { get { return ResourceManager.GetString("ErrorRegisterAccountFail", Culture); } }
@@ -116,6 +122,8 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorRequestData { get { return ResourceManager.GetString("ErrorRequestData", Culture); } }
         public static string ErrorRetrievingToken { get { return ResourceManager.GetString("ErrorRetrievingToken", Culture); } }
         public static string ErrorSearchFail { get { return ResourceManager.GetString("ErrorSearchFail", Culture); } }
+        public static string ErrorSendIMAccountIsNotKnow { get { return ResourceManager.GetString("ErrorSendIMAccountIsNotKnow", Culture); } }
+        public static string ErrorSendIMSendMessageError { get { return ResourceManager.GetString("ErrorSendIMSendMessageError", Culture); } }
         public static string ErrorUnexpected { get { return ResourceManager.GetString("ErrorUnexpected", Culture); } }
         public static string ErrorUpdateStatus { get { return ResourceManager.GetString("ErrorUpdateStatus", Culture); } }
         public static string ErrorUploadPhoto { get { return ResourceManager.GetString("ErrorUploadPhoto", Culture); } }
@@ -131,6 +139,8 @@ namespace BelveNex.Resources.Plugins.Network
         public static string KeywordsNetworkConnect { get { return ResourceManager.GetString("KeywordsNetworkConnect", Culture); } }
         public static string KeywordsNetworkDisconnect { get { return ResourceManager.GetString("KeywordsNetworkDisconnect", Culture); } }
         public static string KeywordsPing { get { return ResourceManager.GetString("KeywordsPing", Culture); } }
+        public static string KeywordsPingAction { get { return ResourceManager.GetString("KeywordsPingAction", Culture); } }
+        public static string KeywordsSendIM { get { return ResourceManager.GetString("KeywordsSendIM", Culture); } }
         public static string PluginGroup { get { return ResourceManager.GetString("PluginGroup", Culture); } }
     }
 }
