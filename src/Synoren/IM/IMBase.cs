@@ -14,6 +14,7 @@ namespace Synoren.IM
     public class IMBase
     {
         public bool Logined = false;
+        public bool auto_login = false;
         public Hashtable BuddyList = new Hashtable();
         public Hashtable GroupList = new Hashtable();
         protected ClientSocket socket = new ClientSocket();
