@@ -1,0 +1,69 @@
+using System.Linq;
+using BelveNex.Common;
+using BelveNex.Plugins;
+using BelveNex.Plugins.Network.Actions;
+using BelveNex.Plugins.Network.Binders.SendIM;
+using StepHost;
+using Xunit;
+
+namespace Network.Tests
+{
+    public class SendIMTests
+    {
+        // "p" encrypted under the IM passphrase ("StaticPlugin"), as a step saved before holds it.
+        const string Secret = "uvk3rAOeSkkHNKm+tazU8w==";
+
+        static string Line(string attrs)
+        {
+            return "<AMSENDIM ACTIVITY=\"sendim\" " + attrs + " USERNAME=\"a\" PASSWORD=\"" + Secret + "\" TO=\"b,c\" MESSAGE=\"hi\" />";
+        }
+
+        [Fact]
+        public void SendLoadsDescribesAndSaves()
+        {
+            string line = Line("SERVICE=\"google\"");
+            Step step = Host.Open(line);
+            Assert.Equal("p", ((SendIMBinder)step.Binder).Password);
+            Assert.Equal("Send instant message \"hi\" to \"b,c\" using GoogleTalk.", Host.Describe(step));
+            Assert.Equal(new[] { 28051, 28057, 28052 },
+                Host.Errors(step).OfType<ActivityException>().Select(e => System.Convert.ToInt32(e.Code)));
+            Assert.Equal(line, Host.Save(step));
+        }
+
+        [Fact]
+        public void PlainPasswordIsNotLoaded()
+        {
+            Assert.Throws<DecryptionException>(() => Host.Open("<AMSENDIM PASSWORD=\"p\" />"));
+        }
+
+        [Theory]
+        [InlineData("yahoo", IMServiceType.YahooMessenger, "yahoo")]
+        [InlineData("aim", IMServiceType.AIM, "aim")]
+        [InlineData("google", IMServiceType.GoogleTalk, "google")]
+        [InlineData("icq", IMServiceType.ICQ, "icq")]
+        [InlineData("Google", IMServiceType.YahooMessenger, "yahoo")]
+        [InlineData("msn", IMServiceType.YahooMessenger, "yahoo")]
+        public void ServiceNames(string service, IMServiceType expected, string saved)
+        {
+            Step step = Host.Open(Line("SERVICE=\"" + service + "\""));
+            Assert.Equal(expected, ((SendIMBinder)step.Binder).ServiceType);
+            Assert.Equal(saved, AmlParam.Parse(Host.Save(step)).GetString("SERVICE"));
+        }
+
+        [Theory]
+        [InlineData("", "5", true, null, null)]
+        [InlineData("DELAY=\"5\" CHECKPORT=\"false\"", "5", false, null, "false")]
+        [InlineData("DELAY=\"\" CHECKPORT=\"true\"", "", true, null, null)]
+        [InlineData("DELAY=\"10\"", "10", true, "10", null)]
+        public void DelayAndCheckPortDefaultsAreLeftOut(string attrs, string delay, bool checkPort, string savedDelay, string savedCheckPort)
+        {
+            Step step = Host.Open(Line(attrs));
+            var binder = (SendIMBinder)step.Binder;
+            Assert.Equal(delay, binder.Delay);
+            Assert.Equal(checkPort, binder.IsCheckPort);
+            AmlParam saved = AmlParam.Parse(Host.Save(step));
+            Assert.Equal(savedDelay, saved.GetString("DELAY", null));
+            Assert.Equal(savedCheckPort, saved.GetString("CHECKPORT", null));
+        }
+    }
+}
