@@ -32,7 +32,7 @@ namespace BelveNex.Plugins.Network.Actions
         public override string CryptPassphrase
         {
             // Passphrase comes from the binder, so both sides must keep the same value.
-            get { return TwitterBinder.TwitterPassPhrase; }
+            get { return TwitterControlBinder.TwitterPassPhrase; }
         }
 
         protected override Type[] GetActivityOrder()

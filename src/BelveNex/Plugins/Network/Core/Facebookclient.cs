@@ -1231,7 +1231,7 @@ namespace BelveNex.Plugins.Network.Core
             }
             catch (Exception ex)
             {
-                throw new ActivityException(BelveNex.Plugins.Network.Actions.FacebookErrors.AnalyticsFail, R.ErrorAnlayticsFail);
+                throw new ActivityException(BelveNex.Plugins.Network.Actions.FacebookErrors.AnalyticsFail, R.ErrorAnalyticsFail);
             }
             Mapping.Clear();
 

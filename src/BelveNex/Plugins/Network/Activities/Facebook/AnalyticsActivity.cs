@@ -26,7 +26,7 @@ namespace BelveNex.Plugins.Network.Activities.Facebook
             exceptions.Add(new ActivityException(FacebookErrors.RetrievingToken, PluginResources.R.ErrorRetrievingToken));
             exceptions.Add(new ActivityException(FacebookErrors.LoginFail, PluginResources.R.ErrorLoginFail));
             exceptions.Add(new ActivityException(FacebookErrors.QueryFail, PluginResources.R.ErrorQueryFail));
-            exceptions.Add(new ActivityException(FacebookErrors.AnalyticsFail, PluginResources.R.ErrorAnlayticsFail));
+            exceptions.Add(new ActivityException(FacebookErrors.AnalyticsFail, PluginResources.R.ErrorAnalyticsFail));
             exceptions.Add(new ActivityException(FacebookErrors.UpdateStatus, PluginResources.R.ErrorUpdateStatus));
             exceptions.Add(new ActivityException(FacebookErrors.UploadPhoto, PluginResources.R.ErrorUploadPhoto));
             exceptions.Add(new ActivityException(FacebookErrors.CreateSession, PluginResources.R.ErrorCreateSession));

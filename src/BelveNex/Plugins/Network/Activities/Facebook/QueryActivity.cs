@@ -1,5 +1,3 @@
-using BelveNex.Plugins.Constructs;
-using BelveNex.Plugins.Extensions;
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Binders.Facebook;
 using BelveNex.Resources.Plugins.Network;
@@ -36,7 +34,7 @@ namespace BelveNex.Plugins.Network.Activities.Facebook
             exceptions.Add(new ActivityException(FacebookErrors.RetrievingToken, R.ErrorRetrievingToken));
             exceptions.Add(new ActivityException(FacebookErrors.LoginFail, R.ErrorLoginFail));
             exceptions.Add(new ActivityException(FacebookErrors.QueryFail, R.ErrorQueryFail));
-            exceptions.Add(new ActivityException(FacebookErrors.AnalyticsFail, R.ErrorAnlayticsFail));
+            exceptions.Add(new ActivityException(FacebookErrors.AnalyticsFail, R.ErrorAnalyticsFail));
             exceptions.Add(new ActivityException(FacebookErrors.UpdateStatus, R.ErrorUpdateStatus));
             exceptions.Add(new ActivityException(FacebookErrors.UploadPhoto, R.ErrorUploadPhoto));
             exceptions.Add(new ActivityException(FacebookErrors.CreateSession, R.ErrorCreateSession));

@@ -229,7 +229,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
         public const string Default_ProxyPort = "808";
         private SlimProxyType _ProxyType;
         /// <summary>
-        /// Setting the proxy type sets bEnableAuth: false for FTP and None, true otherwise. When it
+        /// Setting the proxy type sets bEnableAuth: false for None, true otherwise. When it
         /// turns false, bUseAuth is cleared too.
         /// </summary>
         public SlimProxyType ProxyType
@@ -238,7 +238,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             set
             {
                 _ProxyType = value;
-                if (_ProxyType != SlimProxyType.FTP && _ProxyType != SlimProxyType.None)
+                if (_ProxyType != SlimProxyType.None)
                     bEnableAuth = true;
                 else
                     bEnableAuth = false;
@@ -254,8 +254,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 _bUseAuth = value;
                 // Proxy account fields are enabled only while authentication is in use and the
-                // proxy type is neither FTP nor None.
-                if (_bUseAuth && (ProxyType != SlimProxyType.FTP && ProxyType != SlimProxyType.None))
+                // proxy type is not None.
+                if (_bUseAuth && ProxyType != SlimProxyType.None)
                     bEnableProxyAcct = true;
                 else
                     bEnableProxyAcct = false;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using BelveNex.Plugins.Utilities;
 using System.Collections.ObjectModel;
-using System.Windows.Forms;
 using BelveNex.Plugins.Network.Actions;
 
 namespace BelveNex.Plugins.Network.Binders.Facebook
@@ -289,7 +288,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             base.Load(p, context);
             // PhotoType is read first so that the album flags are set before the other values
             // load.
-            PhotoType     = p.GetEnum<PhotoTypes>(ParamPhotoDestine, false);
+            PhotoType     = p.GetEnum<PhotoTypes>(ParamPhotoDestine, PhotoTypes.Wall, false);
             Comment       =  p.GetString(ParamComment);
             PhotoDataset  =  p.GetString(ParamPhotoDataset);
             AlbumTitle    =  p.GetString(ParamAlbumTitle);
