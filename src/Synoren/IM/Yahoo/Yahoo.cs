@@ -8,7 +8,6 @@ using System.Web;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Facebook;
 
 namespace Synoren.IM.Yahoo
 {

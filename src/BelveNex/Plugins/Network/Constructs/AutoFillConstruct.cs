@@ -2,7 +2,6 @@ using System;
 using BelveNex.Plugins.Network.Http;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
-using Facebook;
 using BelveNex.Plugins.Network.HttpServer;
 using Newtonsoft.Json;
 using System.Xml.XPath;

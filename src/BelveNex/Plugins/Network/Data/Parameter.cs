@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using BelveNex.Utilities;
-using SecureBlackbox;
 
 namespace BelveNex.Plugins.Network.Data
 {
