@@ -26,7 +26,7 @@ namespace BelveNex.Plugins.Network.Binders.Twitter
         public const string PProxyPassword = "PROXYPASSWORD";
 
         public const string Default_ProxyPort = "808";
-        public const string TwitterPassPhrase = "BelveNex.Plugins.Network.Twitter";
+        public const string TwitterPassPhrase = "YOUR-CRYPT-PASSPHRASE";
 
         #endregion
 
