@@ -5,7 +5,6 @@ using BelveNex.Plugins.Network.Binders.Http;
 using BelveNex.Resources.Plugins.Network;
 using SBASCommon;
 using SBUtils;
-using SBX509;
 using System.Net.Sockets;
 using BelveNex.Plugins.Network.Actions;
 
@@ -44,7 +43,7 @@ namespace BelveNex.Plugins.Network
                 if (binder.OverwriteCookieFile)
                     builder.Append(R.ActivitySDHttp_OverwriteCookie);
             }
-            if ((binder.ProxyType != ProxyType.Browser) && (binder.ProxyType != ProxyType.None))
+            if ((binder.ProxyType != ProxyType.Default) && (binder.ProxyType != ProxyType.None))
             {
                 builder.AppendFormat(R.ActivitySDHttp_Proxy, binder.ProxyServer, binder.ProxyType, binder.RProxyPort);
                 if (!String.IsNullOrWhiteSpace(binder.ProxyUsername))

@@ -1,5 +1,4 @@
 using System.IO;
-using BelveNex.Utilities.UI.Attributes;
 using BelveNex.Resources.Plugins.Network;
 
 namespace BelveNex.Plugins.Network.Actions

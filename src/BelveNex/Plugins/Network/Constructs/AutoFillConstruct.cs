@@ -1,15 +1,7 @@
 using System;
-using BelveNex.Plugins.Network.Http;
-using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
-using Facebook;
-using BelveNex.Plugins.Network.HttpServer;
-using Newtonsoft.Json;
 using System.Xml.XPath;
-using System.Web.UI.MobileControls;
-using BelveNex.Plugins.Network.SFTP;
 using BelveNex.Plugins.Network.AS2;
-using SecureBlackbox;
 
 namespace BelveNex.Plugins.Network.Constructs
 {

@@ -1,6 +1,4 @@
-using Newtonsoft.Json;
 using BelveNex.Utilities;
-using SecureBlackbox;
 
 namespace BelveNex.Plugins.Network.Data
 {

@@ -3,7 +3,6 @@ namespace BelveNex.Plugins.Network.Activities.AS2
     using BelveNex.Plugins.Network.Actions;
     using BelveNex.Plugins.Network.Binders.AS2;
     using PluginResource = BelveNex.Resources.Plugins.Network;
-    using SecureBlackbox.HTTP;
 
     [Activity(Id = "decode_message", BelongsTo = typeof(AS2Action), BinderType = typeof(DecodeBinder))]
     [ActivityMetadata(ResourceClass = typeof(PluginResource.R), TitleResource = "ActivityTitleAS2Decode",

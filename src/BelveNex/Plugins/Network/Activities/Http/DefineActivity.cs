@@ -32,8 +32,8 @@ namespace BelveNex.Plugins.Network.Activities.Http
             // The session name comes first so the summary leads with what later steps refer to.
             args.Builder.AppendFormat(R.ActivityHTTPCreateSession, typedBinder.SessionName);
 
-            // Passing true appends the client settings in session-defining form.
-            Utilities.GetHttpClientString(typedBinder, args.Builder, true);
+            // The session's client settings follow.
+            Utilities.GetHttpClientString(typedBinder, args.Builder);
         }
     }
 }

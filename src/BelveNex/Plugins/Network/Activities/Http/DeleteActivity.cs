@@ -1,4 +1,3 @@
-using BelveNex.Plugins.Extensions;
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Binders.Http;
 using BelveNex.Resources.Plugins.Network;

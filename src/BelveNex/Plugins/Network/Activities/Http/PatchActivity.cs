@@ -49,9 +49,8 @@ namespace BelveNex.Plugins.Network.Activities.Http
             if (!string.IsNullOrWhiteSpace(typedBinder.ResultVariable)) args.Builder.AppendFormat(R.ActivitySDHttp_Var, typedBinder.ResultVariable);
             if (!string.IsNullOrWhiteSpace(typedBinder.ResultDataset)) args.Builder.AppendFormat(R.ActivitySDHttp_Dataset, typedBinder.ResultDataset);
 
-            // False appends the client settings in per-request form rather than session-defining
-            // form.
-            Utilities.GetHttpClientString(typedBinder, args.Builder, false);
+            // The client settings come last, as in the other HTTP steps.
+            Utilities.GetHttpClientString(typedBinder, args.Builder);
 
         }
     }

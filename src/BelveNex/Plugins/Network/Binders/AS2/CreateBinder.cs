@@ -1,9 +1,6 @@
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Data;
-using BelveNex.Plugins.Network.UI.Behaviors;
-using BelveNex.Plugins.Network.UI.Models;
 using BelveNex.Plugins.Utilities;
-using BelveNex.Plugins.Utilities.Collections;
 using BelveNex.Resources.Plugins.Network;
 using System.Collections.ObjectModel;
 using System.IO;

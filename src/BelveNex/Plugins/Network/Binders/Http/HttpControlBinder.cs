@@ -91,6 +91,7 @@ namespace BelveNex.Plugins.Network.Binders.Http
         private string _ProxyPort;
         private string _ProxyUsername;
         private string _ProxyPassword;
+        private Provider _Provider;
 
         public AuthenticationType Authentication
         {
@@ -302,6 +303,16 @@ namespace BelveNex.Plugins.Network.Binders.Http
             {
                 _ProxyPassword = value;
                 RaisePropertyChanged("ProxyPassword");
+            }
+        }
+
+        public Provider Provider
+        {
+            get { return _Provider; }
+            set
+            {
+                _Provider = value;
+                RaisePropertyChanged("Provider");
             }
         }
 

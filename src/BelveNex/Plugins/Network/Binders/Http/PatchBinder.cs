@@ -134,6 +134,8 @@ namespace BelveNex.Plugins.Network.Binders.Http {
             ResultDataset = p.GetString(PResultDataset);
             ResultVariable = p.GetString(PResultVariable);
 
+            Provider = context.Info.Action.HasSession(p) ? Provider.SessionBased : Provider.NoSession;
+            SessionName = context.Info.Action.GetSessionName(p);
             // Without a session the name is forced to the shared no-session value, whatever the
             // base load read.
             if (Provider == Provider.NoSession) {
@@ -148,6 +150,7 @@ namespace BelveNex.Plugins.Network.Binders.Http {
         /// <param name="context">The context.</param>
         public override void Save(AmlParam p, IContext context) {
             base.Save(p, context);
+            if (Provider == Provider.SessionBased) context.Info.Action.SetSessionName(p, SessionName);
             p.Set(PUrl, Url);
             // Text is written only implicitly, keeping saved steps short; Load restores it as the
             // default.
