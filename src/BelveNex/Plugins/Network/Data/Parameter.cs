@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using BelveNex.Utilities;
 
 namespace BelveNex.Plugins.Network.Data

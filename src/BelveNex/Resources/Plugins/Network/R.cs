@@ -21,16 +21,27 @@ namespace BelveNex.Resources.Plugins.Network
 
         public static CultureInfo Culture { get; set; }
 
+        public static string ActionDescriptionAS21 { get { return ResourceManager.GetString("ActionDescriptionAS21", Culture); } }
         public static string ActionDescriptionDDE1 { get { return ResourceManager.GetString("ActionDescriptionDDE1", Culture); } }
         public static string ActionDescriptionFacebook1 { get { return ResourceManager.GetString("ActionDescriptionFacebook1", Culture); } }
+        public static string ActionDescriptionHttp1 { get { return ResourceManager.GetString("ActionDescriptionHttp1", Culture); } }
         public static string ActionDescriptionNetwork1 { get { return ResourceManager.GetString("ActionDescriptionNetwork1", Culture); } }
         public static string ActionDescriptionSendIM1 { get { return ResourceManager.GetString("ActionDescriptionSendIM1", Culture); } }
         public static string ActionDescriptionTwitter1 { get { return ResourceManager.GetString("ActionDescriptionTwitter1", Culture); } }
+        public static string ActionTitleAS2 { get { return ResourceManager.GetString("ActionTitleAS2", Culture); } }
         public static string ActionTitleDDE { get { return ResourceManager.GetString("ActionTitleDDE", Culture); } }
         public static string ActionTitleFacebook { get { return ResourceManager.GetString("ActionTitleFacebook", Culture); } }
+        public static string ActionTitleHttp { get { return ResourceManager.GetString("ActionTitleHttp", Culture); } }
         public static string ActionTitleNetwork { get { return ResourceManager.GetString("ActionTitleNetwork", Culture); } }
         public static string ActionTitleSendIM { get { return ResourceManager.GetString("ActionTitleSendIM", Culture); } }
         public static string ActionTitleTwitter { get { return ResourceManager.GetString("ActionTitleTwitter", Culture); } }
+        public static string ActivityHTTPCreateSession { get { return ResourceManager.GetString("ActivityHTTPCreateSession", Culture); } }
+        public static string ActivityHTTPEndSession { get { return ResourceManager.GetString("ActivityHTTPEndSession", Culture); } }
+        public static string ActivityHTTPEndSessionRemovePersist { get { return ResourceManager.GetString("ActivityHTTPEndSessionRemovePersist", Culture); } }
+        public static string ActivityLabelAS2Create { get { return ResourceManager.GetString("ActivityLabelAS2Create", Culture); } }
+        public static string ActivityLabelAS2Decode { get { return ResourceManager.GetString("ActivityLabelAS2Decode", Culture); } }
+        public static string ActivityLabelAS2Send { get { return ResourceManager.GetString("ActivityLabelAS2Send", Culture); } }
+        public static string ActivityLabelAS2Verify { get { return ResourceManager.GetString("ActivityLabelAS2Verify", Culture); } }
         public static string ActivityLabelDDEExecute { get { return ResourceManager.GetString("ActivityLabelDDEExecute", Culture); } }
         public static string ActivityLabelDDEPoke { get { return ResourceManager.GetString("ActivityLabelDDEPoke", Culture); } }
         public static string ActivityLabelDDERequest { get { return ResourceManager.GetString("ActivityLabelDDERequest", Culture); } }
@@ -41,6 +52,16 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityLabelFacebookSearch { get { return ResourceManager.GetString("ActivityLabelFacebookSearch", Culture); } }
         public static string ActivityLabelFacebookUpdateStatus { get { return ResourceManager.GetString("ActivityLabelFacebookUpdateStatus", Culture); } }
         public static string ActivityLabelFacebookUploadPhoto { get { return ResourceManager.GetString("ActivityLabelFacebookUploadPhoto", Culture); } }
+        public static string ActivityLabelHttpClear { get { return ResourceManager.GetString("ActivityLabelHttpClear", Culture); } }
+        public static string ActivityLabelHttpDefine { get { return ResourceManager.GetString("ActivityLabelHttpDefine", Culture); } }
+        public static string ActivityLabelHttpDelete { get { return ResourceManager.GetString("ActivityLabelHttpDelete", Culture); } }
+        public static string ActivityLabelHttpGet { get { return ResourceManager.GetString("ActivityLabelHttpGet", Culture); } }
+        public static string ActivityLabelHttpHead { get { return ResourceManager.GetString("ActivityLabelHttpHead", Culture); } }
+        public static string ActivityLabelHttpOptions { get { return ResourceManager.GetString("ActivityLabelHttpOptions", Culture); } }
+        public static string ActivityLabelHttpPatch { get { return ResourceManager.GetString("ActivityLabelHttpPatch", Culture); } }
+        public static string ActivityLabelHttpPost { get { return ResourceManager.GetString("ActivityLabelHttpPost", Culture); } }
+        public static string ActivityLabelHttpPut { get { return ResourceManager.GetString("ActivityLabelHttpPut", Culture); } }
+        public static string ActivityLabelHttpTrace { get { return ResourceManager.GetString("ActivityLabelHttpTrace", Culture); } }
         public static string ActivityLabelNetworkConnect { get { return ResourceManager.GetString("ActivityLabelNetworkConnect", Culture); } }
         public static string ActivityLabelNetworkDisconnect { get { return ResourceManager.GetString("ActivityLabelNetworkDisconnect", Culture); } }
         public static string ActivityLabelNetworkDisconnectNetworkDrive { get { return ResourceManager.GetString("ActivityLabelNetworkDisconnectNetworkDrive", Culture); } }
@@ -59,6 +80,14 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityLabelTwitterSendDirectMessage { get { return ResourceManager.GetString("ActivityLabelTwitterSendDirectMessage", Culture); } }
         public static string ActivityLabelTwitterStopFollowingUser { get { return ResourceManager.GetString("ActivityLabelTwitterStopFollowingUser", Culture); } }
         public static string ActivityLabelTwitterUpdateStatus { get { return ResourceManager.GetString("ActivityLabelTwitterUpdateStatus", Culture); } }
+        public static string ActivitySDAS2Create { get { return ResourceManager.GetString("ActivitySDAS2Create", Culture); } }
+        public static string ActivitySDAS2Decode { get { return ResourceManager.GetString("ActivitySDAS2Decode", Culture); } }
+        public static string ActivitySDAS2Send { get { return ResourceManager.GetString("ActivitySDAS2Send", Culture); } }
+        public static string ActivitySDAS2Verify { get { return ResourceManager.GetString("ActivitySDAS2Verify", Culture); } }
+        public static string ActivitySDAS2_Encrypt { get { return ResourceManager.GetString("ActivitySDAS2_Encrypt", Culture); } }
+        public static string ActivitySDAS2_FromTo { get { return ResourceManager.GetString("ActivitySDAS2_FromTo", Culture); } }
+        public static string ActivitySDAS2_Receipt { get { return ResourceManager.GetString("ActivitySDAS2_Receipt", Culture); } }
+        public static string ActivitySDAS2_Sign { get { return ResourceManager.GetString("ActivitySDAS2_Sign", Culture); } }
         public static string ActivitySDDDEExecute { get { return ResourceManager.GetString("ActivitySDDDEExecute", Culture); } }
         public static string ActivitySDDDEPoke { get { return ResourceManager.GetString("ActivitySDDDEPoke", Culture); } }
         public static string ActivitySDDDERequest { get { return ResourceManager.GetString("ActivitySDDDERequest", Culture); } }
@@ -76,6 +105,33 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivitySDFacebookUpdateStatus { get { return ResourceManager.GetString("ActivitySDFacebookUpdateStatus", Culture); } }
         public static string ActivitySDFacebookUploadPhoto { get { return ResourceManager.GetString("ActivitySDFacebookUploadPhoto", Culture); } }
         public static string ActivitySDFacebookUploadPhotoComment { get { return ResourceManager.GetString("ActivitySDFacebookUploadPhotoComment", Culture); } }
+        public static string ActivitySDHttpDelete { get { return ResourceManager.GetString("ActivitySDHttpDelete", Culture); } }
+        public static string ActivitySDHttpGet { get { return ResourceManager.GetString("ActivitySDHttpGet", Culture); } }
+        public static string ActivitySDHttpGet_File { get { return ResourceManager.GetString("ActivitySDHttpGet_File", Culture); } }
+        public static string ActivitySDHttpHead { get { return ResourceManager.GetString("ActivitySDHttpHead", Culture); } }
+        public static string ActivitySDHttpOptions { get { return ResourceManager.GetString("ActivitySDHttpOptions", Culture); } }
+        public static string ActivitySDHttpPatch { get { return ResourceManager.GetString("ActivitySDHttpPatch", Culture); } }
+        public static string ActivitySDHttpPatchNoURL { get { return ResourceManager.GetString("ActivitySDHttpPatchNoURL", Culture); } }
+        public static string ActivitySDHttpPost { get { return ResourceManager.GetString("ActivitySDHttpPost", Culture); } }
+        public static string ActivitySDHttpPost_Fields { get { return ResourceManager.GetString("ActivitySDHttpPost_Fields", Culture); } }
+        public static string ActivitySDHttpPost_FileField { get { return ResourceManager.GetString("ActivitySDHttpPost_FileField", Culture); } }
+        public static string ActivitySDHttpPut { get { return ResourceManager.GetString("ActivitySDHttpPut", Culture); } }
+        public static string ActivitySDHttpTrace { get { return ResourceManager.GetString("ActivitySDHttpTrace", Culture); } }
+        public static string ActivitySDHttp_Auth { get { return ResourceManager.GetString("ActivitySDHttp_Auth", Culture); } }
+        public static string ActivitySDHttp_Certificate { get { return ResourceManager.GetString("ActivitySDHttp_Certificate", Culture); } }
+        public static string ActivitySDHttp_ContentType { get { return ResourceManager.GetString("ActivitySDHttp_ContentType", Culture); } }
+        public static string ActivitySDHttp_CookieFile { get { return ResourceManager.GetString("ActivitySDHttp_CookieFile", Culture); } }
+        public static string ActivitySDHttp_CookieFilter { get { return ResourceManager.GetString("ActivitySDHttp_CookieFilter", Culture); } }
+        public static string ActivitySDHttp_Dataset { get { return ResourceManager.GetString("ActivitySDHttp_Dataset", Culture); } }
+        public static string ActivitySDHttp_IgnoreCert { get { return ResourceManager.GetString("ActivitySDHttp_IgnoreCert", Culture); } }
+        public static string ActivitySDHttp_OverwriteCookie { get { return ResourceManager.GetString("ActivitySDHttp_OverwriteCookie", Culture); } }
+        public static string ActivitySDHttp_OverwriteFile { get { return ResourceManager.GetString("ActivitySDHttp_OverwriteFile", Culture); } }
+        public static string ActivitySDHttp_Proxy { get { return ResourceManager.GetString("ActivitySDHttp_Proxy", Culture); } }
+        public static string ActivitySDHttp_ProxyUser { get { return ResourceManager.GetString("ActivitySDHttp_ProxyUser", Culture); } }
+        public static string ActivitySDHttp_Timeout { get { return ResourceManager.GetString("ActivitySDHttp_Timeout", Culture); } }
+        public static string ActivitySDHttp_UserAgent { get { return ResourceManager.GetString("ActivitySDHttp_UserAgent", Culture); } }
+        public static string ActivitySDHttp_Var { get { return ResourceManager.GetString("ActivitySDHttp_Var", Culture); } }
+        public static string ActivitySDHttp_Version { get { return ResourceManager.GetString("ActivitySDHttp_Version", Culture); } }
         public static string ActivitySDMapDriveConnect { get { return ResourceManager.GetString("ActivitySDMapDriveConnect", Culture); } }
         public static string ActivitySDMapDriveDisconnect { get { return ResourceManager.GetString("ActivitySDMapDriveDisconnect", Culture); } }
         public static string ActivitySDNetowkrPingPopulateVariableWithIPAddress { get { return ResourceManager.GetString("ActivitySDNetowkrPingPopulateVariableWithIPAddress", Culture); } }
@@ -103,6 +159,10 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivitySDTwitterStopFollowingUser { get { return ResourceManager.GetString("ActivitySDTwitterStopFollowingUser", Culture); } }
         public static string ActivitySDTwitterUpdateStatus { get { return ResourceManager.GetString("ActivitySDTwitterUpdateStatus", Culture); } }
         public static string ActivitySDTwitterUser { get { return ResourceManager.GetString("ActivitySDTwitterUser", Culture); } }
+        public static string ActivityTitleAS2Create { get { return ResourceManager.GetString("ActivityTitleAS2Create", Culture); } }
+        public static string ActivityTitleAS2Decode { get { return ResourceManager.GetString("ActivityTitleAS2Decode", Culture); } }
+        public static string ActivityTitleAS2Send { get { return ResourceManager.GetString("ActivityTitleAS2Send", Culture); } }
+        public static string ActivityTitleAS2Verify { get { return ResourceManager.GetString("ActivityTitleAS2Verify", Culture); } }
         public static string ActivityTitleDDEExecute { get { return ResourceManager.GetString("ActivityTitleDDEExecute", Culture); } }
         public static string ActivityTitleDDEPoke { get { return ResourceManager.GetString("ActivityTitleDDEPoke", Culture); } }
         public static string ActivityTitleDDERequest { get { return ResourceManager.GetString("ActivityTitleDDERequest", Culture); } }
@@ -113,6 +173,16 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityTitleFacebookSearch { get { return ResourceManager.GetString("ActivityTitleFacebookSearch", Culture); } }
         public static string ActivityTitleFacebookUpdateStatus { get { return ResourceManager.GetString("ActivityTitleFacebookUpdateStatus", Culture); } }
         public static string ActivityTitleFacebookUploadPhoto { get { return ResourceManager.GetString("ActivityTitleFacebookUploadPhoto", Culture); } }
+        public static string ActivityTitleHttpClear { get { return ResourceManager.GetString("ActivityTitleHttpClear", Culture); } }
+        public static string ActivityTitleHttpDefine { get { return ResourceManager.GetString("ActivityTitleHttpDefine", Culture); } }
+        public static string ActivityTitleHttpDelete { get { return ResourceManager.GetString("ActivityTitleHttpDelete", Culture); } }
+        public static string ActivityTitleHttpGet { get { return ResourceManager.GetString("ActivityTitleHttpGet", Culture); } }
+        public static string ActivityTitleHttpHead { get { return ResourceManager.GetString("ActivityTitleHttpHead", Culture); } }
+        public static string ActivityTitleHttpOptions { get { return ResourceManager.GetString("ActivityTitleHttpOptions", Culture); } }
+        public static string ActivityTitleHttpPatch { get { return ResourceManager.GetString("ActivityTitleHttpPatch", Culture); } }
+        public static string ActivityTitleHttpPost { get { return ResourceManager.GetString("ActivityTitleHttpPost", Culture); } }
+        public static string ActivityTitleHttpPut { get { return ResourceManager.GetString("ActivityTitleHttpPut", Culture); } }
+        public static string ActivityTitleHttpTrace { get { return ResourceManager.GetString("ActivityTitleHttpTrace", Culture); } }
         public static string ActivityTitleNetworkConnect { get { return ResourceManager.GetString("ActivityTitleNetworkConnect", Culture); } }
         public static string ActivityTitleNetworkDisconnect { get { return ResourceManager.GetString("ActivityTitleNetworkDisconnect", Culture); } }
         public static string ActivityTitleNetworkDisconnectNetworkDrive { get { return ResourceManager.GetString("ActivityTitleNetworkDisconnectNetworkDrive", Culture); } }
@@ -132,11 +202,15 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ActivityTitleTwitterStopFollowingUser { get { return ResourceManager.GetString("ActivityTitleTwitterStopFollowingUser", Culture); } }
         public static string ActivityTitleTwitterUpdateStatus { get { return ResourceManager.GetString("ActivityTitleTwitterUpdateStatus", Culture); } }
         public static string CategoryAnalytics { get { return ResourceManager.GetString("CategoryAnalytics", Culture); } }
+        public static string CategoryConnection { get { return ResourceManager.GetString("CategoryConnection", Culture); } }
+        public static string CategoryGeneral { get { return ResourceManager.GetString("CategoryGeneral", Culture); } }
+        public static string CategoryMessage { get { return ResourceManager.GetString("CategoryMessage", Culture); } }
         public static string CategorySearch { get { return ResourceManager.GetString("CategorySearch", Culture); } }
         public static string CategorySession { get { return ResourceManager.GetString("CategorySession", Culture); } }
         public static string CategoryStatus { get { return ResourceManager.GetString("CategoryStatus", Culture); } }
         public static string CategoryUpdate { get { return ResourceManager.GetString("CategoryUpdate", Culture); } }
         public static string CategoryUser { get { return ResourceManager.GetString("CategoryUser", Culture); } }
+        public static string ConnectionName_f { get { return ResourceManager.GetString("ConnectionName_f", Culture); } }
         public static string EnumLabelAIM { get { return ResourceManager.GetString("EnumLabelAIM", Culture); } }
         public static string EnumLabelGoogleTalk { get { return ResourceManager.GetString("EnumLabelGoogleTalk", Culture); } }
         public static string EnumLabelICQ { get { return ResourceManager.GetString("EnumLabelICQ", Culture); } }
@@ -149,6 +223,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string EnumLabelnolimit { get { return ResourceManager.GetString("EnumLabelnolimit", Culture); } }
         public static string EnumLabeltwentyfive { get { return ResourceManager.GetString("EnumLabeltwentyfive", Culture); } }
         public static string EnumLabeltwofifty { get { return ResourceManager.GetString("EnumLabeltwofifty", Culture); } }
+        public static string ErrorAS2Failed { get { return ResourceManager.GetString("ErrorAS2Failed", Culture); } }
         public static string ErrorAccountExpired { get { return ResourceManager.GetString("ErrorAccountExpired", Culture); } }
         public static string ErrorActionNotSupported { get { return ResourceManager.GetString("ErrorActionNotSupported", Culture); } }
         public static string ErrorAnalyticsFail { get { return ResourceManager.GetString("ErrorAnalyticsFail", Culture); } }
@@ -162,6 +237,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorConnectionTimeOut { get { return ResourceManager.GetString("ErrorConnectionTimeOut", Culture); } }
         public static string ErrorCorruptPhoneBook { get { return ResourceManager.GetString("ErrorCorruptPhoneBook", Culture); } }
         public static string ErrorCouldNotConnectNetDrive { get { return ResourceManager.GetString("ErrorCouldNotConnectNetDrive", Culture); } }
+        public static string ErrorCouldNotConnecttoRemoteServer { get { return ResourceManager.GetString("ErrorCouldNotConnecttoRemoteServer", Culture); } }
         public static string ErrorCreateAlbum { get { return ResourceManager.GetString("ErrorCreateAlbum", Culture); } }
         public static string ErrorCreateSession { get { return ResourceManager.GetString("ErrorCreateSession", Culture); } }
         public static string ErrorDDENotSupported { get { return ResourceManager.GetString("ErrorDDENotSupported", Culture); } }
@@ -174,6 +250,11 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorFacebookNullValue { get { return ResourceManager.GetString("ErrorFacebookNullValue", Culture); } }
         public static string ErrorFacebookPostingtoAlbum { get { return ResourceManager.GetString("ErrorFacebookPostingtoAlbum", Culture); } }
         public static string ErrorFacebookRetrievingToken { get { return ResourceManager.GetString("ErrorFacebookRetrievingToken", Culture); } }
+        public static string ErrorFileAlreadyExist { get { return ResourceManager.GetString("ErrorFileAlreadyExist", Culture); } }
+        public static string ErrorFileAlreadyExist_f { get { return ResourceManager.GetString("ErrorFileAlreadyExist_f", Culture); } }
+        public static string ErrorFileNotExist { get { return ResourceManager.GetString("ErrorFileNotExist", Culture); } }
+        public static string ErrorFileNotExist_f { get { return ResourceManager.GetString("ErrorFileNotExist_f", Culture); } }
+        public static string ErrorHttpFailed { get { return ResourceManager.GetString("ErrorHttpFailed", Culture); } }
         public static string ErrorInvalidLocalDevice { get { return ResourceManager.GetString("ErrorInvalidLocalDevice", Culture); } }
         public static string ErrorInvalidNetworkDevice { get { return ResourceManager.GetString("ErrorInvalidNetworkDevice", Culture); } }
         public static string ErrorInvalidPassword { get { return ResourceManager.GetString("ErrorInvalidPassword", Culture); } }
@@ -197,6 +278,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorPhonebookNotOpen { get { return ResourceManager.GetString("ErrorPhonebookNotOpen", Culture); } }
         public static string ErrorPokeData { get { return ResourceManager.GetString("ErrorPokeData", Culture); } }
         public static string ErrorPortMustAllowed { get { return ResourceManager.GetString("ErrorPortMustAllowed", Culture); } }
+        public static string ErrorPortMustAllowed_f { get { return ResourceManager.GetString("ErrorPortMustAllowed_f", Culture); } }
         public static string ErrorQueryFail { get { return ResourceManager.GetString("ErrorQueryFail", Culture); } }
         public static string ErrorRASNotInitialized { get { return ResourceManager.GetString("ErrorRASNotInitialized", Culture); } }
         public static string ErrorRegisterAccountFail { get { return ResourceManager.GetString("ErrorRegisterAccountFail", Culture); } }
@@ -207,6 +289,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorSendIMAccountIsNotKnow { get { return ResourceManager.GetString("ErrorSendIMAccountIsNotKnow", Culture); } }
         public static string ErrorSendIMSendMessageError { get { return ResourceManager.GetString("ErrorSendIMSendMessageError", Culture); } }
         public static string ErrorStatusNotFound { get { return ResourceManager.GetString("ErrorStatusNotFound", Culture); } }
+        public static string ErrorTimeout { get { return ResourceManager.GetString("ErrorTimeout", Culture); } }
         public static string ErrorTwitterFailed { get { return ResourceManager.GetString("ErrorTwitterFailed", Culture); } }
         public static string ErrorUnauthorizedAccess { get { return ResourceManager.GetString("ErrorUnauthorizedAccess", Culture); } }
         public static string ErrorUnexpected { get { return ResourceManager.GetString("ErrorUnexpected", Culture); } }
@@ -215,6 +298,12 @@ namespace BelveNex.Resources.Plugins.Network
         public static string ErrorUserAccountExisits { get { return ResourceManager.GetString("ErrorUserAccountExisits", Culture); } }
         public static string ErrorUserNotFound { get { return ResourceManager.GetString("ErrorUserNotFound", Culture); } }
         public static string ErrorVoiceAnswer { get { return ResourceManager.GetString("ErrorVoiceAnswer", Culture); } }
+        public static string ErrorWrongProxySetting { get { return ResourceManager.GetString("ErrorWrongProxySetting", Culture); } }
+        public static string KeywordsAS2 { get { return ResourceManager.GetString("KeywordsAS2", Culture); } }
+        public static string KeywordsAS2Create { get { return ResourceManager.GetString("KeywordsAS2Create", Culture); } }
+        public static string KeywordsAS2Decode { get { return ResourceManager.GetString("KeywordsAS2Decode", Culture); } }
+        public static string KeywordsAS2Send { get { return ResourceManager.GetString("KeywordsAS2Send", Culture); } }
+        public static string KeywordsAS2Verify { get { return ResourceManager.GetString("KeywordsAS2Verify", Culture); } }
         public static string KeywordsDDE { get { return ResourceManager.GetString("KeywordsDDE", Culture); } }
         public static string KeywordsDDEExecute { get { return ResourceManager.GetString("KeywordsDDEExecute", Culture); } }
         public static string KeywordsDDEPoke { get { return ResourceManager.GetString("KeywordsDDEPoke", Culture); } }
@@ -227,6 +316,17 @@ namespace BelveNex.Resources.Plugins.Network
         public static string KeywordsFacebookSearch { get { return ResourceManager.GetString("KeywordsFacebookSearch", Culture); } }
         public static string KeywordsFacebookUpdateStatus { get { return ResourceManager.GetString("KeywordsFacebookUpdateStatus", Culture); } }
         public static string KeywordsFacebookUploadPhoto { get { return ResourceManager.GetString("KeywordsFacebookUploadPhoto", Culture); } }
+        public static string KeywordsHttp { get { return ResourceManager.GetString("KeywordsHttp", Culture); } }
+        public static string KeywordsHttpClear { get { return ResourceManager.GetString("KeywordsHttpClear", Culture); } }
+        public static string KeywordsHttpDefine { get { return ResourceManager.GetString("KeywordsHttpDefine", Culture); } }
+        public static string KeywordsHttpDelete { get { return ResourceManager.GetString("KeywordsHttpDelete", Culture); } }
+        public static string KeywordsHttpGet { get { return ResourceManager.GetString("KeywordsHttpGet", Culture); } }
+        public static string KeywordsHttpHead { get { return ResourceManager.GetString("KeywordsHttpHead", Culture); } }
+        public static string KeywordsHttpOptions { get { return ResourceManager.GetString("KeywordsHttpOptions", Culture); } }
+        public static string KeywordsHttpPatch { get { return ResourceManager.GetString("KeywordsHttpPatch", Culture); } }
+        public static string KeywordsHttpPost { get { return ResourceManager.GetString("KeywordsHttpPost", Culture); } }
+        public static string KeywordsHttpPut { get { return ResourceManager.GetString("KeywordsHttpPut", Culture); } }
+        public static string KeywordsHttpTrace { get { return ResourceManager.GetString("KeywordsHttpTrace", Culture); } }
         public static string KeywordsMapDriveConnect { get { return ResourceManager.GetString("KeywordsMapDriveConnect", Culture); } }
         public static string KeywordsMapDriveDisconnect { get { return ResourceManager.GetString("KeywordsMapDriveDisconnect", Culture); } }
         public static string KeywordsNetwork { get { return ResourceManager.GetString("KeywordsNetwork", Culture); } }
@@ -248,6 +348,7 @@ namespace BelveNex.Resources.Plugins.Network
         public static string KeywordsTwitterSendDirectMessage { get { return ResourceManager.GetString("KeywordsTwitterSendDirectMessage", Culture); } }
         public static string KeywordsTwitterStopFollowingUser { get { return ResourceManager.GetString("KeywordsTwitterStopFollowingUser", Culture); } }
         public static string KeywordsTwitterUpdateStatus { get { return ResourceManager.GetString("KeywordsTwitterUpdateStatus", Culture); } }
+        public static string NoSession { get { return ResourceManager.GetString("NoSession", Culture); } }
         public static string PluginGroup { get { return ResourceManager.GetString("PluginGroup", Culture); } }
     }
 }
