@@ -1,7 +1,7 @@
 // The example host: plays the host's part for one step line of the Network plug-in. It finds
 // the action by the line's tag (or an old tag through LegacyActivity), upgrades the line, creates
-// the activity and its binder, loads the step, and prints the titles, the step sentence, the
-// declared errors and the step saved again.
+// the activity and its binder, loads the step, and prints the plug-in's group, the titles, the
+// step sentence, the declared errors and the step saved again.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +30,9 @@ namespace StepHost
         public static readonly Version Current = new Version(10, 0, 0);
 
         public static Type[] PluginTypes = typeof(NetworkPlugin).Assembly.GetTypes();
+
+        /// <summary>The plug-in's start, created as the host does from its PluginInfo type.</summary>
+        public static PluginInfo Plugin = (PluginInfo)Create(PluginTypes.First(t => typeof(PluginInfo).IsAssignableFrom(t) && !t.IsAbstract));
 
         private static T Attr<T>(Type type) where T : Attribute
         {
@@ -147,6 +150,7 @@ namespace StepHost
 
         public static void Print(Step step, TextWriter output)
         {
+            output.WriteLine("Plug-in:  {0}", Plugin.Group);
             output.WriteLine("Action:   {0} ({1})", Title(step.Action.GetType()), step.Tag);
             output.WriteLine("Activity: {0} ({1})", Title(step.Activity.GetType()), step.Id);
             output.WriteLine("Step:     {0}", Describe(step));
