@@ -72,7 +72,7 @@ namespace Network.Tests
         [InlineData("<AMNETDRIVE ACTION=\"disconnect\" DRIVELETTER=\"Q:\" />", "<AMNETWORK ACTIVITY=\"disconnect\" DRIVELETTER=\"Q:\" />")]
         [InlineData("<AMDIALUP ACTION=\"disconnect_all\" />", "<AMNETWORK ACTIVITY=\"disconnect_phone_book\" />")]
         [InlineData("<AMDIALUP ACTION=\"disconnect_phone_book\" ENTRY=\"e\" />", "<AMNETWORK ACTIVITY=\"disconnect_phone_book\" ENTRY=\"e\" />")]
-        [InlineData("<AMDIALUP ACTION=\"connect_manual\" NUMBER=\"5\" />", "<AMDIALUP CONNECTION=\"manual\" NUMBER=\"5\" />")]
+        [InlineData("<AMDIALUP ACTION=\"connect_manual\" NUMBER=\"5\" />", "<AMNETWORK ACTIVITY=\"connect_phone_book\" CONNECTION=\"manual\" NUMBER=\"5\" />")]
         [InlineData("<amdialup action=\"disconnect_all\" />", "<amdialup action=\"disconnect_all\" />")]
         [InlineData("<AMDIALUP ACTION=\"disconnect\" />", "<AMDIALUP ACTION=\"disconnect\" />")]
         [InlineData("<AMNETWORK ACTIVITY=\"disconnect\" ACTION=\"disconnect\" />", "")]

@@ -54,9 +54,9 @@ namespace BelveNex.Plugins.Network.Actions
                 //  If the version includes the Dialup action
                 if (strTagline.IndexOf(" ACTION=\"connect_manual\"", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    // Only the attribute is replaced here, so the tag name itself is kept as
-                    // written.
-                    strTaglineUpgade = strTagline.Replace(" ACTION=\"connect_manual\"", " CONNECTION=\"manual\"");
+                    // The tag and action become this action's connect activity, with the manual
+                    // connection type in place of the old action name.
+                    strTaglineUpgade = strTagline.Replace("AMDIALUP ACTION=\"connect_manual\"", "AMNETWORK ACTIVITY=\"connect_phone_book\" CONNECTION=\"manual\"");
                 }
                 else if (strTagline.IndexOf(" ACTION=\"disconnect_all\"", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
