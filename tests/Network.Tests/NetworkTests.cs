@@ -1,3 +1,4 @@
+using System.Linq;
 using BelveNex.Plugins;
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Binders.Network;
@@ -66,6 +67,7 @@ namespace Network.Tests
             var errors = Host.Errors(Host.Open("<AMNETWORK ACTIVITY=\"connect_specific_user\" DRIVELETTER=\"Q:\" NETPATH=\"p\" />"));
             Assert.Equal(13, errors.Count);
             Assert.Equal("Logon to the network drive failed.", errors[11].Message);
+            Assert.Equal(errors.Count, errors.Select(e => ((ActivityException)e).Code).Distinct().Count());
         }
 
         [Theory]

@@ -89,7 +89,7 @@ namespace BelveNex.Plugins.Network
         NoNetwork = 27065,
         NetworkDriveNotConnected = 27067,
         NullValue = 27068,
-        LogonFailure = 27068,
+        LogonFailure = 27072,
         DoesNotExist = 27069,
         DisconnectFailure = 27070,
         ConnectionFailure = 27071, 

@@ -18,8 +18,7 @@ namespace BelveNex.Plugins.Network.Activities.Network
     public class MapNetworkDriveActivity : ActivityInfo
     {
         /// <summary>
-        /// Declares the drive-mapping errors, including a logon failure entry that is registered
-        /// under the null-value code.
+        /// Declares the drive-mapping errors, including a logon failure entry under its own code.
         /// </summary>
         public override void DeclareExceptions(IList<BelveNexException> exceptions)
         {
@@ -35,7 +34,7 @@ namespace BelveNex.Plugins.Network.Activities.Network
             exceptions.Add(new ActivityException(MapDriveErrors.NoNetwork, R.ErrorNoNetwork));
             exceptions.Add(new ActivityException(MapDriveErrors.NetworkDriveNotConnected, R.ErrorNetworkDriveNotConnected));
             exceptions.Add(new ActivityException(MapDriveErrors.NullValue, R.ErrorNullValue));
-            exceptions.Add(new ActivityException(MapDriveErrors.NullValue, R.ErrorNetworkDriveLogonFailure));
+            exceptions.Add(new ActivityException(MapDriveErrors.LogonFailure, R.ErrorNetworkDriveLogonFailure));
             exceptions.Add(new ActivityException(MapDriveErrors.DoesNotExist, R.ErrorNetworkDriveDoesNotExist));
         }
 
