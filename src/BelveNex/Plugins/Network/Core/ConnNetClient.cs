@@ -85,18 +85,18 @@ namespace BelveNex.Plugins.Network.Core
             /// </summary>
             public int dwSize;
             public IntPtr hrasconn;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxEntryName)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxEntryName + 1)]
             public string szEntryName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxDeviceType)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxDeviceType + 1)]
             public string szDeviceType;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxDeviceName)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxDeviceName + 1)]
             public string szDeviceName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH)]
             public string szPhonebook;
             public int dwSubEntry;
             public Guid guidEntry;
             public int dwFlags;
-            public Guid luid;
+            public long luid;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
