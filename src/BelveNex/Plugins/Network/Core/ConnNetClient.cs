@@ -260,7 +260,7 @@ namespace BelveNex.Plugins.Network.Core
                 else
                     newTime= Convert.ToInt32(args.RedialTime)*1000;
 
-                while (n < redialFreq)
+                while (n < redialFreq && result != ERROR_SUCCESS)
                 {
                     context.Log("Waiting to redial...");
                     // This inner loop counts the wait in 250 ms slices, so an abort is noticed
@@ -285,13 +285,18 @@ namespace BelveNex.Plugins.Network.Core
                     }
 
                     // Each pass of the outer loop makes one more RasDial call, so a RedialFreq of
-                    // 3 allows up to four attempts in all, counting the first dial.
+                    // 3 allows up to four attempts in all, counting the first dial; a redial that
+                    // connects ends the loop. The failed attempt's handle is hung up and cleared
+                    // first, as RasDial needs a zero handle for a new connection.
                     if (context != null && !context.IsTaskAborting)
                     {
                         retryTime = 0;
                         n++;
                         context.Progress = 0;
                         context.Log("Starting redial attempt " + n + "...");
+                        if (rasconn != IntPtr.Zero)
+                            RasHangUp(rasconn);
+                        rasconn = IntPtr.Zero;
                         result = RasDial(IntPtr.Zero, null, ref DialParams, 0, IntPtr.Zero, ref rasconn);
                         context.PumpMessages();
                     }
@@ -301,20 +306,22 @@ namespace BelveNex.Plugins.Network.Core
             }
 
             // On failure the error is logged first and the handle is then hung up, because RasDial
-            // can hand back a handle even when the dial fails. Only a failed hang-up raises an
-            // exception, and the dial error itself is only logged.
+            // can hand back a handle even when the dial fails. A failed hang-up raises its own
+            // error; otherwise the dial error is raised.
             if (result != ERROR_SUCCESS)
             {
                 ReportError(result, context);
+                uint dialResult = result;
 
                 result = RasHangUp(rasconn);
 
                 if (result != ERROR_SUCCESS)
                     ExceptionThrow(result);
+
+                ExceptionThrow(dialResult);
             }
 
-            // A zero result means either the dial worked or the cleanup hang-up after a failed
-            // dial worked.
+            // A zero result means the dial worked.
             return result;
         }
 
