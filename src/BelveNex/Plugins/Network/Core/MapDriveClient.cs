@@ -31,10 +31,10 @@ namespace BelveNex.Plugins.Network.Core
             MapDriveConstruct args = userArgs;        
 
             NETRESOURCE ns = new NETRESOURCE();
-            ns.dwType = ResourceType.RESOURCETYPE_ANY;
+            ns.dwType = ResourceType.RESOURCETYPE_DISK;
             ns.lpProvider = null;
             ns.dwScope = 0;
-            ns.dwType = ResourceType.RESOURCETYPE_ANY;
+            ns.dwType = ResourceType.RESOURCETYPE_DISK;
             ns.dwDisplayType = ResourceDisplayType.RESOURCEDISPLAYTYPE_GENERIC;
             ns.dwUsage = 0;
             ns.lpComment = null;
