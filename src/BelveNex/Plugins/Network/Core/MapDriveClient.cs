@@ -50,7 +50,7 @@ namespace BelveNex.Plugins.Network.Core
                 {
                     if (!args.bReconnect)
                     {
-                        nRetVal = WNetAddConnection2(ref ns, null, null, (int)Flags.CONNECT_UPDATE_PROFILE);
+                        nRetVal = WNetAddConnection2(ref ns, null, null, 0);
                     }
                     else
                     {
@@ -61,7 +61,7 @@ namespace BelveNex.Plugins.Network.Core
                 {
                     if (!args.bReconnect)
                     {
-                        nRetVal = WNetAddConnection2(ref ns, args.Password, args.UserName, (int)Flags.CONNECT_UPDATE_PROFILE);
+                        nRetVal = WNetAddConnection2(ref ns, args.Password, args.UserName, 0);
                     }
                     else
                     {
@@ -94,16 +94,16 @@ namespace BelveNex.Plugins.Network.Core
 
         public enum Flags : int
         {
-            CONNECT_UPDATE_PROFILE = 0,
-            CONNECT_UPDATE_RECENT = 1,
-            CONNECT_TEMPORARY = 2,
-            CONNECT_INTERACTIVE = 3,
-            CONNECT_PROMPT = 4,
-            CONNECT_REDIRECT = 5,
-            CONNECT_CURRENT_MEDIA = 6,
-            CONNECT_COMMANDLINE = 7,
-            CONNECT_CMD_SAVECRED = 8,
-            CONNECT_CRED_RESET = 9
+            CONNECT_UPDATE_PROFILE = 0x00000001,
+            CONNECT_UPDATE_RECENT = 0x00000002,
+            CONNECT_TEMPORARY = 0x00000004,
+            CONNECT_INTERACTIVE = 0x00000008,
+            CONNECT_PROMPT = 0x00000010,
+            CONNECT_REDIRECT = 0x00000080,
+            CONNECT_CURRENT_MEDIA = 0x00000200,
+            CONNECT_COMMANDLINE = 0x00000800,
+            CONNECT_CMD_SAVECRED = 0x00001000,
+            CONNECT_CRED_RESET = 0x00002000
         }
 
         /// <summary>
