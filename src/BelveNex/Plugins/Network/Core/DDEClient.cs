@@ -21,14 +21,15 @@ namespace BelveNex.Plugins.Network.Core
         /// </param>
         public void Execute(DDEConstruct args)
         {
-            var dde = connect(args);
-            
-            // IsConnected is checked again after connect so that a conversation that did not come
-            // up reports an error specific to the operation.
-            if(dde.IsConnected)
-                dde.Execute(args.Command, args.Timeout);
-            else
-                throw new ActivityException(DDEErrors.ExecuteCommand, AR.Network.R.ErrorExecuteCommand);
+            using (var dde = connect(args))
+            {
+                // IsConnected is checked again after connect so that a conversation that did not come
+                // up reports an error specific to the operation.
+                if(dde.IsConnected)
+                    dde.Execute(args.Command, args.Timeout);
+                else
+                    throw new ActivityException(DDEErrors.ExecuteCommand, AR.Network.R.ErrorExecuteCommand);
+            }
         }
         
         /// <summary>
@@ -41,12 +42,13 @@ namespace BelveNex.Plugins.Network.Core
         /// </param>
         public void Poke(DDEConstruct args)
         {
-            var dde = connect(args);
-
-            if (dde.IsConnected)
-                dde.Poke(args.Item, args.Data, args.Timeout);
-            else
-                throw new ActivityException(DDEErrors.PokeData, AR.Network.R.ErrorPokeData);
+            using (var dde = connect(args))
+            {
+                if (dde.IsConnected)
+                    dde.Poke(args.Item, args.Data, args.Timeout);
+                else
+                    throw new ActivityException(DDEErrors.PokeData, AR.Network.R.ErrorPokeData);
+            }
         }
         
         /// <summary>
@@ -59,19 +61,20 @@ namespace BelveNex.Plugins.Network.Core
         /// </param>
         public void Request(DDEConstruct args)
         {
-            var dde = connect(args);
-
-            // The reply is stored in args.Result, so the caller reads the requested data back from
-            // the construct that was passed in.
-            if (dde.IsConnected)
-                args.Result = dde.Request(args.Item, args.Timeout);
-            else
-                throw new ActivityException(DDEErrors.RequestData, AR.Network.R.ErrorRequestData);
+            using (var dde = connect(args))
+            {
+                // The reply is stored in args.Result, so the caller reads the requested data back from
+                // the construct that was passed in.
+                if (dde.IsConnected)
+                    args.Result = dde.Request(args.Item, args.Timeout);
+                else
+                    throw new ActivityException(DDEErrors.RequestData, AR.Network.R.ErrorRequestData);
+            }
         }
 
         /// <summary>
         /// Every call opens a new conversation and does not keep it, so each Execute, Poke or
-        /// Request connects again from the start.
+        /// Request connects again from the start and disposes the client when it is done.
         /// </summary>
         private NDde.Client.DdeClient connect(DDEConstruct args)
         {
