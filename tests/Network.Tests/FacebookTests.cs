@@ -1,7 +1,10 @@
+using System;
 using System.Linq;
+using System.Net;
 using BelveNex.Plugins;
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Binders.Facebook;
+using BelveNex.Plugins.Network.Constructs;
 using StepHost;
 using Xunit;
 
@@ -123,5 +126,31 @@ namespace Network.Tests
         {
             Assert.Contains("MAXROWS=\"0\"", Host.Save(Host.Open(Q("<AMFACEBOOK ACTIVITY='search' SESSION='S' MAXROWS='0' />"))));
         }
+
+        // The proxy account signs in to the proxy, only with proxy authentication on, and is never
+        // offered to the remote server; each source of proxy settings: 0 binder, 1 action, 2 login.
+        [Theory]
+        [InlineData(0, true)]
+        [InlineData(0, false)]
+        [InlineData(1, true)]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        [InlineData(2, false)]
+        public void ProxyAccountGoesToTheProxyOnlyWithAuth(int source, bool useAuth)
+        {
+            var fb = new Facebook.FacebookClient();
+            if (source == 0)
+                FacebookSystemProperties.SetProxy(fb, new QueryBinder { ProxyType = SlimProxyType.Http, ProxyServer = "px", ProxyPort = "81", ProxyUser = "u", ProxyPassword = "pw", bUseAuth = useAuth });
+            else if (source == 1)
+                FacebookSystemProperties.SetProxy(fb, new FBConstruct { ProxyType = SlimProxyType.Http, ProxyServer = "px", ProxyPort = "81", ProxyUser = "u", ProxyPassword = "pw", bUseAuth = useAuth });
+            else
+                FacebookSystemProperties.SetProxy(fb, new FBRegisterConstruct { ProxyType = SlimProxyType.Http, ProxyServer = "px", ProxyPort = "81", ProxyUser = "u", ProxyPassword = "pw", bUseAuth = useAuth });
+
+            var request = fb.HttpWebRequestFactory(new Uri("http://example.com/"));
+            var account = (NetworkCredential)request.Proxy.Credentials;
+            Assert.Null(request.Credentials);
+            Assert.Equal(useAuth ? "u:pw" : null, account == null ? null : account.UserName + ":" + account.Password);
+        }
+
     }
 }

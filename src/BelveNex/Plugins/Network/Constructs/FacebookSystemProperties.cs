@@ -306,9 +306,9 @@ namespace BelveNex.Plugins.Network.Constructs
         }
 
         /// <summary>
-        /// Routes every request of this client through the binder's proxy with the given
-        /// credentials. The port is parsed each time a request is created, so a non-numeric port
-        /// throws then rather than here.
+        /// Routes every request of this client through the binder's proxy, which gets the proxy
+        /// account when bUseAuth is set. The port is parsed each time a request is created, so a
+        /// non-numeric port throws then rather than here.
         /// </summary>
         public static void SetProxy(FacebookClient _fb, FacebookAuthenticationCtrlBinder binder)
         {
@@ -316,8 +316,10 @@ namespace BelveNex.Plugins.Network.Constructs
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
-                                             Proxy = new System.Net.WebProxy(binder.ProxyServer, System.Convert.ToInt32(binder.ProxyPort)),
-                                             Credentials = new System.Net.NetworkCredential(binder.ProxyUser, binder.ProxyPassword)
+                                             Proxy = new System.Net.WebProxy(binder.ProxyServer, System.Convert.ToInt32(binder.ProxyPort))
+                                             {
+                                                 Credentials = binder.bUseAuth ? new System.Net.NetworkCredential(binder.ProxyUser, binder.ProxyPassword) : null
+                                             }
                                          };
 
                 return httpWebRequest;
@@ -333,8 +335,10 @@ namespace BelveNex.Plugins.Network.Constructs
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
-                                             Proxy = new System.Net.WebProxy(args.ProxyServer, System.Convert.ToInt32(args.ProxyPort)),
-                                             Credentials = new System.Net.NetworkCredential(args.ProxyUser, args.ProxyPassword)
+                                             Proxy = new System.Net.WebProxy(args.ProxyServer, System.Convert.ToInt32(args.ProxyPort))
+                                             {
+                                                 Credentials = args.bUseAuth ? new System.Net.NetworkCredential(args.ProxyUser, args.ProxyPassword) : null
+                                             }
                                          };
 
                 return httpWebRequest;
@@ -351,8 +355,10 @@ namespace BelveNex.Plugins.Network.Constructs
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
-                                             Proxy = new System.Net.WebProxy(args.ProxyServer, System.Convert.ToInt32(args.ProxyPort)),
-                                             Credentials = new System.Net.NetworkCredential(args.ProxyUser, args.ProxyPassword)
+                                             Proxy = new System.Net.WebProxy(args.ProxyServer, System.Convert.ToInt32(args.ProxyPort))
+                                             {
+                                                 Credentials = args.bUseAuth ? new System.Net.NetworkCredential(args.ProxyUser, args.ProxyPassword) : null
+                                             }
                                          };
 
                 return httpWebRequest;
