@@ -127,6 +127,17 @@ namespace Network.Tests
             Assert.Contains("MAXROWS=\"0\"", Host.Save(Host.Open(Q("<AMFACEBOOK ACTIVITY='search' SESSION='S' MAXROWS='0' />"))));
         }
 
+        [Theory]
+        [InlineData("create_session' SESSION='FB1", "false", false)]
+        [InlineData("create_session' SESSION='FB1", "true", true)]
+        [InlineData("query", "false", false)]
+        [InlineData("query", "true", true)]
+        public void AutoExtendLoadsAsStored(string activity, string stored, bool on)
+        {
+            dynamic binder = Host.Open(Q("<AMFACEBOOK ACTIVITY='" + activity + "' AUTOEXTEND='" + stored + "' />")).Binder;
+            Assert.Equal(on, (bool)binder.bAutoExtendToken);
+        }
+
         // The proxy account signs in to the proxy, only with proxy authentication on, and is never
         // offered to the remote server; each source of proxy settings: 0 binder, 1 action, 2 login.
         [Theory]

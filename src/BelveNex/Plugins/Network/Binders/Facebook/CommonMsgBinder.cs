@@ -281,8 +281,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
                 UserEmail = p.GetString(ParamUserEmail);
             }
 
-            // Any non-empty stored value turns renewal on. The text itself is not parsed.
-            if (string.IsNullOrEmpty(p.GetString(ParamAutoExtend)))
+            // The stored value is read as a bool; only a true value turns renewal on.
+            if (!p.GetBoolean(ParamAutoExtend))
             {
                 bAutoExtendToken = false;
             }
@@ -361,7 +361,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             }
 
 
-            // The renewal flag is always written. Load treats any non-empty stored value as true.
+            // The renewal flag is always written. Load reads it back as a bool.
             p.Set(ParamAutoExtend, bAutoExtendToken, false);
         }
         #endregion

@@ -395,8 +395,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             if (!string.IsNullOrEmpty(p.GetString(ParamUserEmail)))
                 this.UserEmail = p.GetString(ParamUserEmail);
 
-            // Any non-empty AUTOEXTEND value, "false" included, loads as true.
-            if (string.IsNullOrEmpty(p.GetString(ParamAutoExtend)))
+            // AUTOEXTEND loads as the bool it holds; absent gives false.
+            if (!p.GetBoolean(ParamAutoExtend))
                 this.bAutoExtendToken = false;
             else
                 this.bAutoExtendToken = true;
