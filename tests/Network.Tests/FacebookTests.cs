@@ -138,6 +138,18 @@ namespace Network.Tests
             Assert.Equal(on, (bool)binder.bAutoExtendToken);
         }
 
+        // The keyword field is shown for just the search types that save the keyword.
+        [Theory]
+        [InlineData("post")]
+        [InlineData("wall")]
+        [InlineData("checkin")]
+        [InlineData("location")]
+        public void KeywordIsShownWhereItIsSaved(string type)
+        {
+            Step step = Host.Open(Q("<AMFACEBOOK ACTIVITY='search' SESSION='S' SEARCHTYPE='" + type + "' QUERYPARAM='q' />"));
+            Assert.Equal(Host.Save(step).Contains("QUERYPARAM"), ((SearchBinder)step.Binder).IsKeywordVisible);
+        }
+
         // The proxy account signs in to the proxy, only with proxy authentication on, and is never
         // offered to the remote server; each source of proxy settings: 0 binder, 1 action, 2 login.
         [Theory]

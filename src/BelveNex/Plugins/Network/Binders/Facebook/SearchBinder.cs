@@ -30,9 +30,10 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 _SearchType = value;
 
-                // The search type drives the view flags: keyword for every type but Wall and
-                // Checkin, location fields for Place and Location, place ID only for Location.
-                if (_SearchType != SearchTypes.Wall && _SearchType != SearchTypes.Checkin)
+                // The search type drives the view flags: keyword for every type but Checkin and
+                // Location (the types Save drops it for), location fields for Place and Location,
+                // place ID only for Location.
+                if (_SearchType != SearchTypes.Location && _SearchType != SearchTypes.Checkin)
                     IsKeywordVisible = true;
                 else
                     IsKeywordVisible = false;
