@@ -103,5 +103,21 @@ namespace Network.Tests
         {
             Assert.Equal(Q(sentence), Host.Describe(Host.Open(Q(line))));
         }
+
+        // A step switched from a stored ID to the most recent status, and saved over its own line,
+        // loads as the most recent status again.
+        [Theory]
+        [InlineData("get_status")]
+        [InlineData("delete_status")]
+        public void CurrentStatusSavedOverAnIdStaysCurrent(string activity)
+        {
+            AmlParam p = AmlParam.Parse(Q("<AMTWITTER ACTIVITY='" + activity + "' ID='123' />"));
+            Step step = Host.Open(p.ToString());
+            dynamic binder = step.Binder;
+            binder.StatusType = StatusTypes.Current;
+            step.Binder.Save(p, step.Context);
+            binder = Host.Open(p.ToString()).Binder;
+            Assert.Equal(StatusTypes.Current, (StatusTypes)binder.StatusType);
+        }
     }
 }

@@ -106,9 +106,11 @@ namespace BelveNex.Plugins.Network.Binders.Twitter
         public override void Save(AmlParam p, IContext context)
         {
             base.Save(p, context);
-            // In Current mode no ID is written, so the next Load picks Current again.
+            // In Current mode the ID key is removed, so the next Load picks Current again.
             if (StatusType == StatusTypes.Specific)
                 p.Set(PId, Id);
+            else
+                p.Set(PId, null);
 
             p.Set(PVariable, Variable, false);
             p.Set(PDataset, Dataset, false);
