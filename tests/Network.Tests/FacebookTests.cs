@@ -150,6 +150,16 @@ namespace Network.Tests
             Assert.Equal(Host.Save(step).Contains("QUERYPARAM"), ((SearchBinder)step.Binder).IsKeywordVisible);
         }
 
+        [Theory]
+        [InlineData(FansRelated.page_fan_adds)]
+        [InlineData(FansRelated.page_friends_of_fans)]
+        public void FanMetricReadsBackAsSaved(FansRelated metric)
+        {
+            var p = new AmlParam("AMFACEBOOK");
+            p.Set("METRIC", metric);
+            Assert.Equal(metric, p.GetEnum("METRIC", FansRelated.page_fans));
+        }
+
         // The proxy account signs in to the proxy, only with proxy authentication on, and is never
         // offered to the remote server; each source of proxy settings: 0 binder, 1 action, 2 login.
         [Theory]

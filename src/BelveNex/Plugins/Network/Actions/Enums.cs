@@ -429,7 +429,7 @@ namespace BelveNex.Plugins.Network.Actions
         page_fans_gender_age,
         [EnumMarkup(ResourceClass = typeof(BelveNex.Resources.Plugins.Network.R), Parameter = "page_fan_adds")]
         page_fan_adds,
-        [EnumMarkup(ResourceClass = typeof(BelveNex.Resources.Plugins.Network.R), Parameter = "page_fan_adds")]
+        [EnumMarkup(ResourceClass = typeof(BelveNex.Resources.Plugins.Network.R), Parameter = "page_friends_of_fans")]
         page_friends_of_fans
     }
 
