@@ -586,9 +586,9 @@ namespace BelveNex.Plugins.Network.Core
             query = string.Format("{0}/{1}", target, EngagementsRelated.page_engaged_users.ToString());
             args.EngagedUsers = RunSingleQuery(query, context, fb);
             // Virality is PeopleTalkingAbout as a percentage of WeeklyTotalReach, rounded to two
-            // decimals. For example, 50 talking about and 2000 reached gives "2.50". Zero or empty
-            // reach leaves the value empty to avoid dividing by zero.
-            if (args.WeeklyTotalReach != string.Empty && args.WeeklyTotalReach != "0")
+            // decimals. For example, 50 talking about and 2000 reached gives "2.50". An empty
+            // talking-about value, or zero or empty reach, leaves the value empty.
+            if (args.PeopleTalkingAbout != string.Empty && args.WeeklyTotalReach != string.Empty && args.WeeklyTotalReach != "0")
             {
                 double Viral = ((Convert.ToDouble(args.PeopleTalkingAbout) * 100) / Convert.ToDouble(args.WeeklyTotalReach));
                 args.Virality = Viral.ToString("F2");
