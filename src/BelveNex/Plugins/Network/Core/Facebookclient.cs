@@ -143,7 +143,7 @@ namespace BelveNex.Plugins.Network.Core
                         uploadResult = string.Empty;
                         // albumId comes from ParseID on the supplied AlbumID. If none was supplied
                         // it stays empty and the path starts with "/photos".
-                        uploadResult = string.Format("{0}/photos?name={1}", albumId, args.Comment);
+                        uploadResult = string.Format("{0}/photos?name={1}", albumId, Uri.EscapeDataString(args.Comment ?? string.Empty));
                         fb.Post(uploadResult, parameters);
                     }
                 }
@@ -229,9 +229,9 @@ namespace BelveNex.Plugins.Network.Core
                             FileName = Path.GetFileName(lst)
                         }.SetValue(File.ReadAllBytes(lst));
                         target = string.Empty;
-                        // The comment goes into the query string as the photo name without URL
-                        // encoding. It is also sent as the message parameter.
-                        target = string.Format("{0}/photos?name={1}", uploadResult, args.Comment);
+                        // The comment goes into the query string, URL-encoded, as the photo
+                        // name. It is also sent as the message parameter.
+                        target = string.Format("{0}/photos?name={1}", uploadResult, Uri.EscapeDataString(args.Comment ?? string.Empty));
                         fb.Post(target, parameterImg);
                     }
                 }
