@@ -47,8 +47,8 @@ namespace Synoren.IM.Jabber
                         try
                         {
                             string k = null;
-                            k += "Email=" + a + "%40" + m_realm;
-                            k += "&Passwd=" + p;
+                            k += "Email=" + Uri.EscapeDataString(a) + "%40" + m_realm;
+                            k += "&Passwd=" + Uri.EscapeDataString(p);
                             k += "&PersistentCookie=false";
                             k += "&source=googletalk";
                             k += "&service=mail";
@@ -73,13 +73,15 @@ namespace Synoren.IM.Jabber
                             rsp = (System.Net.HttpWebResponse)req.GetResponse();
                             System.IO.StreamReader sr = new System.IO.StreamReader(rsp.GetResponseStream(), System.Text.Encoding.UTF8);
                             string wd = sr.ReadToEnd();
+                            sr.Close();
+                            rsp.Close();
 
                             const string key = "Auth=";
                             int keyhandle;
                             keyhandle = wd.IndexOf(key);
                             if (keyhandle >= 0)
                             {
-                                string au = wd.Substring(keyhandle + key.Length, wd.Length - keyhandle - key.Length);
+                                string au = wd.Substring(keyhandle + key.Length, wd.Length - keyhandle - key.Length).Trim();
                                 buff = new StringBuilder();
                                 buff.Append('\0');
                                 buff.Append(a + "@" + m_realm);
