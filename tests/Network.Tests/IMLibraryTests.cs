@@ -5,7 +5,9 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Web;
+using Newtonsoft.Json.Linq;
 using Synoren.IM.Jabber;
+using Synoren.IM.Skype;
 using Xunit;
 
 namespace Network.Tests
@@ -65,6 +67,37 @@ namespace Network.Tests
             Assert.Equal("\0a.b@gmail.com\0tok", Encoding.UTF8.GetString(Convert.FromBase64String(response)));
             Assert.Equal("a.b@gmail.com", HttpUtility.ParseQueryString(form)["Email"]);
             Assert.Equal("p&q=r+s%", HttpUtility.ParseQueryString(form)["Passwd"]);
+        }
+
+        [Theory]
+        [InlineData(false, "p\"q\\r")]
+        [InlineData(true, "p")]
+        public void SkypeLoginSendsThePassword(bool homePageFailsFirst, string password)
+        {
+            bool fail = homePageFailsFirst;
+            string sent = null;
+            var loginSent = new ManualResetEvent(false);
+            using (Serve((path, body) =>
+            {
+                if (path == "/") { bool f = fail; fail = false; return f ? null : ""; }
+                string data = HttpUtility.ParseQueryString(body)["data"];
+                if (data.Contains("get_cookie_and_ssid")) return "{\"new_ssid\": \"s1\"}";
+                if (data.Contains("\"account_login\"")) { sent = data; loginSent.Set(); }
+                return "";
+            }))
+            {
+                var skype = new SkypeClient();
+                try
+                {
+                    skype.Account = "a";
+                    skype.Password = password;
+                    skype.Login();
+                    skype.Login();
+                    Assert.True(loginSent.WaitOne(10000));
+                }
+                finally { skype.Exit(); }
+            }
+            Assert.Equal(password, (string)JObject.Parse(sent)["messages"][0]["data"]["data"]["passwd"]);
         }
     }
 }

@@ -915,7 +915,7 @@ namespace Synoren.IM.Skype
 
 
         /// <summary>
-        /// The password and account are written into the JSON body without escaping.
+        /// The password is escaped as a JSON string; the account is written into the body as it is.
         /// </summary>
         private void account_login()
         {
@@ -935,7 +935,7 @@ namespace Synoren.IM.Skype
                 + "            },"
                 + "            \"data\":{"
                 + "                \"data\":{"
-                + "                    \"passwd\":\"" + Password + "\","
+                + "                    \"passwd\":" + JsonConvert.ToString(Password) + ","
                 + "                    \"captcha\":null,"
                 + "                    \"edata\":{},"
                 + "                    \"uid\":\"" + Account + "\","
@@ -1259,7 +1259,7 @@ namespace Synoren.IM.Skype
         public override void Login()
         {
             // A second call is ignored while a login is in progress. The flag is cleared once
-            // account_login has been sent, or by Logout.
+            // account_login has been sent, when the home page request fails, or by Logout.
             if (account_logining) return;
             account_logining = true;
 
@@ -1299,6 +1299,7 @@ namespace Synoren.IM.Skype
             catch (Exception e)
             {
                 FireOnLog(this, "Login: " + e.Message);
+                account_logining = false;
             }
         }
 
