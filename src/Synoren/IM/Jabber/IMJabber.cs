@@ -218,15 +218,17 @@ namespace Synoren.IM.Jabber
 
         protected override void socketOnDataReceive(object sender, byte[] socketBuffer, int socketBufferSize)
         {
-            // The bytes are decoded and re-encoded before being pushed to the parser.
-            string tmp = Encoding.UTF8.GetString(socketBuffer, 0, socketBufferSize);
-            byte[] b = Encoding.UTF8.GetBytes(tmp);
+            // The received bytes go to the parser undecoded, so a UTF-8 character split across two
+            // reads is kept whole; a parse or handler error is reported.
+            byte[] b = new byte[socketBufferSize];
+            Array.Copy(socketBuffer, b, socketBufferSize);
             try
             {
                 aes.Push(b);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
+                FireOnError(this, e.Message);
             }
         }
 
@@ -283,7 +285,7 @@ namespace Synoren.IM.Jabber
                             string nonce = a.Substring(0, pos);
                             a = a.Substring(pos + 2, a.Length - 2 - pos);
                             pos = a.IndexOf("qop=\"");
-                            a = a.Substring(pos + "qop=\"".Length, a.Length - "qop=\"".Length);
+                            a = a.Substring(pos + "qop=\"".Length, a.Length - "qop=\"".Length - pos);
                             pos = a.IndexOf("\",");
                             string qop = a.Substring(0, pos);
 
