@@ -133,7 +133,8 @@ namespace BelveNex.Plugins.Network
 
                         foreach (string e in receiver)
                         {
-                            messageTo = e;
+                            // Buddy list keys are lower-cased addresses.
+                            messageTo = e.Trim().ToLower();
                             if (googleTalk.BuddyList.ContainsKey(messageTo))
                             {
                                 googleTalk.SendMessage(messageTo, msg.Message);
