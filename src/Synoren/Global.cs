@@ -364,15 +364,15 @@ namespace Synoren {
 		}
 
 		public static string XmlDecode(string s) {
-			// "&amp;" is decoded first, so "&amp;lt;" becomes "<" rather than "&lt;".
-			string res = s.Replace("&amp;", "&");
-			res = res.Replace("&lt;", "<");
+			// "&amp;" is decoded last, so "&amp;lt;" becomes "&lt;" rather than "<".
+			string res = s.Replace("&lt;", "<");
 			res = res.Replace("&gt;", ">");
 			res = res.Replace("&apos;", "'");
 			res = res.Replace("&quot;", "\"");
 			res = res.Replace("&#x3A;", ":");
 			res = res.Replace("&#x7B;", "{");
 			res = res.Replace("&#x7D;", "}");
+			res = res.Replace("&amp;", "&");
 			return res;
 		}
 
