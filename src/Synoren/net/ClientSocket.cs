@@ -37,11 +37,11 @@ namespace Synoren.net
 		}
 
 		/// <summary>
-		/// Closes a live socket before opening a new one, so only one connection is in use at a
-		/// time. The connect completes in EndConnectCallback.
+		/// Closes any earlier socket, connected or not, before opening a new one, so only one
+		/// connection is in use at a time. The connect completes in EndConnectCallback.
 		/// </summary>
 		public void Connect(IPEndPoint ep) {
-			if (socket != null && socket.Connected)
+			if (socket != null)
 				socket.Close();
 
 			socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork,
@@ -74,12 +74,15 @@ namespace Synoren.net
 
 		private void EndConnectCallback(IAsyncResult ar) {
 			try {
-				socket.EndConnect(ar);
+				// The connect is ended on the socket it was begun on, which a later Connect may
+				// have replaced and closed.
+				System.Net.Sockets.Socket it = (System.Net.Sockets.Socket)ar.AsyncState;
+				it.EndConnect(ar);
 				if (OnConnect != null)
 					OnConnect(this);
 				// Receiving starts only after OnConnect returns, so the handler can wire up state
 				// before any data arrives.
-				BeginDataReceive(socket);
+				BeginDataReceive(it);
 			}
 			catch (Exception ex) {
 				if (ex is SocketException) {
