@@ -73,13 +73,29 @@ namespace Network.Tests
         {
             string line = string.Format(template, TestAction.Load(activity, "<AMAS2 />").Context.Encrypt("pp"));
             Step step = TestAction.Load(activity, line);
-            var entries = step.Binder.GetType().GetProperties()
-                .Where(p => typeof(IEnumerable<CertificateData>).IsAssignableFrom(p.PropertyType))
-                .SelectMany(p => (IEnumerable<CertificateData>)p.GetValue(step.Binder, null));
-            Assert.Equal("pp", entries.Single(e => e.PassPhrase != null).PassPhrase);
+            Assert.Equal("pp", Entries(step).Single(e => e.PassPhrase != null).PassPhrase);
             var kept = AmlParam.Parse(line);
             kept.Element.Elements().Where(e => string.IsNullOrEmpty((string)e.Attribute("Certificate"))).Remove();
             Assert.Equal(kept.ToString(), Host.Save(step));
+        }
+
+        // Every entry holds "pp" encrypted ({0}); a second save must neither encrypt it again nor change the live entries.
+        [Theory]
+        [InlineData(typeof(CreateActivity), "<AMAS2 ACTIVITY=\"create_message\" AS2MESSAGE=\"m\" AS2FROM=\"a\" AS2TO=\"b\" DATAFILE=\"d\" ENCRYPT=\"true\" SIGN=\"true\">"
+            + "<Encrypt Certificate=\"bank.cer\" PassPhrase=\"{0}\" /><Sign Certificate=\"shop.pfx\" PassPhrase=\"{0}\" /></AMAS2>")]
+        public void SavingTwiceKeepsPassphrases(Type activity, string template)
+        {
+            Step step = TestAction.Load(activity, string.Format(template, TestAction.Load(activity, "<AMAS2 />").Context.Encrypt("pp")));
+            Host.Save(step);
+            Step loaded = TestAction.Load(activity, Host.Save(step));
+            Assert.All(Entries(step).Concat(Entries(loaded)), e => Assert.Equal("pp", e.PassPhrase));
+        }
+
+        private static IEnumerable<CertificateData> Entries(Step step)
+        {
+            return step.Binder.GetType().GetProperties()
+                .Where(p => typeof(IEnumerable<CertificateData>).IsAssignableFrom(p.PropertyType))
+                .SelectMany(p => (IEnumerable<CertificateData>)p.GetValue(step.Binder, null));
         }
     }
 }

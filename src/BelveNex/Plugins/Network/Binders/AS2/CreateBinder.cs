@@ -653,8 +653,8 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                 {
                     p.Set(PKeyBits, KeyBits);
                 }
-                // Passphrases are encrypted in place on the collection items, so after Save the
-                // editor's items hold the encrypted form rather than plain text.
+                // Passphrases are encrypted into a saved copy of each entry, so the editor's items
+                // keep plain text and a second save does not encrypt them again.
                 if (EncryptCollection.Count > 0)
                 {
                     foreach (var e in EncryptCollection)
@@ -663,11 +663,12 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                         // applies, so they are lost on save.
                         if (!string.IsNullOrWhiteSpace(e.Certificate))
                         {
+                            var saved = new Encrypt { Certificate = e.Certificate, Key = e.Key, PassPhrase = e.PassPhrase };
                             if (!string.IsNullOrEmpty(e.PassPhrase))
                             {
-                                e.PassPhrase = context.Encrypt(e.PassPhrase);
+                                saved.PassPhrase = context.Encrypt(e.PassPhrase);
                             }
-                            p.AddObject<Encrypt>(e);
+                            p.AddObject<Encrypt>(saved);
                         }
                     }
                 }
@@ -690,19 +691,19 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                     p.Set(PSignDate, SignDate.DateTimeExpression);
                 }
                 p.Set(PIncludeCertChain, IncludeCertChain, false);
-                // Passphrases of sign entries are also replaced in place with their encrypted form
-                // before the entries are stored.
+                // Passphrases of sign entries are also encrypted into a saved copy of each entry.
                 if (SignCollection.Count > 0)
                 {
                     foreach (var s in SignCollection)
                     {
                         if (!string.IsNullOrWhiteSpace(s.Certificate))
                         {
+                            var saved = new Sign { Certificate = s.Certificate, Key = s.Key, PassPhrase = s.PassPhrase };
                             if (!string.IsNullOrEmpty(s.PassPhrase))
                             {
-                                s.PassPhrase = context.Encrypt(s.PassPhrase);
+                                saved.PassPhrase = context.Encrypt(s.PassPhrase);
                             }
-                            p.AddObject<Sign>(s);
+                            p.AddObject<Sign>(saved);
                         }
                     }
                 }
