@@ -256,14 +256,15 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                 {
                     if (!string.IsNullOrWhiteSpace(item.Certificate))
                     {
+                        var saved = new Decrypt { Certificate = item.Certificate, Key = item.Key, PassPhrase = item.PassPhrase };
                         if (!string.IsNullOrEmpty(item.PassPhrase))
                         {
-                            // Encrypt replaces the passphrase on the item in the list itself.
-                            // After Save, the in-memory item holds the encrypted text.
-                            item.PassPhrase = context.Encrypt(item.PassPhrase);
+                            // The passphrase is encrypted into the saved copy; the item in the
+                            // list keeps its plain text.
+                            saved.PassPhrase = context.Encrypt(item.PassPhrase);
                         }
 
-                        p.AddObject(item);
+                        p.AddObject(saved);
                     }
                 }
             }
@@ -275,12 +276,13 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                     // Entries without a certificate are not saved, matching the filter in Load.
                     if (!string.IsNullOrWhiteSpace(item.Certificate))
                     {
+                        var saved = new Verify { Certificate = item.Certificate, Key = item.Key, PassPhrase = item.PassPhrase };
                         if (!string.IsNullOrEmpty(item.PassPhrase))
                         {
-                            item.PassPhrase = context.Encrypt(item.PassPhrase);
+                            saved.PassPhrase = context.Encrypt(item.PassPhrase);
                         }
 
-                        p.AddObject(item);
+                        p.AddObject(saved);
                     }
                 }
             }
