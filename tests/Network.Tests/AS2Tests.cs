@@ -85,6 +85,7 @@ namespace Network.Tests
             + "<Encrypt Certificate=\"bank.cer\" PassPhrase=\"{0}\" /><Sign Certificate=\"shop.pfx\" PassPhrase=\"{0}\" /></AMAS2>")]
         [InlineData(typeof(DecodeActivity), "<AMAS2 ACTIVITY=\"decode_message\" AS2MESSAGE=\"m\" DATAFILE=\"d\">"
             + "<Decrypt Certificate=\"shop.pfx\" PassPhrase=\"{0}\" /><Verify Certificate=\"bank.pfx\" PassPhrase=\"{0}\" /></AMAS2>")]
+        [InlineData(typeof(VerifyActivity), "<AMAS2 ACTIVITY=\"verify_receipt\" AS2RECEIPT=\"r\"><Verify Certificate=\"bank.pfx\" PassPhrase=\"{0}\" /></AMAS2>")]
         public void SavingTwiceKeepsPassphrases(Type activity, string template)
         {
             Step step = TestAction.Load(activity, string.Format(template, TestAction.Load(activity, "<AMAS2 />").Context.Encrypt("pp")));

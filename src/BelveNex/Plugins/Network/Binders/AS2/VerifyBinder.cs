@@ -130,11 +130,12 @@ namespace BelveNex.Plugins.Network.Binders.AS2
                 {
                     if (!string.IsNullOrWhiteSpace(verify.Certificate))
                     {
+                        var saved = new Verify { Certificate = verify.Certificate, Key = verify.Key, PassPhrase = verify.PassPhrase };
                         if (!string.IsNullOrEmpty(verify.PassPhrase))
                         {
-                            verify.PassPhrase = context.Encrypt(verify.PassPhrase);
+                            saved.PassPhrase = context.Encrypt(verify.PassPhrase);
                         }
-                        p.AddObject<Verify>(verify);
+                        p.AddObject<Verify>(saved);
                     }
                 }
             }
