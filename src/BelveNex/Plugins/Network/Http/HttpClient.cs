@@ -323,8 +323,10 @@ namespace BelveNex.Plugins.Network.Http
             //set output file
             if (!string.IsNullOrEmpty(serverConstruct.OutputFile))
             {
-                if (!Directory.Exists(Path.GetDirectoryName(serverConstruct.OutputFile)))
-                    Directory.CreateDirectory(Path.GetDirectoryName(serverConstruct.OutputFile));
+                // A bare file name has an empty folder part and goes to the current folder.
+                string folder = Path.GetDirectoryName(serverConstruct.OutputFile);
+                if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
+                    Directory.CreateDirectory(folder);
 
                 HTTPSClient.OutputStream = new FileStream(serverConstruct.OutputFile, FileMode.Create); ;
             }
@@ -343,7 +345,7 @@ namespace BelveNex.Plugins.Network.Http
                 TElX509Certificate clientCert = new TElX509Certificate();
 
                 int error = 0;
-                using (FileStream FS = new FileStream(serverConstruct.Certificate, FileMode.Open))
+                using (FileStream FS = new FileStream(serverConstruct.Certificate, FileMode.Open, FileAccess.Read))
                 {
                     string extension = Path.GetExtension(serverConstruct.Certificate).ToLower();
                     if (extension.Equals(".pfx") || extension.Equals(".p12"))
