@@ -136,6 +136,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
@@ -168,6 +171,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
@@ -189,6 +195,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
@@ -210,6 +219,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
@@ -231,6 +243,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
@@ -252,6 +267,9 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
+                if (HTTPSClient.OutputStream is FileStream)
+                    HTTPSClient.OutputStream.Close();
+
                 HTTPSClient.OutputStream = null;
             }
         }
