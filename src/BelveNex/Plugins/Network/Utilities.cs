@@ -6,6 +6,7 @@ using BelveNex.Resources.Plugins.Network;
 using SBASCommon;
 using SBUtils;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using BelveNex.Plugins.Network.Actions;
 
 namespace BelveNex.Plugins.Network
@@ -120,6 +121,66 @@ namespace BelveNex.Plugins.Network
                     waitHandle.Close();
                 }
             }
+        }
+
+        /// <summary>
+        /// True when the certificate is issued for host: one of its DNS or IP subject alternative
+        /// names, or its common name when it has none, equals host or matches it through a "*."
+        /// first label.
+        /// </summary>
+        public static bool CertificateMatchesHost(X509Certificate2 certificate, string host)
+        {
+            var names = new List<string>();
+            foreach (X509Extension extension in certificate.Extensions)
+            {
+                // Subject alternative names: a DER sequence of tagged names, [2] a DNS name and
+                // [7] an IP address.
+                if (extension.Oid.Value != "2.5.29.17")
+                    continue;
+                byte[] data = extension.RawData;
+                int i = 0;
+                ReadDerLength(data, ref i);
+                while (i < data.Length)
+                {
+                    byte tag = data[i];
+                    int length = ReadDerLength(data, ref i);
+                    if (tag == 0x82)
+                        names.Add(Encoding.ASCII.GetString(data, i, length));
+                    else if (tag == 0x87)
+                    {
+                        byte[] address = new byte[length];
+                        Array.Copy(data, i, address, 0, length);
+                        names.Add(new System.Net.IPAddress(address).ToString());
+                    }
+                    i += length;
+                }
+            }
+            if (names.Count == 0)
+                names.Add(certificate.GetNameInfo(X509NameType.DnsName, false));
+            host = host.TrimEnd('.');
+            int dot = host.IndexOf('.');
+            foreach (string name in names)
+            {
+                if (string.Equals(name, host, StringComparison.OrdinalIgnoreCase)
+                    || (name.StartsWith("*.") && dot > 0 && string.Equals(name.Substring(1), host.Substring(dot), StringComparison.OrdinalIgnoreCase)))
+                    return true;
+            }
+            return false;
+        }
+
+        // Steps over a DER tag and returns the length that follows it.
+        private static int ReadDerLength(byte[] data, ref int i)
+        {
+            i++;
+            int length = data[i++];
+            if (length >= 0x80)
+            {
+                int count = length & 0x7F;
+                length = 0;
+                while (count-- > 0)
+                    length = (length << 8) | data[i++];
+            }
+            return length;
         }
 
         public static void CheckServicePort(IMServiceType serviceType)

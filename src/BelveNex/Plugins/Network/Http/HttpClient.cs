@@ -31,6 +31,8 @@ namespace BelveNex.Plugins.Network.Http
         private TElHTTPSClient HTTPSClient;
         private HttpConstruct serverConstruct;
         private StringBuilder _Log = null;
+        // The URL of the current request, whose host the server certificate must be issued for.
+        private string requestUrl;
  
         public HttpClient(HttpConstruct httpConstruct)
         {
@@ -448,6 +450,8 @@ namespace BelveNex.Plugins.Network.Http
         //cookie
         private void ReadCookieFile(string url)
         {
+            // Each request passes its URL here first; it is kept for the certificate check.
+            requestUrl = url;
             if (serverConstruct.Cookie == CookieFilter.Read || serverConstruct.Cookie == CookieFilter.Allow)
             {
                 if (!string.IsNullOrEmpty(serverConstruct.CookieFile))
@@ -574,7 +578,8 @@ namespace BelveNex.Plugins.Network.Http
 
                 X509Chain chain = new X509Chain();
                 chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-                if (chain.Build(serverCert))
+                bool hostMatches = Utilities.CertificateMatchesHost(serverCert, new Uri(requestUrl).IdnHost);
+                if (chain.Build(serverCert) && hostMatches)
                     Validate = true;
                 else
                 {
@@ -592,6 +597,8 @@ namespace BelveNex.Plugins.Network.Http
                         else
                             errMsg.AppendLine(R.ErrorCertInvalid);
                     }
+                    if (!hostMatches)
+                        errMsg.AppendLine(R.ErrorCertInvalid);
 
                     CertError = errMsg.ToString();
                     Validate = false;
