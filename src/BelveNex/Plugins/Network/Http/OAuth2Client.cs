@@ -17,6 +17,8 @@ namespace BelveNex.Plugins.Network.Http
         public string ListeningPort { get; set; }
         public string Data { get; set; }
         private string AutorizationData { get; set; }
+        // The URL of Connect's GET, whose host the server certificate must be issued for.
+        private string requestUrl;
 
         public short Versions { get; set; }
 
@@ -71,6 +73,7 @@ namespace BelveNex.Plugins.Network.Http
             // parameters.
             HttpClient.RequestParameters.Password = client.AccessToken;
             HttpClient.UseOAuth2 = true;
+            requestUrl = endpointURL;
             HttpClient.Get(endpointURL);
             return String.Format("Status: {0}", HttpClient.ServerStatusCode);
 
@@ -223,12 +226,12 @@ namespace BelveNex.Plugins.Network.Http
         }
 
         /// <summary>
-        /// Accepts the server certificate only if the system can build a chain for it; Reason is
-        /// cleared on success.
+        /// Accepts the server certificate only if the system can build a chain for it and it is
+        /// issued for the token URL's host; Reason is cleared on success.
         /// </summary>
         private void OauthTransport_OnCertificateValidate(object Sender, SBX509.TElX509Certificate X509Certificate, ref SBX509.TSBCertificateValidity Validity, ref int Reason)
         {
-            if (IsCertificateTrusted(X509Certificate))
+            if (IsCertificateTrusted(X509Certificate, TokenUrl))
             {
                 Validity = SBX509.TSBCertificateValidity.cvOk;
                 Reason = 0;
@@ -241,7 +244,7 @@ namespace BelveNex.Plugins.Network.Http
 
         private void HttpClient_OnCertificateValidate(object Sender, SBX509.TElX509Certificate X509Certificate, ref SBX509.TSBCertificateValidity Validity, ref int Reason)
         {
-            if (IsCertificateTrusted(X509Certificate))
+            if (IsCertificateTrusted(X509Certificate, requestUrl))
             {
                 Validity = SBX509.TSBCertificateValidity.cvOk;
                 Reason = 0;
@@ -253,10 +256,10 @@ namespace BelveNex.Plugins.Network.Http
         }
 
         /// <summary>
-        /// Null or unreadable certificates are rejected; revocation is not checked, so a revoked
-        /// but chained certificate passes.
+        /// Null or unreadable certificates, and those not issued for the host of url, are rejected;
+        /// revocation is not checked, so a revoked but chained certificate passes.
         /// </summary>
-        private static bool IsCertificateTrusted(SBX509.TElX509Certificate certificate)
+        private static bool IsCertificateTrusted(SBX509.TElX509Certificate certificate, string url)
         {
             if (certificate == null || certificate.CertificateBinary == null)
             {
@@ -268,7 +271,7 @@ namespace BelveNex.Plugins.Network.Http
                 using (var chain = new X509Chain())
                 {
                     chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-                    return chain.Build(systemCertificate);
+                    return chain.Build(systemCertificate) && Utilities.CertificateMatchesHost(systemCertificate, new Uri(url).IdnHost);
                 }
             }
             catch (Exception)
