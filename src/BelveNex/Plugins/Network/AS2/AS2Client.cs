@@ -141,7 +141,7 @@ namespace BelveNex.Plugins.Network.AS2
                 {
                     TElMemoryCertStorage storage = new TElMemoryCertStorage();
                     TElX509Certificate certificate = new TElX509Certificate();
-                    System.IO.FileStream fileStream = new System.IO.FileStream(as2Construct.Certificate, System.IO.FileMode.Open);
+                    System.IO.FileStream fileStream = new System.IO.FileStream(as2Construct.Certificate, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     try
                     {
                         int certificateResult;
@@ -347,7 +347,7 @@ namespace BelveNex.Plugins.Network.AS2
             foreach (CertificateData certData in encryptionCertificates)
             {
                 string file = certData.Certificate;
-                using (var fileStream = new System.IO.FileStream(file, System.IO.FileMode.Open))
+                using (var fileStream = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     TElX509Certificate certificate = new TElX509Certificate();
                     string fileExtension = System.IO.Path.GetExtension(file);
@@ -369,7 +369,7 @@ namespace BelveNex.Plugins.Network.AS2
                 string fileName = certData.Certificate;
                 string fileExtension = System.IO.Path.GetExtension(fileName);
                 TElX509Certificate certificate = new TElX509Certificate();
-                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     if (fileExtension.Equals(".pem", StringComparison.OrdinalIgnoreCase))
                         certificate.LoadFromStreamPEM(fileStream, certData.PassPhrase, 0);
@@ -381,7 +381,7 @@ namespace BelveNex.Plugins.Network.AS2
                 if (!certificate.PrivateKeyExists)//Need to Load key because cert didn't have it.
                 {
                     fileName = certData.Key;
-                    using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                    using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
                         fileExtension = System.IO.Path.GetExtension(fileName);
                         if (fileExtension.Equals(".pem", StringComparison.OrdinalIgnoreCase))
@@ -401,7 +401,7 @@ namespace BelveNex.Plugins.Network.AS2
                 string fileName = certData.Certificate;
                 string fileExtension = System.IO.Path.GetExtension(fileName);
                 TElX509Certificate certificate = new TElX509Certificate();
-                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     if (fileExtension.Equals(".pem", StringComparison.OrdinalIgnoreCase))
                         certificate.LoadFromStreamPEM(fileStream, certData.PassPhrase, 0);
@@ -413,7 +413,7 @@ namespace BelveNex.Plugins.Network.AS2
                 if (!certificate.PrivateKeyExists)//Need to Load key because cert didn't have it.
                 {
                     fileName = certData.Key;
-                    using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                    using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
                         fileExtension = System.IO.Path.GetExtension(fileName);
                         if (fileExtension.Equals(".pem", StringComparison.OrdinalIgnoreCase))
@@ -431,7 +431,7 @@ namespace BelveNex.Plugins.Network.AS2
             foreach (CertificateData certData in receiptVerifyingCertificates)
             {
                 string file = certData.Certificate;
-                using (var fileStream = new System.IO.FileStream(file, System.IO.FileMode.Open))
+                using (var fileStream = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     TElX509Certificate certificate = new TElX509Certificate();
                     string fileExtension = System.IO.Path.GetExtension(file);
@@ -454,7 +454,7 @@ namespace BelveNex.Plugins.Network.AS2
                 string fileName = certData.Certificate;
                 string fileExtension = System.IO.Path.GetExtension(fileName);
                 TElX509Certificate certificate = new TElX509Certificate();
-                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                using (var fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     if (fileExtension.Equals(".pem", StringComparison.OrdinalIgnoreCase))
                         certificate.LoadFromStreamPEM(fileStream, certData.PassPhrase, 0);
