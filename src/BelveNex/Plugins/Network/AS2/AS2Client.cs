@@ -21,6 +21,8 @@ namespace BelveNex.Plugins.Network.AS2
     {
         private string invalidCertificateReason;
         private bool ignoreServerCertificate;
+        // The URL a message is sent to, whose host the server certificate must be issued for.
+        private string serverUrl;
 
         private List<CertificateData> encryptionCertificates;
         private List<CertificateData> signatureCertificates;
@@ -136,6 +138,7 @@ namespace BelveNex.Plugins.Network.AS2
                     as2Client.HTTP.Password = as2Construct.Password;
                 }
                 IgnoreServerCertificate = as2Construct.IgnoreServerCertificate;
+                this.serverUrl = serverUrl;
                 as2Client.OnCertificateValidate += new TSBCertificateValidateEvent(as2Client_OnCertificateValidate);
                 if (!string.IsNullOrEmpty(as2Construct.Certificate))
                 {
@@ -503,8 +506,11 @@ namespace BelveNex.Plugins.Network.AS2
                     systemCertStorage.SystemStores.Add("ROOT");
                     systemCertStorage.SystemStores.Add("CA");
                     TSBCertificateValidity valid = ((TElCustomCertStorage)systemCertStorage).Validate(X509Certificate, ref reason, DateTime.Now);
+                    bool hostMatches;
+                    using (var serverCert = new System.Security.Cryptography.X509Certificates.X509Certificate2(X509Certificate.CertificateBinary))
+                        hostMatches = Utilities.CertificateMatchesHost(serverCert, new Uri(serverUrl).IdnHost);
 
-                    if (valid == TSBCertificateValidity.cvOk)
+                    if (valid == TSBCertificateValidity.cvOk && hostMatches)
                     {
                         Validate = true;
                     }
@@ -528,6 +534,9 @@ namespace BelveNex.Plugins.Network.AS2
 
                         if ((reason & 32) > 0)
                             strBuild.AppendLine(R.ErrorCertUnknowCA);
+
+                        if (!hostMatches)
+                            strBuild.AppendLine(R.ErrorCertInvalid);
 
                         if (strBuild.Length == 0)
                             strBuild.AppendLine(R.ErrorCertUnknowCA);
