@@ -248,8 +248,8 @@ namespace BelveNex.Plugins.Network.Http
                                         }
                                     }
 
-                                    // The option text is taken only for selected options. Other
-                                    // branches add the pair with an empty text.
+                                    // The option text is taken only for selected options. Options
+                                    // outside a select add the pair with an empty text.
                                     if (!string.IsNullOrEmpty(selectName))
                                     {
                                         if (strInputChecked.Equals("selected", StringComparison.OrdinalIgnoreCase))
@@ -269,8 +269,20 @@ namespace BelveNex.Plugins.Network.Http
                                         }
                                         else
                                         {
-                                            if (mt.Value.ToLower().Contains("checked"))
+                                            // Falls back to a raw text search of the tag for a bare
+                                            // "selected" attribute, which the pattern cannot pair
+                                            // with a value; its text is taken as above.
+                                            if (mt.Value.ToLower().Contains("selected"))
                                             {
+                                                try
+                                                {
+                                                    int startIndex = mt.Index + mt.Length;
+                                                    int endIndex = formHtmlData.IndexOf("</option>", mt.Index, StringComparison.OrdinalIgnoreCase);
+
+                                                    strOptionText = formHtmlData.Substring(startIndex, endIndex - startIndex);
+                                                }
+                                                catch { }
+
                                                 keyValuePairs.Add(string.Format("{0}={1}", selectName, strOptionText));
                                             }
                                         }
