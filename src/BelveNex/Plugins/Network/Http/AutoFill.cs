@@ -83,8 +83,9 @@ namespace BelveNex.Plugins.Network.Http
                 int intformIndex = htmlData.IndexOf("<form", StringComparison.OrdinalIgnoreCase);
                 int intformEndTagIndex = htmlData.IndexOf("</form>", intformIndex, StringComparison.OrdinalIgnoreCase);
                 string selectName = string.Empty;
-                // Adding 7, the length of "</form>", keeps the closing tag inside formHtmlData.
-                string formHtmlData = htmlData.Substring(intformIndex, (intformEndTagIndex - intformIndex) + 7);
+                // Adding 7, the length of "</form>", keeps the closing tag inside formHtmlData. A
+                // form without its closing tag runs to the end of the page.
+                string formHtmlData = intformEndTagIndex < 0 ? htmlData.Substring(intformIndex) : htmlData.Substring(intformIndex, (intformEndTagIndex - intformIndex) + 7);
 
                 // Splits the form into single tags, for example "<input type=text name=q
                 // value=a>".
