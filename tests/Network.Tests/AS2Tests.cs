@@ -94,6 +94,18 @@ namespace Network.Tests
             Assert.All(Entries(step).Concat(Entries(loaded)), e => Assert.Equal("pp", e.PassPhrase));
         }
 
+        [Theory]
+        [InlineData(typeof(CreateActivity), "<AMAS2 ACTIVITY=\"create_message\" AS2MESSAGE=\"m\" AS2FROM=\"a\" AS2TO=\"b\" DATAFILE=\"d\" ENCRYPT=\"true\" ENCRYPTALGO=\"aes\" SIGN=\"true\">"
+            + "<Encrypt Certificate=\"bank.cer\" /><Sign Certificate=\"shop.pfx\" /></AMAS2>")]
+        [InlineData(typeof(DecodeActivity), "<AMAS2 ACTIVITY=\"decode_message\" AS2MESSAGE=\"m\" DATAFILE=\"d\"><Decrypt Certificate=\"shop.pfx\" /><Verify Certificate=\"bank.cer\" /></AMAS2>")]
+        [InlineData(typeof(VerifyActivity), "<AMAS2 ACTIVITY=\"verify_receipt\" AS2RECEIPT=\"r\"><Verify Certificate=\"bank.pfx\" /></AMAS2>")]
+        public void ReloadingDoesNotDuplicateCertificateEntries(Type activity, string line)
+        {
+            Step step = TestAction.Load(activity, line);
+            step.Binder.Load(AmlParam.Parse(line), step.Context);
+            Assert.Equal(line, Host.Save(step));
+        }
+
         private static IEnumerable<CertificateData> Entries(Step step)
         {
             return step.Binder.GetType().GetProperties()

@@ -533,6 +533,9 @@ namespace BelveNex.Plugins.Network.Binders.AS2
             EncryptionAlgorithm = p.GetEnum<EncryptionAlgo>(PEncryptAlgo, EncryptionAlgo.TripleDES, false);
             EncryptionEncoding = DTransferEncoding;
             KeyBits = DKeyBits;
+            // Both lists are cleared first so that a reload does not duplicate them.
+            EncryptCollection.Clear();
+            SignCollection.Clear();
             if (EncryptMessage)
             {
                 if (p.Has(PEncryptEncoding))

@@ -204,7 +204,9 @@ namespace BelveNex.Plugins.Network.Binders.AS2
 			VerifyMessageDigest = p.GetBoolean(PVerifyMessageDigest, false);
 
 			// Entries without a certificate are dropped. A stored passphrase is decrypted in place
-			// on the loaded item.
+			// on the loaded item. The lists are cleared first so that a reload does not duplicate them.
+			DecryptCollection.Clear();
+			VerifyCollection.Clear();
 			foreach (var item in p.GetObjects<Decrypt>())
 			{
 				if (!string.IsNullOrWhiteSpace(item.Certificate))

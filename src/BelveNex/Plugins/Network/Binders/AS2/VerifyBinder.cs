@@ -102,6 +102,8 @@ namespace BelveNex.Plugins.Network.Binders.AS2
             ResultDataset = p.GetString(PResultDataset);
             ErrorDataset = p.GetString(PErrorDataset);
 
+            // The list is cleared first so that a reload does not duplicate it.
+            VerifyCollection.Clear();
             IEnumerable<Verify> collection = p.GetObjects<Verify>();
             foreach (Verify verify in collection)
             {
