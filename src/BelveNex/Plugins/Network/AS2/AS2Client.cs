@@ -186,7 +186,8 @@ namespace BelveNex.Plugins.Network.AS2
                 as2Client.HTTP.MaxRedirections = -1;
                 as2Client.HTTP.UserAgent = as2Construct.UserAgent;
 
-                if (as2Construct.Proxy.Type != ProxyType.None)
+                // Only an explicit proxy type is set up; without one the client connects directly.
+                if (as2Construct.Proxy != null && as2Construct.Proxy.Type != ProxyType.None && as2Construct.Proxy.Type != ProxyType.Default)
                 {
                     if (as2Construct.Proxy.Type == ProxyType.Http)
                     {

@@ -397,8 +397,8 @@ namespace BelveNex.Plugins.Network.Http
                 }
             }
             
-            //set proxy info
-            if (serverConstruct.Proxy.Type != ProxyType.None)
+            //set proxy info: only an explicit proxy type is set up; without one the client connects directly
+            if (serverConstruct.Proxy != null && serverConstruct.Proxy.Type != ProxyType.None && serverConstruct.Proxy.Type != ProxyType.Default)
             {
                 if (serverConstruct.Proxy.Type == ProxyType.Http)
                 {
