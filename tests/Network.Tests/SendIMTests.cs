@@ -1,8 +1,12 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using BelveNex.Plugins;
 using BelveNex.Plugins.Network.Actions;
 using BelveNex.Plugins.Network.Binders.SendIM;
 using StepHost;
+using Synoren.IM.Yahoo;
 using Xunit;
 
 namespace Network.Tests
@@ -65,6 +69,26 @@ namespace Network.Tests
             AmlParam saved = AmlParam.Parse(Host.Save(step));
             Assert.Equal(savedDelay, saved.GetString("DELAY", null));
             Assert.Equal(savedCheckPort, saved.GetString("CHECKPORT", null));
+        }
+
+        static readonly Assembly Lib = typeof(YahooClient).Assembly;
+
+        // A header split across network reads is left whole for the next read; a FLAP frame
+        // longer than 32767 bytes is read.
+        [Theory]
+        [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a0200", 0, false, 0)]
+        [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a02000100", 0, false, 0)]
+        [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a0200019c40", 40000, true, 40006)]
+        public void SplitHeadersWaitAndLongFramesAreRead(string type, string method, string hex, int data, bool read, int position)
+        {
+            byte[] head = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();
+            var ms = new MemoryStream();
+            ms.Write(head, 0, head.Length);
+            ms.Write(new byte[data], 0, data);
+            ms.Position = 0;
+            object parser = Activator.CreateInstance(Lib.GetType(type));
+            Assert.Equal(read, parser.GetType().GetMethod(method).Invoke(parser, new object[] { ms }));
+            Assert.Equal(position, ms.Position);
         }
     }
 }

@@ -82,6 +82,10 @@ namespace Synoren.IM.ICQ {
 
 			byte[] bArray = new byte[1];
 
+			// Fewer than the 6 header bytes: nothing is consumed until the rest arrives.
+			if (ms.Length - ms.Position < 6)
+				return false;
+
 			ms.Read(bArray, 0, 1);
 			if (bArray[0] == 0x2a) {
 				byte[] buf = new byte[1];
@@ -95,8 +99,7 @@ namespace Synoren.IM.ICQ {
 				TransID = BitConverter.ToInt16(buf16, 0);
 				ms.Read(buf16, 0, 2);
 				Array.Reverse(buf16);
-				// Read as signed, so lengths above 32767 are negative and the frame is rejected.
-				Length = BitConverter.ToInt16(buf16, 0);
+				Length = BitConverter.ToUInt16(buf16, 0);
 
 				if (Length < 0) {
 					// This only replaces the local reference. The caller's stream keeps its
