@@ -79,6 +79,9 @@ namespace Network.Tests
         [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a0200", 0, false, 0)]
         [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a02000100", 0, false, 0)]
         [InlineData("Synoren.IM.ICQ.FLAP", "Read", "2a0200019c40", 40000, true, 40006)]
+        [InlineData("Synoren.IM.Yahoo.YahooPacket", "ReadPacketStream", "594d534700100000", 0, false, 0)]
+        [InlineData("Synoren.IM.Yahoo.YahooPacket", "ReadPacketStream", "594d5347001000000005000000000000", 0, false, 0)]
+        [InlineData("Synoren.IM.Yahoo.YahooPacket", "ReadPacketStream", "594d5347001000000000", 10, true, 20)]
         public void SplitHeadersWaitAndLongFramesAreRead(string type, string method, string hex, int data, bool read, int position)
         {
             byte[] head = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();

@@ -422,7 +422,7 @@ namespace Synoren.IM.Yahoo
         /// <returns>True if packet is valid, false otherwise.</returns>
 	    public bool ReadPacketStream(MemoryStream ms)
 	    {
-		    if((ms.Length-ms.Position) > 4)
+		    if((ms.Length-ms.Position) >= 20)
 		    {
 			    byte[] pktHeader = new byte[4];
 			    ms.Read(pktHeader, 0, 4);
