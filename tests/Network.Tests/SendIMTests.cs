@@ -93,5 +93,18 @@ namespace Network.Tests
             Assert.Equal(read, parser.GetType().GetMethod(method).Invoke(parser, new object[] { ms }));
             Assert.Equal(position, ms.Position);
         }
+
+        [Fact]
+        public void FailedFileUploadIsReported()
+        {
+            Type type = Lib.GetType("Synoren.IM.Yahoo.FileSessionProcessWorker");
+            object worker = Activator.CreateInstance(type);
+            type.GetField("Token").SetValue(worker, "t");
+            type.GetField("FileSession").SetValue(worker, new YMFileSession { Filename = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) });
+            string error = null;
+            type.GetEvent("OnError").AddEventHandler(worker, new Synoren.OnErrorEventHandler((sender, message) => error = message));
+            type.GetMethod("Start").Invoke(worker, null);
+            Assert.NotNull(error);
+        }
     }
 }

@@ -202,6 +202,7 @@ namespace Synoren.IM.Yahoo
 		public string Token = null;
 
         public event EventHandler OnEnd;
+        public event OnErrorEventHandler OnError;
 
 	    public void Start()
 	    {
@@ -229,8 +230,9 @@ namespace Synoren.IM.Yahoo
 					    stream.Close();
 					    httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 				    }
-				    catch
+				    catch(Exception ex)
 				    {
+					    if(this.OnError != null) this.OnError(this.FileSession, ex.Message);
 				    }
 			    }
 			    else
@@ -263,8 +265,9 @@ namespace Synoren.IM.Yahoo
 					    responseStream.Close();
 					    fs.Close();
 				    }
-				    catch
+				    catch(Exception ex)
 				    {
+					    if(this.OnError != null) this.OnError(this.FileSession, ex.Message);
 				    }
 			    }
 

@@ -795,6 +795,7 @@ namespace Synoren.IM.Yahoo
               fsp.Token = token;
               fsp.FileSession = fs;
               fsp.OnEnd += new EventHandler(FileSessionProcessWorkerOnEnd);
+              fsp.OnError += new OnErrorEventHandler(FireOnError);
               Thread t = new Thread(new ThreadStart(fsp.Start));
               t.Start();
             }
@@ -872,6 +873,7 @@ namespace Synoren.IM.Yahoo
         fsp.Token = token;
         fsp.FileSession = fs;
         fsp.OnEnd += new EventHandler(FileSessionProcessWorkerOnEnd);
+        fsp.OnError += new OnErrorEventHandler(FireOnError);
         Thread t = new Thread(new ThreadStart(fsp.Start));
         t.Start();
       }
