@@ -229,6 +229,7 @@ namespace Synoren.IM.Yahoo
 					    stream.Write(fileData, 0, fileData.Length);
 					    stream.Close();
 					    httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+					    httpWebResponse.Close();
 				    }
 				    catch(Exception ex)
 				    {

@@ -242,6 +242,7 @@ namespace Synoren.IM.Yahoo
           st.Write(packetBytes, 0, packetBytes.Length);
           st.Close();
           rs = (HttpWebResponse)re.GetResponse();
+          rs.Close();
         }
         catch
         {
