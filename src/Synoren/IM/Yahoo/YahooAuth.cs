@@ -65,6 +65,7 @@ namespace Synoren.IM.Yahoo
             response1 = request1.GetResponse() as HttpWebResponse;
             StreamReader stream = new StreamReader(response1.GetResponseStream(), Encoding.UTF8);
             string buffer = stream.ReadToEnd();
+            stream.Close();
             string[] lines = buffer.Split('\r', '\n');
 
             string ymsgr = "";
@@ -97,6 +98,7 @@ namespace Synoren.IM.Yahoo
 
             stream = new StreamReader(response2.GetResponseStream(), Encoding.UTF8);
             buffer = stream.ReadToEnd();
+            stream.Close();
             lines = buffer.Split('\r', '\n');
             string crumb = "";
             cookie_t = "";

@@ -463,6 +463,7 @@ namespace Synoren.IM.Yahoo
       res = (HttpWebResponse)req.GetResponse();
       StreamReader sr = new StreamReader(res.GetResponseStream(), System.Text.Encoding.UTF8);
       string result = sr.ReadToEnd();
+      sr.Close();
       string[] lines = result.Split(new char[] { '\r', '\n' });
 
       string token = "CS_IP_ADDRESS=";
