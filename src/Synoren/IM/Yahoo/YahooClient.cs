@@ -944,7 +944,7 @@ namespace Synoren.IM.Yahoo
         YahooBuddy yb = new YahooBuddy();
         yb.Account = account;
         yb.Group = group;
-        this.BuddyList.Add(yb.Account, yb);
+        if (!this.BuddyList.ContainsKey(yb.Account)) this.BuddyList.Add(yb.Account, yb);
         FireOnAddBuddy(this, account);
       }
     }
