@@ -144,9 +144,7 @@ namespace Synoren.Utility {
                                                     ICQAuth7[3] = authCookie.InnerText;
                                                 }
                                             } else {
-                                                // This XPath has no namespace prefix, so it matches
-                                                // only an unqualified statusDetailCode element.
-                                                statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//statusDetailCode");
+                                                statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//icq:statusDetailCode", manager);
                                                 if (statusDetailCodeNode != null) {
                                                     // On any other code that has a detail node, slot 1
                                                     // stays null.
@@ -171,9 +169,8 @@ namespace Synoren.Utility {
                             }
                         } else {
 
-                            // As in the second step, an unprefixed lookup; codes not listed below
-                            // leave slot 1 null.
-                            statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//statusDetailCode");
+                            // Codes not listed below leave slot 1 null.
+                            statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//icq:statusDetailCode", manager);
                             if (statusDetailCodeNode != null) {
                                 if (statusCodeNode.InnerText == "330" && statusDetailCodeNode.InnerText == "3011") {
                                     ICQAuth7[1] = "Incorrect password.";
