@@ -21,9 +21,7 @@ namespace Synoren.Utility {
             HttpWebRequest sessionRequest = null;
             HttpWebResponse sessionResponse = null;
             string dest = @"https://api.login.icq.net/auth/clientLogin";
-            // Only the password is URL-encoded; the account goes into the form body as given, so
-            // characters such as '&' or '=' in it would split the field.
-            string postData = @"devId=YOUR_DEV_ID&f=xml&pwd=" + Global.UrlEncode(Password, Encoding.UTF8) + "&s=" + Account;
+            string postData = @"devId=YOUR_DEV_ID&f=xml&pwd=" + Global.UrlEncode(Password, Encoding.UTF8) + "&s=" + Global.UrlEncode(Account, Encoding.UTF8);
 
             string sessionXml = "";
             try {
