@@ -59,6 +59,7 @@ namespace BelveNex.Plugins.Network
                         System.Threading.Thread.Sleep(100);
                     }
 
+                    buddyList.Clear();
                     foreach (string buddy in yahoo.BuddyList.Keys)
                     {
                         buddyList.Add(buddy);
@@ -73,6 +74,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception e)
             {
+                if (yahoo != null) yahoo.Logout();
                 throw new Exception(e.Message);
             }
 
@@ -133,7 +135,7 @@ namespace BelveNex.Plugins.Network
 
                         foreach (string e in receiver)
                         {
-                            messageTo = e;
+                            messageTo = e.Trim();
                             if (yahoo.BuddyList.ContainsKey(messageTo))
                             {
                                 YahooBuddy obj = yahoo.BuddyList[messageTo] as YahooBuddy;
@@ -169,6 +171,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception ex)
             {
+                if (yahoo != null) yahoo.Logout();
                 throw new Exception(ex.Message);
             }
         }
