@@ -58,6 +58,7 @@ namespace BelveNex.Plugins.Network
                         System.Threading.Thread.Sleep(100);
                     }
 
+                    buddyList.Clear();
                     foreach (string buddy in icq.BuddyList.Keys)
                     {
                         buddyList.Add(buddy);
@@ -72,6 +73,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception e)
             {
+                if (icq != null) icq.Logout();
                 throw new Exception(e.Message);
             }
 
@@ -129,7 +131,7 @@ namespace BelveNex.Plugins.Network
 
                         foreach (string e in receiver)
                         {
-                            messageTo = e;
+                            messageTo = e.Trim();
                             if (icq.BuddyList.ContainsKey(messageTo))
                             {
                                 icq.SendMessage(messageTo, msg.Message);
@@ -157,6 +159,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception ex)
             {
+                if (icq != null) icq.Logout();
                 throw new Exception(ex.Message);
             }
         }
