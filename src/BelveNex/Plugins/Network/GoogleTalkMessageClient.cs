@@ -58,6 +58,7 @@ namespace BelveNex.Plugins.Network
                         System.Threading.Thread.Sleep(100);
                     }
 
+                    buddyList.Clear();
                     foreach (string buddy in googleTalk.BuddyList.Keys)
                     {
                         buddyList.Add(buddy);
@@ -72,6 +73,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception e)
             {
+                if (googleTalk != null) googleTalk.Logout();
                 throw new Exception(e.Message);
             }
 
@@ -162,6 +164,7 @@ namespace BelveNex.Plugins.Network
             }
             catch (Exception ex)
             {
+                if (googleTalk != null) googleTalk.Logout();
                 throw new Exception(ex.Message);
             }
         }
