@@ -72,13 +72,8 @@ namespace BelveNex.Plugins.Network.Activities.Network
                 // entry, and only when a name is set.
                 if (!string.IsNullOrEmpty(info.UserName))
                 {
-                    string temp = ""; 
-                    System.Text.StringBuilder bldr = new System.Text.StringBuilder(temp); 
                     // This text is fixed English and is not taken from the resource class.
-                    temp = " User name \"{0}\"."; 
-
-                    bldr.AppendFormat(temp, info.UserName); 
-                    step.Append(bldr); 
+                    step.AppendFormat(" User name \"{0}\".", info.UserName);
                 }
             }
 
@@ -87,10 +82,7 @@ namespace BelveNex.Plugins.Network.Activities.Network
             // Seconds between attempts."
             if (info.bRedialSetting)
             {
-                string temp = ""; 
-                
-                temp = (" Attempt redial " + info.RedialFreq + " times. Pause " + info.RedialTime + " " + info.WaitType + " between attempts."); 
-                step.Append(temp); 
+                step.Append(" Attempt redial " + info.RedialFreq + " times. Pause " + info.RedialTime + " " + info.WaitType + " between attempts.");
             }
         }
     }
