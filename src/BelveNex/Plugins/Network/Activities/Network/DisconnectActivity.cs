@@ -64,10 +64,8 @@ namespace BelveNex.Plugins.Network.Activities.Network
             if (info.DiscType == DisconnectType.DiscAll)
             {
                 // This sentence is fixed English and is not taken from the resource class.
-                string temp = "Disconnect all connections."; 
-
                 step.Clear();
-                step.Append(temp);
+                step.Append("Disconnect all connections.");
             }
             else
             {
