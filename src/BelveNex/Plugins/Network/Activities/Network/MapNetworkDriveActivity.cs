@@ -52,20 +52,14 @@ namespace BelveNex.Plugins.Network.Activities.Network
             if (info.bDiffUser)
             {
                 step.AppendFormat(R.ActivitySDMapDriveConnect, info.NetworkPath, info.DriveLetter);
-                string temp = ""; 
-                System.Text.StringBuilder bldr = new System.Text.StringBuilder(temp);
                 // The user clause is fixed English and is not taken from the resource class.
-                temp = " as the user \"{0}\"."; 
-
-                bldr.AppendFormat(temp, info.UserName); 
-                step.Append(bldr); 
+                step.AppendFormat(" as the user \"{0}\".", info.UserName);
             }
             else if (!info.bDiffUser)
             {
                 step.AppendFormat(R.ActivitySDMapDriveConnect, info.NetworkPath, info.DriveLetter);
 
-                string temp = "."; 
-                step.Append(temp); 
+                step.Append(".");
             }
         }
     }
