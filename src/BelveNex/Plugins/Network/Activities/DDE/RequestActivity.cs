@@ -47,18 +47,15 @@ namespace BelveNex.Plugins.Network.Activities.DDE
                 builder.AppendFormat(PluginResources.R.ActivitySDDDERequest,
                                  binder.Application, binder.Topic, binder.Item);
                 // The ending is a literal, not a resource.
-                string messageFormatCritical = ".";
-
-                builder.Append(messageFormatCritical);
+                builder.Append(".");
             }
             else
             {
                 // The variable name is wrapped in quotes. A brace in the name is passed as an
                 // argument, so the format is unaffected.
-                string messageFormatCritical = ", variable \"{0}\".";
                 builder.AppendFormat(PluginResources.R.ActivitySDDDERequest,
                                binder.Application, binder.Topic, binder.Item);
-                builder.AppendFormat(messageFormatCritical, binder.Result);
+                builder.AppendFormat(", variable \"{0}\".", binder.Result);
             }
         }
 
