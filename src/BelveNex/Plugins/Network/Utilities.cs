@@ -187,20 +187,20 @@ namespace BelveNex.Plugins.Network
         {
             if (serviceType == IMServiceType.GoogleTalk)
             {
-                CheckPort(5222);
-                CheckPort(5223);
+                CheckPort(Parameters.Default_GTalkPort1);
+                CheckPort(Parameters.Default_GTalkPort2);
             }
             else if (serviceType == IMServiceType.AIM)
             {
-                CheckPort(5190);
+                CheckPort(Parameters.Default_AIMPort);
             }
             else if (serviceType == IMServiceType.ICQ)
             {
-                CheckPort(5190);
+                CheckPort(Parameters.Default_ICQPort);
             }
             else if (serviceType == IMServiceType.YahooMessenger)
             {
-                CheckPort(5050);
+                CheckPort(Parameters.Default_YahooPort);
             }
         }
     }
