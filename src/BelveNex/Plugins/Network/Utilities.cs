@@ -112,7 +112,7 @@ namespace BelveNex.Plugins.Network
                 }
                 catch (SocketException s)
                 {
-                    if (s.ErrorCode == 10013)
+                    if (s.SocketErrorCode == SocketError.AccessDenied)
                         throw new ActivityException(SendIMError.PortMustAllowed, R.ErrorPortMustAllowed_f, port);
                 }
                 catch { } // refused
