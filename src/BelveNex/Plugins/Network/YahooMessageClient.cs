@@ -139,7 +139,7 @@ namespace BelveNex.Plugins.Network
                             if (yahoo.BuddyList.ContainsKey(messageTo))
                             {
                                 YahooBuddy obj = yahoo.BuddyList[messageTo] as YahooBuddy;
-                                if (obj.Status != (long)YahooStatus.YAHOO_STATUS_OFFLINE)
+                                if (obj.Status != YahooStatus.YAHOO_STATUS_OFFLINE)
                                 {
                                     yahoo.SendMessage(messageTo, msg.Message);
                                 }
