@@ -281,7 +281,7 @@ namespace BelveNex.Plugins.Network.Core
                         
                         // Progress runs from 0 to 100 over the wait; with a wait of 1000 ms it
                         // reads 25, 50, 75 and 100 after each slice.
-                        context.Progress = Convert.ToInt32(retryTime*100/newTime);
+                        context.Progress = retryTime*100/newTime;
                     }
 
                     // Each pass of the outer loop makes one more RasDial call, so a RedialFreq of
