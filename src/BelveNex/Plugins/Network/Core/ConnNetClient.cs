@@ -108,12 +108,12 @@ namespace BelveNex.Plugins.Network.Core
             /// The extra character in each size leaves room for the terminating null after the
             /// longest name or path.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256 + 1)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = RAS_MaxEntryName + 1)]
             public string szEntryName;
 
             public int dwFlags;
 
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260 + 1)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH + 1)]
 
             public string szPhonebook;
         }
