@@ -207,7 +207,7 @@ namespace BelveNex.Plugins.Network.Core
                 var newDialParams = new RASDIALPARAMS();
                 newDialParams.dwSize = Marshal.SizeOf(newDialParams);
 
-                bool flag = false;
+                bool passwordRetrieved = false;
                 newDialParams.szEntryName = args.Entry;
 
                 //Gets the enntries that have been connected to already.
@@ -226,7 +226,7 @@ namespace BelveNex.Plugins.Network.Core
 
                 // This fills the stored phone number and credentials for the named entry from the
                 // default phonebook, since a null phonebook path is passed.
-                var result = RasGetEntryDialParams(null, ref newDialParams, out flag);
+                var result = RasGetEntryDialParams(null, ref newDialParams, out passwordRetrieved);
 
                 if (result == ERROR_SUCCESS)
                     Dial(newDialParams, args, context);
