@@ -243,7 +243,7 @@ namespace BelveNex.Plugins.Network.Core
         {
             var rasconn = new IntPtr(0);
             int retryTime = 0;
-            int newTime;
+            int waitTime;
             int redialFreq = Convert.ToInt32(args.RedialFreq);
 
             context.Log("Starting Dial-up...");
@@ -256,16 +256,16 @@ namespace BelveNex.Plugins.Network.Core
             {
                 int n = 0;
                 if (args.WaitType == TimeUnit.Minutes)
-                    newTime = Convert.ToInt32(args.RedialTime)*60000;
+                    waitTime = Convert.ToInt32(args.RedialTime)*60000;
                 else
-                    newTime= Convert.ToInt32(args.RedialTime)*1000;
+                    waitTime= Convert.ToInt32(args.RedialTime)*1000;
 
                 while (n < redialFreq && result != ERROR_SUCCESS)
                 {
                     context.Log("Waiting to redial...");
                     // This inner loop counts the wait in 250 ms slices, so an abort is noticed
                     // within one slice instead of after the whole wait.
-                    while (retryTime < newTime)
+                    while (retryTime < waitTime)
                     {
                         // On abort the counter jumps to the end of the wait, which ends this loop
                         // after one more sleep, and the check below then stops any further redial
@@ -273,7 +273,7 @@ namespace BelveNex.Plugins.Network.Core
                         if (context != null && context.IsTaskAborting)
                         {
                             context.PumpMessages();
-                            retryTime = newTime;
+                            retryTime = waitTime;
                         }
 
                         System.Threading.Thread.Sleep(250);
@@ -281,7 +281,7 @@ namespace BelveNex.Plugins.Network.Core
                         
                         // Progress runs from 0 to 100 over the wait; with a wait of 1000 ms it
                         // reads 25, 50, 75 and 100 after each slice.
-                        context.Progress = retryTime*100/newTime;
+                        context.Progress = retryTime*100/waitTime;
                     }
 
                     // Each pass of the outer loop makes one more RasDial call, so a RedialFreq of
