@@ -24,11 +24,9 @@ namespace BelveNex.Plugins.Network.Core
         /// Returns the WNetAddConnection2 result code. If the call throws, the exception is
         /// swallowed and the initial 0 is returned.
         /// </summary>
-        public int Connect(MapDriveConstruct userArgs)
+        public int Connect(MapDriveConstruct args)
         {
             int nRetVal = 0;
-
-            MapDriveConstruct args = userArgs;        
 
             NETRESOURCE ns = new NETRESOURCE();
             ns.dwType = ResourceType.RESOURCETYPE_DISK;
@@ -78,13 +76,12 @@ namespace BelveNex.Plugins.Network.Core
         /// Cancels the mapping by its drive letter. The final true argument forces the disconnect
         /// even when files are open on the drive.
         /// </summary>
-        public int Disconnect(MapDriveConstruct userArgs)
+        public int Disconnect(MapDriveConstruct args)
         {
             int nRetVal = 0;
 
             try
             {
-                MapDriveConstruct args = userArgs;                
                 nRetVal = WNetCancelConnection2(args.DriveLetter, (int)Flags.CONNECT_UPDATE_PROFILE, true);
             }
             catch { }
