@@ -224,9 +224,7 @@ namespace BelveNex.Plugins.Network.AS2
                 }
 
                 
-                int resultCode = as2Client.Send(serverUrl, messageFile, receiptFile);
-
-                return resultCode;
+                return as2Client.Send(serverUrl, messageFile, receiptFile);
 
             }
         }
