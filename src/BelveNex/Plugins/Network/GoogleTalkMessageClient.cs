@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Synoren.IM.Jabber;
 using BelveNex.Plugins.Network.Constructs;
+using BelveNex.Plugins.Network.Actions;
 
 namespace BelveNex.Plugins.Network
 {
@@ -26,7 +27,7 @@ namespace BelveNex.Plugins.Network
                 googleTalk.Password = msg.Password;
                 googleTalk.Server = "gmail.com";
                 googleTalk.ConnectServer = "talk.google.com";
-                googleTalk.ServerPort = 5222;
+                googleTalk.ServerPort = Parameters.Default_GTalkPort1;
                 googleTalk.ClientAuthMetod = JabberAuthMethod.jamXGoogleToken;
 
                 googleTalk.OnLog += new Synoren.OnLogEventHandler(Messanger_OnLog);
@@ -89,7 +90,7 @@ namespace BelveNex.Plugins.Network
                 googleTalk.Password = msg.Password;
                 googleTalk.Server = "gmail.com";
                 googleTalk.ConnectServer = "talk.google.com";
-                googleTalk.ServerPort = 5222;
+                googleTalk.ServerPort = Parameters.Default_GTalkPort1;
                 googleTalk.ClientAuthMetod = JabberAuthMethod.jamXGoogleToken;
 
                 googleTalk.OnLog += new Synoren.OnLogEventHandler(Messanger_OnLog);
