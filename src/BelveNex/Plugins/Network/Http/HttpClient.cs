@@ -348,7 +348,7 @@ namespace BelveNex.Plugins.Network.Http
                 if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
                     Directory.CreateDirectory(folder);
 
-                HTTPSClient.OutputStream = new FileStream(serverConstruct.OutputFile, FileMode.Create); ;
+                HTTPSClient.OutputStream = new FileStream(serverConstruct.OutputFile, FileMode.Create);
             }
             else
             {
