@@ -241,7 +241,7 @@ namespace BelveNex.Plugins.Network.Core
         /// </summary>
         private uint Dial(RASDIALPARAMS DialParams, ConNetConstruct args, IRuntimeContext context)
         {
-            var rasconn = new IntPtr(0);
+            var rasconn = IntPtr.Zero;
             int retryTime = 0;
             int waitTime;
             int redialFreq = Convert.ToInt32(args.RedialFreq);
