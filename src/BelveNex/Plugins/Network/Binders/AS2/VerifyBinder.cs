@@ -88,7 +88,7 @@ namespace BelveNex.Plugins.Network.Binders.AS2
 
                 if (!string.IsNullOrEmpty(AS2Receipt) && !System.IO.File.Exists(AS2Receipt))
                 {
-                    throw new ActivityException((IConvertible)AS2Error.FileNotExist, R.ErrorFileNotExist_f, AS2Receipt);
+                    throw new ActivityException(AS2Error.FileNotExist, R.ErrorFileNotExist_f, AS2Receipt);
                 }
                 return AS2Receipt;
             }
