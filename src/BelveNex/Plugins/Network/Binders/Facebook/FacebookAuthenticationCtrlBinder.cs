@@ -379,8 +379,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 try
                 {
-                    string _dPpwd = p.GetString(ParamUserPassword);
-                    this.UserPassword = context.Decrypt(_dPpwd);
+                    this.UserPassword = context.Decrypt(p.GetString(ParamUserPassword));
                 }
                 catch
                 {
@@ -407,8 +406,7 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 try
                 {
-                    string _dSecret = p.GetString(ParamAppSecret);
-                    this.AppSecret = context.Decrypt(_dSecret);
+                    this.AppSecret = context.Decrypt(p.GetString(ParamAppSecret));
                 }
                 catch
                 {
