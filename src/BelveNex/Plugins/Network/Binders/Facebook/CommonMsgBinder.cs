@@ -27,8 +27,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);
 
-                var ValueOfEnum = MemberInfo.GetValue(MemberInfo.Name);
-                throw new MissingRequiredParameterException(ValueOfEnum.ToString());
+                var key = MemberInfo.GetValue(MemberInfo.Name);
+                throw new MissingRequiredParameterException(key.ToString());
             }
             return value;
         }
@@ -240,8 +240,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
                 if (MemberInfo == null)
                     return value;
 
-                var ValueOfEnum = MemberInfo.GetValue(MemberInfo.Name);
-                throw new MissingRequiredParameterException(ValueOfEnum.ToString());
+                var key = MemberInfo.GetValue(MemberInfo.Name);
+                throw new MissingRequiredParameterException(key.ToString());
             }
             return value;
         }

@@ -276,9 +276,9 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
                     | System.Reflection.BindingFlags.NonPublic);
 
                 // For a static field the argument passed to GetValue is ignored.
-                var ValueOfEnum = MemberInfo.GetValue(MemberInfo.Name);
+                var key = MemberInfo.GetValue(MemberInfo.Name);
                 
-                throw new MissingRequiredParameterException(ValueOfEnum.ToString());
+                throw new MissingRequiredParameterException(key.ToString());
             }
             return value;
         }
