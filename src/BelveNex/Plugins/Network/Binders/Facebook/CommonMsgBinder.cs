@@ -22,12 +22,12 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 String FieldName = String.Format("Param{0}", name);
                 Type Type = typeof(EndSessionBinder);
-                FieldInfo MemberInfo = Type.GetField(FieldName,
+                FieldInfo field = Type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);
 
-                var key = MemberInfo.GetValue(MemberInfo.Name);
+                var key = field.GetValue(field.Name);
                 throw new MissingRequiredParameterException(key.ToString());
             }
             return value;
@@ -232,15 +232,15 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 String FieldName = String.Format("Param{0}", name);
                 Type Type = typeof(FacebookAuthenticationCtrlBinder);
-                FieldInfo MemberInfo = Type.GetField(FieldName,
+                FieldInfo field = Type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);
 
-                if (MemberInfo == null)
+                if (field == null)
                     return value;
 
-                var key = MemberInfo.GetValue(MemberInfo.Name);
+                var key = field.GetValue(field.Name);
                 throw new MissingRequiredParameterException(key.ToString());
             }
             return value;

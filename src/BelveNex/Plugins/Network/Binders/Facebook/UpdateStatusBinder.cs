@@ -49,12 +49,12 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 String FieldName = String.Format("Param{0}", name);
                 Type Type = typeof(UpdateStatusBinder);
-                FieldInfo MemberInfo = Type.GetField(FieldName,
+                FieldInfo field = Type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);
 
-                var key = MemberInfo.GetValue(MemberInfo.Name);
+                var key = field.GetValue(field.Name);
                 throw new MissingRequiredParameterException(key.ToString());
             }
             return value;

@@ -270,13 +270,13 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             {
                 String FieldName = String.Format("Param{0}", name);
                 Type Type = typeof(UploadPhotoBinder);
-                System.Reflection.FieldInfo MemberInfo = Type.GetField(FieldName,
+                System.Reflection.FieldInfo field = Type.GetField(FieldName,
                     System.Reflection.BindingFlags.Static
                     | System.Reflection.BindingFlags.Public
                     | System.Reflection.BindingFlags.NonPublic);
 
                 // For a static field the argument passed to GetValue is ignored.
-                var key = MemberInfo.GetValue(MemberInfo.Name);
+                var key = field.GetValue(field.Name);
                 
                 throw new MissingRequiredParameterException(key.ToString());
             }
