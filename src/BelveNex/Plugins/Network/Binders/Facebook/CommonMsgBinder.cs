@@ -21,8 +21,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             if (String.IsNullOrWhiteSpace(value))
             {
                 String FieldName = String.Format("Param{0}", name);
-                Type Type = typeof(EndSessionBinder);
-                FieldInfo field = Type.GetField(FieldName,
+                Type type = typeof(EndSessionBinder);
+                FieldInfo field = type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);
@@ -231,8 +231,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             if (String.IsNullOrWhiteSpace(value))
             {
                 String FieldName = String.Format("Param{0}", name);
-                Type Type = typeof(FacebookAuthenticationCtrlBinder);
-                FieldInfo field = Type.GetField(FieldName,
+                Type type = typeof(FacebookAuthenticationCtrlBinder);
+                FieldInfo field = type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);

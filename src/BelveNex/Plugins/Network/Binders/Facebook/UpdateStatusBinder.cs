@@ -48,8 +48,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             if (String.IsNullOrWhiteSpace(value))
             {
                 String FieldName = String.Format("Param{0}", name);
-                Type Type = typeof(UpdateStatusBinder);
-                FieldInfo field = Type.GetField(FieldName,
+                Type type = typeof(UpdateStatusBinder);
+                FieldInfo field = type.GetField(FieldName,
                     BindingFlags.Static
                     | BindingFlags.Public
                     | BindingFlags.NonPublic);

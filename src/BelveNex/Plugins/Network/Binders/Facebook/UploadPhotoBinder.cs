@@ -269,8 +269,8 @@ namespace BelveNex.Plugins.Network.Binders.Facebook
             if (String.IsNullOrWhiteSpace(value))
             {
                 String FieldName = String.Format("Param{0}", name);
-                Type Type = typeof(UploadPhotoBinder);
-                System.Reflection.FieldInfo field = Type.GetField(FieldName,
+                Type type = typeof(UploadPhotoBinder);
+                System.Reflection.FieldInfo field = type.GetField(FieldName,
                     System.Reflection.BindingFlags.Static
                     | System.Reflection.BindingFlags.Public
                     | System.Reflection.BindingFlags.NonPublic);
