@@ -19,11 +19,11 @@ namespace BelveNex.Plugins.Network.Constructs
             set { connType = value; }
         }
 
-        private bool brs;
+        private bool redialSet;
         public bool bRedialSet
         {
-            get { return brs; }
-            set { brs = value; }
+            get { return redialSet; }
+            set { redialSet = value; }
         }
 
         private TimeUnit wt;
