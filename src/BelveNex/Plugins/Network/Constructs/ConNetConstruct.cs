@@ -26,11 +26,11 @@ namespace BelveNex.Plugins.Network.Constructs
             set { redialSet = value; }
         }
 
-        private TimeUnit wt;
+        private TimeUnit waitType;
         public TimeUnit WaitType
         {
-            get { return wt; }
-            set { wt = value; }
+            get { return waitType; }
+            set { waitType = value; }
         }
 
         private string rf;
