@@ -33,11 +33,11 @@ namespace BelveNex.Plugins.Network.Constructs
             set { waitType = value; }
         }
 
-        private string rf;
+        private string redialFreq;
         public string RedialFreq
         {
-            get { return rf; }
-            set { rf = value; }
+            get { return redialFreq; }
+            set { redialFreq = value; }
         }
 
         private string num;
