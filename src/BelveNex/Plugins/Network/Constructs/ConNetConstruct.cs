@@ -61,11 +61,11 @@ namespace BelveNex.Plugins.Network.Constructs
             set { pwd = value; }
         }
 
-        private string rt;
+        private string redialTime;
         public string RedialTime
         {
-            get { return rt; }
-            set { rt = value; }
+            get { return redialTime; }
+            set { redialTime = value; }
         }
 
         private string entry;
