@@ -47,11 +47,11 @@ namespace BelveNex.Plugins.Network.Constructs
             set { num = value; }
         }
 
-        private string un;
+        private string userName;
         public string UserName
         {
-            get { return un; }
-            set { un = value; }
+            get { return userName; }
+            set { userName = value; }
         }
 
         private string pwd;
