@@ -84,7 +84,7 @@ namespace BelveNex.Plugins.Network.Constructs
         }
 
         private FacebookClient _FBClient;
-        public FacebookClient _fbClient {
+        public FacebookClient FBClient {
             get { return this._FBClient; }
             set { this._FBClient = value; }
         }
