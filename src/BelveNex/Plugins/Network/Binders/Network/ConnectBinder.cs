@@ -165,9 +165,9 @@ namespace BelveNex.Plugins.Network.Binders.Network
             // The available dial-up entries are listed fresh on every load, not taken from the
             // step.
             ConNetConstruct netConstruct = new ConNetConstruct();
-            var _client = new ConnNetClient();
+            var client = new ConnNetClient();
             netConstruct.EntryList.Clear();
-            _client.GetEntryList(netConstruct);
+            client.GetEntryList(netConstruct);
 
             Entries = netConstruct.EntryList;
 

@@ -84,9 +84,9 @@ namespace BelveNex.Plugins.Network.Binders.Network
             #region Get Dial-Up Connections
             // The dial-up entries are read from the system on every load to fill the choice list.
             ConNetConstruct netConstruct = new ConNetConstruct();
-            var _client = new ConnNetClient();
+            var client = new ConnNetClient();
             netConstruct.EntryList.Clear();
-            _client.GetEntryList(netConstruct);                                   
+            client.GetEntryList(netConstruct);                                   
 
             Entries = netConstruct.EntryList;
             #endregion
