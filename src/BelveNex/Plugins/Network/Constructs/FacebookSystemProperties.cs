@@ -310,9 +310,9 @@ namespace BelveNex.Plugins.Network.Constructs
         /// account when bUseAuth is set. The port is parsed each time a request is created, so a
         /// non-numeric port throws then rather than here.
         /// </summary>
-        public static void SetProxy(FacebookClient _fb, FacebookAuthenticationCtrlBinder binder)
+        public static void SetProxy(FacebookClient client, FacebookAuthenticationCtrlBinder binder)
         {
-            _fb.HttpWebRequestFactory = (uri => {
+            client.HttpWebRequestFactory = (uri => {
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
@@ -329,9 +329,9 @@ namespace BelveNex.Plugins.Network.Constructs
         /// <summary>
         /// Same proxy routing, taking the server, port and credentials from the action arguments.
         /// </summary>
-        public static void SetProxy(FacebookClient _fb, FBConstruct args)
+        public static void SetProxy(FacebookClient client, FBConstruct args)
         {
-            _fb.HttpWebRequestFactory = (uri => {
+            client.HttpWebRequestFactory = (uri => {
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
@@ -349,9 +349,9 @@ namespace BelveNex.Plugins.Network.Constructs
         /// Same proxy routing, taking the server, port and credentials from the registration
         /// arguments.
         /// </summary>
-        public static void SetProxy(FacebookClient _fb, FBRegisterConstruct args)
+        public static void SetProxy(FacebookClient client, FBRegisterConstruct args)
         {
-            _fb.HttpWebRequestFactory = (uri => {
+            client.HttpWebRequestFactory = (uri => {
 
                 var httpWebRequest = new HttpWebRequestWrapper((System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri))
                                          {
