@@ -192,7 +192,7 @@ namespace BelveNex.Plugins.Network.Constructs
             try
             {
                 string[] strs = File.ReadAllLines(UserAcctFilePath());
-                string str = string.Empty;
+                string oldToken = string.Empty;
 
                 foreach (string s in strs)
                 {
@@ -203,7 +203,7 @@ namespace BelveNex.Plugins.Network.Constructs
 
                         if (string.Equals(key, useracct, System.StringComparison.InvariantCultureIgnoreCase))
                         {
-                            str = tmps[2].Trim();
+                            oldToken = tmps[2].Trim();
                         }
                     }
                     else
@@ -212,12 +212,12 @@ namespace BelveNex.Plugins.Network.Constructs
                     }
                 }
 
-                if (!string.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(oldToken))
                 {
                     // Replace acts on every occurrence of the old token text in the file, not only
                     // on the matched line.
                     string content = File.ReadAllText(UserAcctFilePath());
-                    content = content.Replace(str, newtoken);
+                    content = content.Replace(oldToken, newtoken);
                     File.WriteAllText(UserAcctFilePath(), content);
 
                     return FacebookErrors.None;
