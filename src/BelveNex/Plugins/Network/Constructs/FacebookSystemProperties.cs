@@ -162,9 +162,9 @@ namespace BelveNex.Plugins.Network.Constructs
 
             if (File.Exists(UserAcctFilePath()))
             {
-                string[] strs = File.ReadAllLines(UserAcctFilePath());
+                string[] lines = File.ReadAllLines(UserAcctFilePath());
 
-                foreach (string s in strs)
+                foreach (string s in lines)
                 {
                     if (!string.IsNullOrEmpty(s))
                     {
@@ -191,10 +191,10 @@ namespace BelveNex.Plugins.Network.Constructs
         {
             try
             {
-                string[] strs = File.ReadAllLines(UserAcctFilePath());
+                string[] lines = File.ReadAllLines(UserAcctFilePath());
                 string oldToken = string.Empty;
 
-                foreach (string s in strs)
+                foreach (string s in lines)
                 {
                     if (!string.IsNullOrEmpty(s))
                     {
