@@ -168,9 +168,9 @@ namespace BelveNex.Plugins.Network.Constructs
                 {
                     if (!string.IsNullOrEmpty(s))
                     {
-                        string[] tmps = s.Split(',');
-                        string key = string.Format("{0},{1}", tmps[0], tmps[1]);
-                        accts.Add(key, tmps[2]);
+                        string[] fields = s.Split(',');
+                        string key = string.Format("{0},{1}", fields[0], fields[1]);
+                        accts.Add(key, fields[2]);
                     }
                 }
 
@@ -198,12 +198,12 @@ namespace BelveNex.Plugins.Network.Constructs
                 {
                     if (!string.IsNullOrEmpty(s))
                     {
-                        string[] tmps = s.Split(',');
-                        string key = string.Format("{0},{1}", tmps[0].Trim(), tmps[1].Trim());
+                        string[] fields = s.Split(',');
+                        string key = string.Format("{0},{1}", fields[0].Trim(), fields[1].Trim());
 
                         if (string.Equals(key, useracct, System.StringComparison.InvariantCultureIgnoreCase))
                         {
-                            oldToken = tmps[2].Trim();
+                            oldToken = fields[2].Trim();
                         }
                     }
                     else
@@ -293,8 +293,8 @@ namespace BelveNex.Plugins.Network.Constructs
             {
                 if (value.Contains(","))
                 {
-                    string[] tmps = value.Split(',');
-                    ret = tmps[1].Trim();
+                    string[] fields = value.Split(',');
+                    ret = fields[1].Trim();
                 }
                 else
                 {
