@@ -238,29 +238,29 @@ namespace BelveNex.Plugins.Network.Constructs
         /// </summary>
         public static string TuckinQueryParam(string param)
         {
-            string[] tmps;
+            string[] parts;
             string ret;
 
             if (param.Contains('|'))
             {
-                tmps = param.Split('|');
+                parts = param.Split('|');
                 ret = string.Empty;
 
-                foreach (string tmp in tmps)
+                foreach (string part in parts)
                 {
-                    ret = ret + tmp.Trim() + " | ";
+                    ret = ret + part.Trim() + " | ";
                 }
 
                 return ret.Substring(0, ret.Length - 3);
             }
             else if (param.Contains('+'))
             {
-                tmps = param.Split('+');
+                parts = param.Split('+');
                 ret = string.Empty;
 
-                foreach (string tmp in tmps)
+                foreach (string part in parts)
                 {
-                    ret = ret + tmp.Trim() + " + ";
+                    ret = ret + part.Trim() + " + ";
                 }
 
                 return ret.Substring(0, ret.Length - 3);
