@@ -57,10 +57,10 @@ namespace BelveNex.Plugins.Network.Binders.Twitter
             Dataset = p.GetString(PDataset);
 
             // Stored parameters are appended to whatever the list already holds.
-            var collVars = p.GetObjects<Parameter>();
-            foreach (Parameter collVar in collVars)
+            var parameters = p.GetObjects<Parameter>();
+            foreach (Parameter parameter in parameters)
             {
-                NameValueCollection.Add(collVar);
+                NameValueCollection.Add(parameter);
             }
         }
 

@@ -76,10 +76,10 @@ namespace BelveNex.Plugins.Network.Binders.Twitter
 
             // Parameters are appended, so loading into a binder that already holds entries keeps
             // the old entries too.
-            var collVars = p.GetObjects<Parameter>();
-            foreach (Parameter collVar in collVars)
+            var parameters = p.GetObjects<Parameter>();
+            foreach (Parameter parameter in parameters)
             {
-                NameValueCollection.Add(collVar);
+                NameValueCollection.Add(parameter);
             }
         }
 

@@ -86,10 +86,10 @@ namespace BelveNex.Plugins.Network.Binders.Twitter
             Query = p.GetString(PQuery);
             Dataset = p.GetString(PDataset);
 
-            var collVars = p.GetObjects<Parameter>();
-            foreach (Parameter collVar in collVars)
+            var parameters = p.GetObjects<Parameter>();
+            foreach (Parameter parameter in parameters)
             {
-                NameValueCollection.Add(collVar);
+                NameValueCollection.Add(parameter);
             }
         }
 
