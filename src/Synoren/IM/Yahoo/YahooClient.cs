@@ -67,8 +67,8 @@ namespace Synoren.IM.Yahoo
     {
       if (!this.Logined) return;
       YahooPacket yp = new YahooPacket();
-      yp.Service = 75;
-      yp.Status = 0x16;//type:notify
+      yp.Service = YahooService.YAHOO_SERVICE_NOTIFY;
+      yp.Status = YahooStatus.YAHOO_STATUS_NOTIFY;//type:notify
       yp.SessionId = sessionId;
       YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
       ypi.Key = "49";
@@ -101,7 +101,7 @@ namespace Synoren.IM.Yahoo
     {
       if (!this.Logined) return;
       YahooPacket yp = new YahooPacket();
-      yp.Service = 18;
+      yp.Service = YahooService.YAHOO_SERVICE_PING;
       yp.SessionId = this.sessionId;
       yp.Status = this.Status;
       this.socket.Send(yp.ToBytes());
@@ -111,7 +111,7 @@ namespace Synoren.IM.Yahoo
     {
       if (!this.Logined) return;
       YahooPacket yp = new YahooPacket();
-      yp.Service = 132;
+      yp.Service = YahooService.YAHOO_SERVICE_REMBUDDY;
       yp.SessionId = this.sessionId;
       yp.Status = this.Status;
       YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
@@ -133,7 +133,7 @@ namespace Synoren.IM.Yahoo
     {
       if (!this.Logined) return;
       YahooPacket yp = new YahooPacket();
-      yp.Service = 131;
+      yp.Service = YahooService.YAHOO_SERVICE_ADDBUDDY;
       yp.SessionId = this.sessionId;
       yp.Status = this.Status;
       YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
@@ -188,7 +188,7 @@ namespace Synoren.IM.Yahoo
       {
         #region PacketBuild
         YahooPacket yp = new YahooPacket();
-        yp.Service = 194;
+        yp.Service = YahooService.YAHOO_SERVICE_PICTURE_UPLOAD;
         yp.SessionId = this.sessionId;
         yp.Status = this.Status;
         YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
@@ -273,7 +273,7 @@ namespace Synoren.IM.Yahoo
       YahooPacketPayloadItem ypi = null;
       if (status == YahooStatus.YAHOO_STATUS_INVISIBLE)
       {
-        yp.Service = 197;
+        yp.Service = YahooService.YAHOO_SERVICE_Y6_VISIBLE_TOGGLE;
         yp.Status = YahooStatus.YAHOO_STATUS_AVAILABLE;
         ypi = new YahooPacketPayloadItem();
         ypi.Key = "13";
@@ -283,7 +283,7 @@ namespace Synoren.IM.Yahoo
       }
       else
       {
-        yp.Service = 198;
+        yp.Service = YahooService.YAHOO_SERVICE_Y6_STATUS_UPDATE;
         yp.Status = YahooStatus.YAHOO_STATUS_AVAILABLE;
         ypi = new YahooPacketPayloadItem();
         ypi.Key = "10";
@@ -324,7 +324,7 @@ namespace Synoren.IM.Yahoo
     {
       if (!this.Logined) return;
       YahooPacket yp = new YahooPacket();
-      yp.Service = 6;
+      yp.Service = YahooService.YAHOO_SERVICE_MESSAGE;
       yp.SessionId = this.sessionId;
       YahooBuddy yb = null;
       if (this.BuddyList.ContainsKey(buddy))
@@ -386,7 +386,7 @@ namespace Synoren.IM.Yahoo
           fs.Filesize = new FileInfo(filename).Length;
 
           YahooPacket yp = new YahooPacket();
-          yp.Service = 220;
+          yp.Service = YahooService.YAHOO_SERVICE_FILETRANS_15;
           yp.SessionId = this.sessionId;
           if (this.BuddyList.ContainsKey(buddy))
           {
@@ -497,7 +497,7 @@ namespace Synoren.IM.Yahoo
     {
       //try to access YAHOO servers
       YahooPacket yp = new YahooPacket();
-      yp.Service = 76;
+      yp.Service = YahooService.YAHOO_SERVICE_VERIFY;
       yp.Status = this.Status;
       yp.SessionId = this.sessionId;
       this.socket.Send(yp.ToBytes());
@@ -520,66 +520,66 @@ namespace Synoren.IM.Yahoo
           if (packetStream.Position == packetStream.Length) packetStream = new MemoryStream();
           switch (yp.Service)
           {
-            case 1:
-            case 2:
-            case 3:
-            case 4:
-            case 7:
-            case 8:
-            case 10:
-            case 40:
-            case 198:
-            case 240:
+            case YahooService.YAHOO_SERVICE_LOGON:
+            case YahooService.YAHOO_SERVICE_LOGOFF:
+            case YahooService.YAHOO_SERVICE_ISAWAY:
+            case YahooService.YAHOO_SERVICE_ISBACK:
+            case YahooService.YAHOO_SERVICE_IDACT:
+            case YahooService.YAHOO_SERVICE_IDDEACT:
+            case YahooService.YAHOO_SERVICE_USERSTAT:
+            case YahooService.YAHOO_SERVICE_GAMELOGON:
+            case YahooService.YAHOO_SERVICE_Y6_STATUS_UPDATE:
+            case YahooService.YAHOO_SERVICE_STATUS_15:
               this.processStatus15(yp);
               break;
-            case 76:
+            case YahooService.YAHOO_SERVICE_VERIFY:
               this.sendAuth();
               break;
-            case 84:
+            case YahooService.YAHOO_SERVICE_AUTHRESP:
               this.processAuthResponse(yp);
               break;
-            case 85:
+            case YahooService.YAHOO_SERVICE_LIST:
               this.processServiceList(yp);
               break;
-            case 87:
+            case YahooService.YAHOO_SERVICE_AUTH:
               this.sendAuthResp(yp);
               break;
-            case 6:
-            case 20:
-            case 42:
+            case YahooService.YAHOO_SERVICE_MESSAGE:
+            case YahooService.YAHOO_SERVICE_SYSMESSAGE:
+            case YahooService.YAHOO_SERVICE_GAMEMSG:
               this.processMessage(yp);
               break;
-            case 75:
+            case YahooService.YAHOO_SERVICE_NOTIFY:
               processNotify(yp);
               break;
-            case 131:
+            case YahooService.YAHOO_SERVICE_ADDBUDDY:
               this.processAddBuddy(yp);
               break;
-            case 132:
+            case YahooService.YAHOO_SERVICE_REMBUDDY:
               this.porcessDeleteBuddy(yp);
               break;
-            case 220:
+            case YahooService.YAHOO_SERVICE_FILETRANS_15:
               this.processYAHOO_SERVICE_FILETRANS_15(yp);
               break;
-            case 221:
+            case YahooService.YAHOO_SERVICE_FILETRANS_INFO_15:
               this.processYAHOO_SERVICE_FILETRANS_INFO_15(yp);
               break;
-            case 222:
+            case YahooService.YAHOO_SERVICE_FILETRANS_ACC_15:
               this.processYAHOO_SERVICE_FILETRANS_ACC_15(yp);
               break;
-            case 189:
+            case YahooService.YAHOO_SERVICE_PICTURE_CHECKSUM:
               this.processYAHOO_SERVICE_PICTURE_CHECKSUM(yp);
               break;
-            case 190:
+            case YahooService.YAHOO_SERVICE_PICTURE:
               this.processYAHOO_SERVICE_PICTURE(yp);
               break;
-            case 194:
+            case YahooService.YAHOO_SERVICE_PICTURE_UPLOAD:
               this.processYAHOO_SERVICE_PICTURE_UPLOAD(yp);
               break;
-            case 214:
+            case YahooService.YAHOO_SERVICE_AUTH_REQ_15:
               this.processYAHOO_SERVICE_AUTH_REQ_15(yp);
               break;
-            case 241:
+            case YahooService.YAHOO_SERVICE_LIST_15:
               this.processServiceList15(yp);
               break;
             default:
@@ -632,7 +632,7 @@ namespace Synoren.IM.Yahoo
           if (System.Text.Encoding.UTF8.GetString(bid, 0, bid.Length) == "3")
           {
             YahooPacket typ = new YahooPacket();
-            typ.Service = 221;
+            typ.Service = YahooService.YAHOO_SERVICE_FILETRANS_INFO_15;
             if (this.BuddyList.ContainsKey(fs.Buddy))
             {
               YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
@@ -699,7 +699,7 @@ namespace Synoren.IM.Yahoo
               fileSessions.Add(fs.SessionId, fs);
               //send accept response packet
               YahooPacket typ = new YahooPacket();
-              typ.Service = 220;
+              typ.Service = YahooService.YAHOO_SERVICE_FILETRANS_15;
               if (this.BuddyList.ContainsKey(fs.Buddy))
               {
                 YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
@@ -727,7 +727,7 @@ namespace Synoren.IM.Yahoo
             else
             {
               YahooPacket typ = new YahooPacket();
-              typ.Service = 220;
+              typ.Service = YahooService.YAHOO_SERVICE_FILETRANS_15;
               if (this.BuddyList.ContainsKey(fs.Buddy))
               {
                 YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
@@ -834,7 +834,7 @@ namespace Synoren.IM.Yahoo
         YMFileSession fs = (YMFileSession)this.fileSessions[id];
 
         YahooPacket typi = new YahooPacket();
-        typi.Service = 222;
+        typi.Service = YahooService.YAHOO_SERVICE_FILETRANS_ACC_15;
         if (this.BuddyList.ContainsKey(fs.Buddy))
         {
           YahooBuddy yb = (YahooBuddy)this.BuddyList[fs.Buddy];
@@ -975,7 +975,7 @@ namespace Synoren.IM.Yahoo
         {
           YahooPacket typ = new YahooPacket();
           typ.SessionId = this.sessionId;
-          typ.Service = 190;
+          typ.Service = YahooService.YAHOO_SERVICE_PICTURE;
           typ.Status = this.Status;
           YahooPacketPayloadItem typi = null;
 
@@ -1099,7 +1099,7 @@ namespace Synoren.IM.Yahoo
     {
       YahooPacket typ = new YahooPacket();
       typ.SessionId = this.sessionId;
-      typ.Service = 190;
+      typ.Service = YahooService.YAHOO_SERVICE_PICTURE;
       typ.Status = this.Status;
       YahooPacketPayloadItem typi = null;
       typi = new YahooPacketPayloadItem();
@@ -1142,7 +1142,7 @@ namespace Synoren.IM.Yahoo
           {
             this.OnBuddyAddYouRequest(this, msgsender, message, ref accept);
             YahooPacket typ = new YahooPacket();
-            typ.Service = 214;
+            typ.Service = YahooService.YAHOO_SERVICE_AUTH_REQ_15;
             typ.Status = this.Status;
             typ.SessionId = this.sessionId;
             YahooPacketPayloadItem typi = new YahooPacketPayloadItem();
@@ -1165,7 +1165,7 @@ namespace Synoren.IM.Yahoo
         {
           this.OnBuddyAddYouRequest(this, msgsender, message, ref accept);
           YahooPacket typ = new YahooPacket();
-          typ.Service = 214;
+          typ.Service = YahooService.YAHOO_SERVICE_AUTH_REQ_15;
           typ.Status = this.Status;
           typ.SessionId = this.sessionId;
           YahooPacketPayloadItem typi = new YahooPacketPayloadItem();
@@ -1185,7 +1185,7 @@ namespace Synoren.IM.Yahoo
           if (accept)
           {
             typ = new YahooPacket();
-            typ.Service = 131;
+            typ.Service = YahooService.YAHOO_SERVICE_ADDBUDDY;
             typ.SessionId = this.sessionId;
             typ.Status = this.Status;
             typi = new YahooPacketPayloadItem();
@@ -1308,7 +1308,7 @@ namespace Synoren.IM.Yahoo
           {
             //send reply
             YahooPacket typ = new YahooPacket();
-            typ.Service = 251;
+            typ.Service = YahooService.YAHOO_SERVICE_MESSAGE_ACK;
             typ.SessionId = this.sessionId;
             typ.Status = this.Status;
             YahooPacketPayloadItem typi = new YahooPacketPayloadItem();
@@ -1344,7 +1344,7 @@ namespace Synoren.IM.Yahoo
 
     private void processStatus15(YahooPacket yp)
     {
-      if (yp.Service == 2)
+      if (yp.Service == YahooService.YAHOO_SERVICE_LOGOFF)
       {
         foreach (YahooPacketPayloadItem ypi in yp.Payload)
         {
@@ -1476,7 +1476,7 @@ namespace Synoren.IM.Yahoo
     private void sendAuth()
     {
       YahooPacket yp = new YahooPacket();
-      yp.Service = 87;
+      yp.Service = YahooService.YAHOO_SERVICE_AUTH;
       yp.Status = this.Status;
 
       YahooPacketPayloadItem ypi = new YahooPacketPayloadItem();
@@ -1522,7 +1522,7 @@ namespace Synoren.IM.Yahoo
     {
       FireOnLog(this, "Authentification account...");
       YahooPacket typ = new YahooPacket();
-      typ.Service = 84;
+      typ.Service = YahooService.YAHOO_SERVICE_AUTHRESP;
       typ.Status = this.Status;
       typ.SessionId = this.sessionId;
       byte[] challenge = yp.GetPayloadValue("94");
