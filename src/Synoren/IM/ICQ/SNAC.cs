@@ -64,7 +64,7 @@ namespace Synoren.IM.ICQ {
 			ms.Read(buf, 0, 2);
 			Array.Reverse(buf);
 			FamilySubType = BitConverter.ToInt16(buf, 0);
-			if(((FLAP)Flap).FrameType == 2) {
+			if(((FLAP)Flap).FrameType == Global.FLAP_TYPE_DATA) {
 				ms.Read(buf, 0, 2);
 				Array.Reverse(buf);
 				Flag = BitConverter.ToInt16(buf, 0);
