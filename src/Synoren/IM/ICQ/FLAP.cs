@@ -27,7 +27,6 @@ namespace Synoren.IM.ICQ {
 
 			byte[] bArray = new byte[1];
 			byte[] buf = new byte[2];
-			byte[] buf32 = new byte[4];
 
 			bArray[0] = 0x2a;
 			ms.Write(bArray, 0, 1);
@@ -90,7 +89,6 @@ namespace Synoren.IM.ICQ {
 			if (bArray[0] == 0x2a) {
 				byte[] buf = new byte[1];
 				byte[] buf16 = new byte[2];
-				byte[] buf32 = new byte[4];
 
 				ms.Read(buf, 0, 1);
 				FrameType = (int)buf[0];

@@ -55,7 +55,6 @@ namespace Synoren.IM.ICQ {
 		/// read only for data frames (type 2).
 		/// </summary>
 		public void Read(MemoryStream ms) {
-			byte[] bArray = new byte[1];
 			byte[] buf = new byte[2];
 
 			ms.Read(buf, 0, 2);
