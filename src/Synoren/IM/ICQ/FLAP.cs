@@ -91,7 +91,7 @@ namespace Synoren.IM.ICQ {
 				byte[] buf16 = new byte[2];
 
 				ms.Read(buf, 0, 1);
-				FrameType = (int)buf[0];
+				FrameType = buf[0];
 				ms.Read(buf16, 0, 2);
 				Array.Reverse(buf16);
 				TransID = BitConverter.ToInt16(buf16, 0);
