@@ -190,7 +190,7 @@ namespace Synoren {
 		/// shifted to the local zone.
 		/// </summary>
 		public static DateTime CTimeToDate(long CTime) {
-			TimeSpan DayTS = TimeSpan.FromTicks(CTime * 10000000);
+			TimeSpan DayTS = TimeSpan.FromTicks(CTime * TimeSpan.TicksPerSecond);
 			DateTime LocTime = new DateTime(1970, 1, 1).Add(DayTS);
 
 			return TimeZone.CurrentTimeZone.ToLocalTime(LocTime);
