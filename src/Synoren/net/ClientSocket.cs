@@ -108,7 +108,7 @@ namespace Synoren.net
 		}
 
 		private void EndReceiveCallback(IAsyncResult ar) {
-			long nRet = 0;
+			int nRet = 0;
 
 			try {
 				System.Net.Sockets.Socket it = (System.Net.Sockets.Socket)ar.AsyncState;
@@ -126,7 +126,7 @@ namespace Synoren.net
 				// Only the first nRet bytes of the buffer are valid. The rest of the array is zero
 				// filled.
 				if (OnDataReceive != null)
-					OnDataReceive(this, socketBuffer, (int)nRet);
+					OnDataReceive(this, socketBuffer, nRet);
 
 				// The next receive is issued only after the handler returns, so OnDataReceive
 				// calls never overlap.
