@@ -88,11 +88,11 @@ namespace Synoren.net
 				if (ex is SocketException) {
 					SocketException sEx = (SocketException)ex;
 					// 10053 and 10054 are reported as a disconnect instead of an error.
-					if (sEx.ErrorCode == 10004) {
+					if (sEx.SocketErrorCode == SocketError.Interrupted) {
 						// not an error, occurs after socket forcibly closed
 						return;
 					}
-					else if (sEx.ErrorCode == 10053 || sEx.ErrorCode == 10054) {
+					else if (sEx.SocketErrorCode == SocketError.ConnectionAborted || sEx.SocketErrorCode == SocketError.ConnectionReset) {
 						// software caused connection abort OR connection reset by peer
 						if (OnDisconnect != null)
 							OnDisconnect(this);
@@ -136,11 +136,11 @@ namespace Synoren.net
 			catch (Exception ex) {
 				if (ex is SocketException) {
 					SocketException sEx = (SocketException)ex;
-					if (sEx.ErrorCode == 10004) {
+					if (sEx.SocketErrorCode == SocketError.Interrupted) {
 						// not an error, occurs after socket forcibly closed
 						return;
 					}
-					else if (sEx.ErrorCode == 10053 || sEx.ErrorCode == 10054) {
+					else if (sEx.SocketErrorCode == SocketError.ConnectionAborted || sEx.SocketErrorCode == SocketError.ConnectionReset) {
 						// software caused connection abort OR connection reset by peer
 						if (OnDisconnect != null)
 							OnDisconnect(this);
