@@ -155,8 +155,8 @@ namespace Synoren.IM
             // Uses only the first resolved address; a host with no addresses throws here before
             // the log line is raised.
             socket.Connect(new IPEndPoint(
-                IPAddress.Parse(System.Net.Dns.GetHostEntry(this.IMServer).AddressList[0].ToString()),
-                Convert.ToInt32(this.IMServerPort)
+                System.Net.Dns.GetHostEntry(this.IMServer).AddressList[0],
+                this.IMServerPort
                 ));
             // Raised after Connect returns, so a connect handler that logs may appear before this
             // line.
