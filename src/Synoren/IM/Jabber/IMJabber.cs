@@ -193,7 +193,7 @@ namespace Synoren.IM.Jabber
                 socket.OnError += new OnErrorEventHandle(socketOnError);
                 socket.OnDataReceive += new OnDataReceiveEventHandle(socketOnDataReceive);
                 // Uses the first address the DNS lookup returns.
-                socket.Connect(new IPEndPoint(IPAddress.Parse(Dns.GetHostEntry(ConnectServer).AddressList[0].ToString()), Convert.ToInt32(IMServerPort)));
+                socket.Connect(new IPEndPoint(Dns.GetHostEntry(ConnectServer).AddressList[0], IMServerPort));
                 FireOnLog(this, "Start login...");
             }
             else
