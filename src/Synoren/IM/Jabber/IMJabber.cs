@@ -519,18 +519,18 @@ namespace Synoren.IM.Jabber
                             FireOnLog(this, sb.ToString());
                             if (ClientAuthMetod == JabberAuthMethod.jamXGoogleToken)
                             {
-                                string abc = "";
-                                abc = JabberAuth.JabberAuthString(JabberAuthMethodAsCaption(ClientAuthMetod), Account, Password, Server, "", "");
+                                string response = "";
+                                response = JabberAuth.JabberAuthString(JabberAuthMethodAsCaption(ClientAuthMetod), Account, Password, Server, "", "");
                                 
                                 // An empty token means the X-GOOGLE-TOKEN lookup failed, so no
                                 // auth is sent.
-                                if (abc == "")
+                                if (response == "")
                                 {
                                     FireOnError(this, "Authentication(X-GOOGLE-TOKEN) fail.");
                                 }
                                 else
                                 {
-                                    socket.Send(@"<auth xmlns=""urn:ietf:params:xml:ns:xmpp-sasl"" mechanism=""X-GOOGLE-TOKEN"">" + abc + @"</auth>");
+                                    socket.Send(@"<auth xmlns=""urn:ietf:params:xml:ns:xmpp-sasl"" mechanism=""X-GOOGLE-TOKEN"">" + response + @"</auth>");
                                 }
                             }
                             else if (ClientAuthMetod == JabberAuthMethod.jamMD5)
