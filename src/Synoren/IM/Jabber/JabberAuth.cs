@@ -29,26 +29,26 @@ namespace Synoren.IM.Jabber
         /// <summary>
         /// Get Response String in SASL Authentication.
         /// </summary>
-        /// <param name="at">SASL Authentication Type = {PLAIN,DIGEST-MD5,X-GOOGLE-TOKEN}</param>
-        /// <param name="a">username.</param>
-        /// <param name="p">password.</param>
-        /// <param name="m_realm">realm for Jabber server.</param>
+        /// <param name="mechanism">SASL Authentication Type = {PLAIN,DIGEST-MD5,X-GOOGLE-TOKEN}</param>
+        /// <param name="username">username.</param>
+        /// <param name="password">password.</param>
+        /// <param name="realm">realm for Jabber server.</param>
         /// <param name="nonce">Response from Jabber server.</param>
         /// <param name="qop">Response from Jabber server.</param>
         /// <returns>SASL Response String.</returns>
-        public static string JabberAuthString(string at, string a, string p, string m_realm, string nonce, string qop)
+        public static string JabberAuthString(string mechanism, string username, string password, string realm, string nonce, string qop)
         {
             System.Text.StringBuilder buff = null;
 
-            switch (at)
+            switch (mechanism)
             {
                 case "X-GOOGLE-TOKEN":
                     {
                         try
                         {
                             string k = null;
-                            k += "Email=" + Uri.EscapeDataString(a) + "%40" + m_realm;
-                            k += "&Passwd=" + Uri.EscapeDataString(p);
+                            k += "Email=" + Uri.EscapeDataString(username) + "%40" + realm;
+                            k += "&Passwd=" + Uri.EscapeDataString(password);
                             k += "&PersistentCookie=false";
                             k += "&source=googletalk";
                             k += "&service=mail";
@@ -84,7 +84,7 @@ namespace Synoren.IM.Jabber
                                 string au = wd.Substring(keyhandle + key.Length, wd.Length - keyhandle - key.Length).Trim();
                                 buff = new StringBuilder();
                                 buff.Append('\0');
-                                buff.Append(a + "@" + m_realm);
+                                buff.Append(username + "@" + realm);
                                 buff.Append('\0');
                                 buff.Append(au);
                                 byte[] bb = System.Text.Encoding.UTF8.GetBytes(buff.ToString());
@@ -99,9 +99,9 @@ namespace Synoren.IM.Jabber
                     {
                         buff = new StringBuilder();
                         buff.Append('\0');
-                        buff.Append(a);
+                        buff.Append(username);
                         buff.Append('\0');
-                        buff.Append(p);
+                        buff.Append(password);
                         byte[] b = System.Text.Encoding.UTF8.GetBytes(buff.ToString());
                         return Convert.ToBase64String(b, 0, b.Length);
                     }
@@ -113,11 +113,11 @@ namespace Synoren.IM.Jabber
                         string s;
 
                         buff = new StringBuilder();
-                        buff.Append(a);
+                        buff.Append(username);
                         buff.Append(":");
-                        buff.Append(m_realm);
+                        buff.Append(realm);
                         buff.Append(":");
-                        buff.Append(p);
+                        buff.Append(password);
                         b = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(System.Text.Encoding.UTF8.GetBytes(buff.ToString()));
 
                         buff.Remove(0, buff.Length);
@@ -136,7 +136,7 @@ namespace Synoren.IM.Jabber
 
                         buff.Remove(0, buff.Length);
                         buff.Append("AUTHENTICATE:");
-                        buff.Append("xmpp/" + m_realm);
+                        buff.Append("xmpp/" + realm);
                         s = buff.ToString();
                         byte[] bx =
                             System.Text.Encoding.ASCII.GetBytes(s);
@@ -170,10 +170,10 @@ namespace Synoren.IM.Jabber
 
                         buff = new StringBuilder();
                         buff.Append("username=");
-                        buff.Append(AddQuotes(a));
+                        buff.Append(AddQuotes(username));
                         buff.Append(",");
                         buff.Append("realm=");
-                        buff.Append(AddQuotes(m_realm));
+                        buff.Append(AddQuotes(realm));
                         buff.Append(",");
                         buff.Append("nonce=");
                         buff.Append(AddQuotes(nonce));
@@ -188,7 +188,7 @@ namespace Synoren.IM.Jabber
                         buff.Append(qop);
                         buff.Append(",");
                         buff.Append("digest-uri=");
-                        buff.Append(AddQuotes("xmpp/" + m_realm));
+                        buff.Append(AddQuotes("xmpp/" + realm));
                         buff.Append(",");
                         buff.Append("charset=utf-8");
                         buff.Append(",");
@@ -198,7 +198,7 @@ namespace Synoren.IM.Jabber
                         return Convert.ToBase64String(bss, 0, bss.Length);
                     }
                 default:
-                    throw new Exception("\"" + at + "\" do not implemement.");
+                    throw new Exception("\"" + mechanism + "\" do not implemement.");
             }
 
             return "";
