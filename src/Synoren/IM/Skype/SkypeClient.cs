@@ -48,7 +48,7 @@ namespace Synoren.IM.Skype
             }
         }
 
-        private OnBuddyAddYouRequestSkypeEventHandler pd = null;
+        private OnBuddyAddYouRequestSkypeEventHandler onBuddyAddYouRequest = null;
         /// <summary>
         /// Custom add and remove accessors. They swap the handler list with a compare-and-swap
         /// loop, so subscribers added from different threads are not lost.
@@ -57,7 +57,7 @@ namespace Synoren.IM.Skype
         {
             add
             {
-                OnBuddyAddYouRequestSkypeEventHandler handler = pd;
+                OnBuddyAddYouRequestSkypeEventHandler handler = onBuddyAddYouRequest;
                 OnBuddyAddYouRequestSkypeEventHandler handlerAssumed;
                 do
                 {
@@ -65,15 +65,16 @@ namespace Synoren.IM.Skype
 
                     OnBuddyAddYouRequestSkypeEventHandler handlerAssign = (OnBuddyAddYouRequestSkypeEventHandler)Delegate.Combine(handlerAssumed, value);
 
-                    // CompareExchange writes handlerAssign only if pd still equals handlerAssumed.
-                    // If another thread changed pd first, the loop retries against the new list.
-                    handler = System.Threading.Interlocked.CompareExchange<OnBuddyAddYouRequestSkypeEventHandler>(ref pd, handlerAssign, handlerAssumed);
+                    // CompareExchange writes handlerAssign only if onBuddyAddYouRequest still equals
+                    // handlerAssumed. If another thread changed onBuddyAddYouRequest first, the loop
+                    // retries against the new list.
+                    handler = System.Threading.Interlocked.CompareExchange<OnBuddyAddYouRequestSkypeEventHandler>(ref onBuddyAddYouRequest, handlerAssign, handlerAssumed);
                 }
                 while (handler != handlerAssumed);
             }
             remove
             {
-                OnBuddyAddYouRequestSkypeEventHandler handler = pd;
+                OnBuddyAddYouRequestSkypeEventHandler handler = onBuddyAddYouRequest;
                 OnBuddyAddYouRequestSkypeEventHandler handlerAssumed;
                 do
                 {
@@ -81,7 +82,7 @@ namespace Synoren.IM.Skype
 
                     OnBuddyAddYouRequestSkypeEventHandler handlerAssign = (OnBuddyAddYouRequestSkypeEventHandler)Delegate.Remove(handlerAssumed, value);
 
-                    handler = System.Threading.Interlocked.CompareExchange<OnBuddyAddYouRequestSkypeEventHandler>(ref pd, handlerAssign, handlerAssumed);
+                    handler = System.Threading.Interlocked.CompareExchange<OnBuddyAddYouRequestSkypeEventHandler>(ref onBuddyAddYouRequest, handlerAssign, handlerAssumed);
                 }
                 while (handler != handlerAssumed);
             }
@@ -92,7 +93,7 @@ namespace Synoren.IM.Skype
         /// </summary>
         protected void fireOnBuddyAddYouRequest(object sender, string buddy, String requestMessage, ref SkypeBuddyAddYouRequestAction action)
         {
-            if (pd != null) pd(sender, buddy, requestMessage, ref action);
+            if (onBuddyAddYouRequest != null) onBuddyAddYouRequest(sender, buddy, requestMessage, ref action);
         }
 
 
