@@ -488,8 +488,8 @@ namespace Synoren.IM.Yahoo
 
 		    while(index < (bb.Length-1))
 		    {
-			    if(((byte)bb.GetValue(index) == 192)
-				    && ((byte)bb.GetValue(index+1) == 128))
+			    if((bb[index] == 192)
+				    && (bb[index+1] == 128))
 			    {
 				    if(!isKey)
 				    {
