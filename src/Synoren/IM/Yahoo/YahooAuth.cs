@@ -20,23 +20,23 @@ namespace Synoren.IM.Yahoo
 
             for (srcI = 0; srcI < destI; srcI += 3)
             {
-                dest += tableArr[Convert.ToInt32(srcArr[srcI]) >> 2];
-                dest += tableArr[((Convert.ToInt32(srcArr[srcI]) << 4) & 48) | (Convert.ToInt32(srcArr[srcI + 1]) >> 4)];
-                dest += tableArr[((Convert.ToInt32(srcArr[srcI + 1]) << 2) & 60) | (Convert.ToInt32(srcArr[srcI + 2]) >> 6)];
-                dest += tableArr[(Convert.ToInt32(srcArr[srcI + 2]) & 63)];
+                dest += tableArr[srcArr[srcI] >> 2];
+                dest += tableArr[((srcArr[srcI] << 4) & 48) | (srcArr[srcI + 1] >> 4)];
+                dest += tableArr[((srcArr[srcI + 1] << 2) & 60) | (srcArr[srcI + 2] >> 6)];
+                dest += tableArr[(srcArr[srcI + 2] & 63)];
             }
 
             switch (srcArr.Length - destI)
             {
                 case 1:
-                    dest += tableArr[Convert.ToInt32(srcArr[srcI]) >> 2];
-                    dest += tableArr[((Convert.ToInt32(srcArr[srcI]) << 4) & 48)];
+                    dest += tableArr[srcArr[srcI] >> 2];
+                    dest += tableArr[((srcArr[srcI] << 4) & 48)];
                     dest += "--";
                     break;
                 case 2:
-                    dest += tableArr[Convert.ToInt32(srcArr[srcI]) >> 2];
-                    dest += tableArr[((Convert.ToInt32(srcArr[srcI]) << 4) & 48) | (Convert.ToInt32(srcArr[srcI + 1]) >> 4)];
-                    dest += tableArr[((Convert.ToInt32(srcArr[srcI + 1]) << 2) & 60)];
+                    dest += tableArr[srcArr[srcI] >> 2];
+                    dest += tableArr[((srcArr[srcI] << 4) & 48) | (srcArr[srcI + 1] >> 4)];
+                    dest += tableArr[((srcArr[srcI + 1] << 2) & 60)];
                     dest += "--";
                     break;
             }
