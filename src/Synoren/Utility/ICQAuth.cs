@@ -16,8 +16,8 @@ namespace Synoren.Utility {
         public static string[] ICQAuth7(string Account, string Password) {
             // Slots 2 and 3 stay null on every failure path, so callers must check slot 0 before
             // reading them.
-            string[] ICQAuth7 = new string[4];
-            ICQAuth7[0] = "1";
+            string[] result = new string[4];
+            result[0] = "1";
             HttpWebRequest sessionRequest = null;
             HttpWebResponse sessionResponse = null;
             string dest = @"https://api.login.icq.net/auth/clientLogin";
@@ -136,10 +136,10 @@ namespace Synoren.Utility {
                                                 // cookie are all present; otherwise slot 1 stays
                                                 // null.
                                                 if ((authHost != null) && (authPort != null) && (authCookie != null)) {
-                                                    ICQAuth7[0] = "0";
-                                                    ICQAuth7[1] = authHost.InnerText;
-                                                    ICQAuth7[2] = authPort.InnerText;
-                                                    ICQAuth7[3] = authCookie.InnerText;
+                                                    result[0] = "0";
+                                                    result[1] = authHost.InnerText;
+                                                    result[2] = authPort.InnerText;
+                                                    result[3] = authCookie.InnerText;
                                                 }
                                             } else {
                                                 statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//icq:statusDetailCode", manager);
@@ -147,22 +147,22 @@ namespace Synoren.Utility {
                                                     // On any other code that has a detail node, slot 1
                                                     // stays null.
                                                     if (statusCodeNode.InnerText == "607" || (statusCodeNode.InnerText == "401" && statusDetailCodeNode.InnerText == "1014")) {
-                                                        ICQAuth7[1] = "You have been connecting and disconnecting too frequently. Wait ten minutes and try again. If you continue to try, you will need to wait even longer.";
+                                                        result[1] = "You have been connecting and disconnecting too frequently. Wait ten minutes and try again. If you continue to try, you will need to wait even longer.";
                                                     }
                                                 } else {
-                                                    ICQAuth7[1] = "startOSCARSession unknown error: " + sessionXml;
+                                                    result[1] = "startOSCARSession unknown error: " + sessionXml;
                                                 }
                                             }
                                         } else {
-                                            ICQAuth7[1] = "startOSCARSession could not find \"statusCode\" in XML: " + sessionXml;
+                                            result[1] = "startOSCARSession could not find \"statusCode\" in XML: " + sessionXml;
                                         }
 
 
                                     } catch {
-                                        ICQAuth7[1] = "startOSCARSession could not parse response as XML: " + sessionXml;
+                                        result[1] = "startOSCARSession could not parse response as XML: " + sessionXml;
                                     }
                                 } catch (Exception e) {
-                                    ICQAuth7[1] = "startOSCARSession fail: " + e.Message;
+                                    result[1] = "startOSCARSession fail: " + e.Message;
                                 }
                             }
                         } else {
@@ -171,27 +171,27 @@ namespace Synoren.Utility {
                             statusDetailCodeNode = sessionXmlDoc.SelectSingleNode("//icq:statusDetailCode", manager);
                             if (statusDetailCodeNode != null) {
                                 if (statusCodeNode.InnerText == "330" && statusDetailCodeNode.InnerText == "3011") {
-                                    ICQAuth7[1] = "Incorrect password.";
+                                    result[1] = "Incorrect password.";
                                 } else if (statusCodeNode.InnerText == "330" && statusDetailCodeNode.InnerText == "3015") {
-                                    ICQAuth7[1] = "Server requested that you fill out a CAPTCHA in order to sign in, but this client does not currently support CAPTCHAs.";
+                                    result[1] = "Server requested that you fill out a CAPTCHA in order to sign in, but this client does not currently support CAPTCHAs.";
                                 } else if (statusCodeNode.InnerText == "401" && statusDetailCodeNode.InnerText == "3019") {
-                                    ICQAuth7[1] = "AOL does not allow your screen name to authenticate here.";
+                                    result[1] = "AOL does not allow your screen name to authenticate here.";
                                 }
                             } else {
-                                ICQAuth7[1] = "ClientLogin unknown error: " + sessionXml;
+                                result[1] = "ClientLogin unknown error: " + sessionXml;
                             }
 
                         }
                         } else {
-                            ICQAuth7[1] = "ClientLogin could not find \"statusCode\" in XML: " + sessionXml;
+                            result[1] = "ClientLogin could not find \"statusCode\" in XML: " + sessionXml;
                     }
                 } catch {
                     // This catch also takes exceptions thrown during the second step's signing, so
                     // its message can refer to the first reply.
-                    ICQAuth7[1] = "ClientLogin could not parse response as XML: " + sessionXml;
+                    result[1] = "ClientLogin could not parse response as XML: " + sessionXml;
                 }
             } catch (Exception e) {
-                ICQAuth7[1] = "Access \"http://api.login.icq.net/auth/clientLogin\" fail: " + e.ToString();
+                result[1] = "Access \"http://api.login.icq.net/auth/clientLogin\" fail: " + e.ToString();
             } finally {
                 // Abort runs on every path and closes whichever request was created last; if
                 // WebRequest.Create threw, sessionRequest is still null here.
@@ -199,7 +199,7 @@ namespace Synoren.Utility {
             }
 
 
-            return ICQAuth7;
+            return result;
         }
     }
 }
