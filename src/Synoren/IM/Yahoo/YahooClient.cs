@@ -556,7 +556,7 @@ namespace Synoren.IM.Yahoo
               this.processAddBuddy(yp);
               break;
             case YahooService.YAHOO_SERVICE_REMBUDDY:
-              this.porcessDeleteBuddy(yp);
+              this.processDeleteBuddy(yp);
               break;
             case YahooService.YAHOO_SERVICE_FILETRANS_15:
               this.processYAHOO_SERVICE_FILETRANS_15(yp);
@@ -908,7 +908,7 @@ namespace Synoren.IM.Yahoo
 
     #region YAHOO_BUDDYLIST
 
-    private void porcessDeleteBuddy(YahooPacket yp)
+    private void processDeleteBuddy(YahooPacket yp)
     {
       string account = null;
       foreach (YahooPacketPayloadItem ypi in yp.Payload)
