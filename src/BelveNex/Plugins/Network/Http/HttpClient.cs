@@ -60,17 +60,23 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (!string.IsNullOrEmpty(serverConstruct.OutputFile))
-                {
-                    FileStream FS = HTTPSClient.OutputStream as FileStream;
-                    if (FS != null)
-                    {
-                        FS.Close();
-                    }
-                }
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
+        }
+
+        // Closes the output file a request wrote to and detaches the output stream.
+        private void CloseOutputFile()
+        {
+            if (!string.IsNullOrEmpty(serverConstruct.OutputFile))
+            {
+                FileStream FS = HTTPSClient.OutputStream as FileStream;
+                if (FS != null)
+                {
+                    FS.Close();
+                }
+            }
+
+            HTTPSClient.OutputStream = null;
         }
 
         public void HttpPost(string url, string dataOrFile, string fileField, PostType postType, bool isQueryString)
@@ -138,10 +144,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
@@ -173,10 +176,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
@@ -197,10 +197,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
@@ -221,10 +218,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
@@ -245,10 +239,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
@@ -269,10 +260,7 @@ namespace BelveNex.Plugins.Network.Http
             }
             finally
             {
-                if (HTTPSClient.OutputStream is FileStream)
-                    HTTPSClient.OutputStream.Close();
-
-                HTTPSClient.OutputStream = null;
+                CloseOutputFile();
             }
         }
 
