@@ -253,7 +253,10 @@ namespace BelveNex.Plugins.Network.Http
                                     // outside a select add the pair with an empty text.
                                     if (!string.IsNullOrEmpty(selectName))
                                     {
-                                        if (strInputChecked.Equals("selected", StringComparison.OrdinalIgnoreCase))
+                                        // A bare "selected" attribute, which the pattern cannot
+                                        // pair with a value, is found by a raw text search of the tag.
+                                        if (strInputChecked.Equals("selected", StringComparison.OrdinalIgnoreCase)
+                                            || mt.Value.ToLower().Contains("selected"))
                                         {
                                             try
                                             {
@@ -267,25 +270,6 @@ namespace BelveNex.Plugins.Network.Http
                                             catch { }
 
                                             keyValuePairs.Add(string.Format("{0}={1}", selectName, strOptionText));
-                                        }
-                                        else
-                                        {
-                                            // Falls back to a raw text search of the tag for a bare
-                                            // "selected" attribute, which the pattern cannot pair
-                                            // with a value; its text is taken as above.
-                                            if (mt.Value.ToLower().Contains("selected"))
-                                            {
-                                                try
-                                                {
-                                                    int startIndex = mt.Index + mt.Length;
-                                                    int endIndex = formHtmlData.IndexOf("</option>", mt.Index, StringComparison.OrdinalIgnoreCase);
-
-                                                    strOptionText = formHtmlData.Substring(startIndex, endIndex - startIndex);
-                                                }
-                                                catch { }
-
-                                                keyValuePairs.Add(string.Format("{0}={1}", selectName, strOptionText));
-                                            }
                                         }
                                     }
                                     else
